@@ -1,0 +1,77 @@
+using UnityEngine;
+using System;
+
+
+
+namespace HutongGames.PlayMaker.Actions
+{
+    //[NOTE]: For now all the import actions are for translating the txt to a certain information for specific uses.
+    [ActionCategory("Schemata")]
+
+    [Tooltip("Extract Editor Playlist")]
+    public class fImportPlayList : FsmStateAction
+    {
+        /// <summary>
+        /// Reads the SongInfo resource as blocks of 8 lines per song: title, duration, bars, bpm,
+        /// then real and normalised times per bar and per beat.
+        /// </summary>
+        public override void OnEnter()
+        {
+            string path = @"SongInfo";
+            string line = Resources.Load(path).ToString();
+
+            if (line.Length == 0)
+            {
+                Finish();
+                return;
+            }
+
+            // Blank lines are dropped by the split, so blank lines between song blocks are
+            // ignored.
+            string[] temptex = line.Split(new string[] { "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
+
+            int nooflines = temptex.Length;
+
+            //can't find file in level folder
+            if (nooflines == 0)
+            {
+                return;
+            }
+          
+
+            int index = (int)0;
+            // A final block with fewer than 8 lines runs past the end of the array.
+            while (index < nooflines)
+            {
+                fplayListContainer.playlist singleplaylist = new fplayListContainer.playlist();
+                singleplaylist.titlename = Convert.ToString(temptex[index++]);
+                singleplaylist.songduration = Convert.ToDouble(temptex[index++]);
+                singleplaylist.numofbars = Convert.ToInt32(temptex[index++]);
+                // The bpm is parsed as an integer, so a decimal bpm fails to convert.
+                singleplaylist.bpm = Convert.ToInt32(temptex[index++]);
+                singleplaylist.realtimeperbar = Convert.ToDouble(temptex[index++]);
+                singleplaylist.normtimeperbar = Convert.ToDouble(temptex[index++]);
+                singleplaylist.realtimeperbeat = Convert.ToDouble(temptex[index++]);
+                singleplaylist.normtimeperbeat = Convert.ToDouble(temptex[index++]);
+                fplayListContainer.playlistinfo.Add(singleplaylist);
+            }
+            Finish();
+            
+        }
+
+
+
+        public override void OnUpdate()
+		{
+							
+		}
+
+
+
+        public override void OnExit()
+		{			
+			
+		}
+    }   
+	
+}

@@ -1,0 +1,84 @@
+using UnityEngine;
+using System;
+
+using HutongGames.PlayMaker;
+
+namespace Rotorz.Tile.PlayMakerActions
+{
+	[ActionCategory("Schemata")]
+    [Tooltip("show at what col is the user currently pressing. ")]
+    public class fphantomnotedisplay : FsmStateAction
+    {
+		[RequiredField]
+		[ObjectType(typeof(TileSystem))]
+		[Tooltip("The tile system component.")]
+		public FsmObject tileSystemComponent;
+		
+		[ObjectType(typeof(Brush))]
+		[Tooltip("Used to grey out the tiles that won't be used.")]
+		public FsmObject brush;
+		
+		[RequiredField]
+		[Tooltip("Zero-based row of tile to paint.")]
+		public int rowIndex;
+		
+		[RequiredField]
+		[Tooltip("Line Bar")]
+		public FsmGameObject linecursor;
+		
+		[RequiredField]
+		[Tooltip("First Column")]
+		public FsmInt FirstColumn;
+
+		[RequiredField]
+		[Tooltip("Last Column")]
+		public FsmInt LastColumn;
+
+		public override void OnEnter()
+		{
+            // The cursor's local x has two units per column, so x = 3.2 gives ceil(1.6) = 2. The
+            // column at press time is kept so OnExit knows where to start erasing.
+            int x = (int)(Math.Ceiling(linecursor.Value.transform.localPosition.x / 2f));
+            FirstColumn.Value = x;
+
+
+		}
+
+		public override void OnUpdate()
+		{
+			TileSystem tileSystem = tileSystemComponent.Value as TileSystem;
+			
+			Brush brush = this.brush.Value as Brush;
+
+            int x = (int)(Math.Ceiling(linecursor.Value.transform.localPosition.x / 2f));
+
+			if (brush != null)
+			{
+				// Paints the column under the cursor every frame as a preview.
+				brush.Paint(tileSystem, rowIndex, x, int.MinValue);	
+                tileSystem.RefreshSurroundingTiles(rowIndex, x);
+			}
+            LastColumn = x;
+
+           
+
+
+		}
+
+		/// <summary>
+		/// Erases from the press column up to the last previewed column. If the cursor ended left
+		/// of where it started, the loop does not run.
+		/// </summary>
+		public override void OnExit()
+		{
+
+			TileSystem tileSystem = tileSystemComponent.Value as TileSystem;
+            for (int i = FirstColumn.Value; i <= LastColumn.Value; ++i)
+            {
+                tileSystem.EraseTile(rowIndex, i);
+                tileSystem.RefreshSurroundingTiles(rowIndex, i);
+            }
+
+		}
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class bReadVolumeFromPlayerPrefs : MonoBehaviour 
+{
+	public bool playOnStart;
+	
+	public void SetVolumeDirectly(ref AudioSource _a)
+	{
+		// Both paths read "GlobalVolume" with a default of 1.0, so a fresh install plays at full
+		// volume.
+		_a.volume = PlayerPrefs.GetFloat("GlobalVolume", 1.0f);
+	}
+
+	// Use this for initialization
+	void Start()	
+	{
+		GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("GlobalVolume", 1.0f);
+		
+		if(playOnStart)
+		{
+			GetComponent<AudioSource>().Play();
+		}
+	}
+
+}
