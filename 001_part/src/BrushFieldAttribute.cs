@@ -4,6 +4,9 @@ using UnityEngine;
 [Serializable]
 public partial class BrushFieldAttribute : PropertyAttribute
 {
+    public bool hideAlias;
+    public bool showMaster;
+
     public BrushFieldAttribute()
     {
     }

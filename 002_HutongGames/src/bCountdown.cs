@@ -12,7 +12,7 @@ public class bCountdown : MonoBehaviour
 
     public void BeginCountDown()
     {
-        timeRemaining = GlobalData.g_delayBeforeSong;
+        timeRemaining = (float)GlobalData.g_delayBeforeSong;
 
         for (var i = 0; i < gemCounters.Length; i++)
         {

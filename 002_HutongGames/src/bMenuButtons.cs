@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TileSystem;
 
 public class bMenuButtons : MonoBehaviour {
 
@@ -991,7 +990,7 @@ public class bMenuButtons : MonoBehaviour {
 				howToPlayUITexture.GetComponent<TweenAlpha>().PlayForward();
 				
 				iTween.MoveTo(DiscoBall.gameObject, location.transform.position,1.5f);
-				bDiscoSpectrumFadeIn[] discoFadeIns = DiscoBallArtifact.GetComponentsInChildren<bDiscoSpectrumFadeIn>(true);
+				discoFadeIns = DiscoBallArtifact.GetComponentsInChildren<bDiscoSpectrumFadeIn>(true);
 				foreach (bDiscoSpectrumFadeIn discoFadeIn in discoFadeIns) 
 				{
 					discoFadeIn.enabled = true;

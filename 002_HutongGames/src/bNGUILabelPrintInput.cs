@@ -20,7 +20,7 @@ public class bNGUILabelPrintInput : MonoBehaviour
     {
         m_myUILabel.text = "input: ";
 
-        for (int i = 0; i < GlobalData.BUCKET_COUNT; i++)
+        for (int i = 0; i < GlobalData.LaneNum; i++)
             m_myUILabel.text += System.Convert.ToInt32(GlobalData.g_input[i]).ToString();
     }
 }

@@ -18,7 +18,7 @@ public class bNGUI_ShowLanes : MonoBehaviour
     {
         m_myUILabel.text = "lane: ";
 
-        for (int i = 0; i < GlobalData.BUCKET_COUNT; i++)
+        for (int i = 0; i < GlobalData.LaneNum; i++)
         {
             // One 0 or 1 per lane showing which lanes are active.
             m_myUILabel.text += System.Convert.ToInt32(GlobalData.g_activeLanes[i]).ToString();

@@ -16,7 +16,7 @@ public class bNoteHandler : MonoBehaviour
         if (!GlobalData.CanRunUpdate())
             return;
 
-        for (int i = 0; i < GlobalData.BUCKET_COUNT; i++)
+        for (int i = 0; i < GlobalData.LaneNum; i++)
         {
             Color color = GlobalData.GetColor(i);
 

@@ -317,7 +317,7 @@ public class bNoteManager : MonoBehaviour
         {
             mAudio.Pause();
 
-            for (int i = 0; i < GlobalData.BUCKET_COUNT; i++)
+            for (int i = 0; i < GlobalData.LaneNum; i++)
             {
                 for (int j = 0, n = GlobalData.g_melodyNotes[i].Count; j < n; j++)
                 {

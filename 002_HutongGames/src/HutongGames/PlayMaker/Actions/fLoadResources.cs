@@ -42,7 +42,7 @@ namespace HutongGames.PlayMaker.Actions{
 			// The text asset is unloaded right after parsing; the parsed data lives on in the
 			// parser.
 			Resources.UnloadAsset(obj);
-		    if (error != TxtParser.ERROR_CODE.No_Error)
+		    if (error != TxtParser.ERROR_CODE.SUCCESS)
 		    {
 				Debug.LogError("GameplayController: parse fail: " + error.ToString());
 		        return;

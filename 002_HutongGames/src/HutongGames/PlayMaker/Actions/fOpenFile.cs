@@ -11,7 +11,7 @@ namespace HutongGames.PlayMaker.Actions
         /// <summary>
         /// Path picked in the browser, or null until one is chosen.
         /// </summary>
-        protected string m_textPath;
+        public static string m_textPath;
 
         protected FileBrowser m_fileBrowser;
 
@@ -20,12 +20,15 @@ namespace HutongGames.PlayMaker.Actions
         [SerializeField]
         protected Texture2D m_fileImage;
         /// <summary>
-        /// Draws the browser only while one is open; the callback clears it when a file is chosen.
+        /// Called by the FSM each GUI pass until a file is chosen: draws the browser while one is
+        /// open and the file row otherwise.
         /// </summary>
-        protected void OnGUI()
+        public override void OnGUI()
         {
             if (m_fileBrowser != null) {
                 m_fileBrowser.OnGUI();
+            } else {
+                OnGUIMain();
             }
         }
 
@@ -45,12 +48,14 @@ namespace HutongGames.PlayMaker.Actions
         }
 
         /// <summary>
-        /// Closing the browser by dropping the reference stops OnGUI from drawing it.
+        /// Closing the browser by dropping the reference stops OnGUI from drawing it; the action
+        /// finishes, so the FSM can go on to import the chosen file.
         /// </summary>
         protected void FileSelectedCallback(string path)
         {
             m_fileBrowser = null;
             m_textPath = path;
+            Finish();
         }
         /// <summary>
         /// Executed when the state is first activated.
@@ -58,10 +63,6 @@ namespace HutongGames.PlayMaker.Actions
         #region IMGUI
         public override void OnEnter()
         {
-            // Draws once on entry and finishes at once, so the browser gets no later frames from
-            // this action.
-            OnGUI();
-            Finish();
         }
 
         /// <summary>

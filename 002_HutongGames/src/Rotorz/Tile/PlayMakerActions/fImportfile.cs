@@ -41,7 +41,7 @@ namespace Rotorz.Tile.PlayMakerActions
 
         /// <summary>
         /// Clears the editor, then rebuilds the tiles, notes and group lines from the level file
-        /// chosen in fTestFileOpen.
+        /// chosen in fOpenFile.
         /// </summary>
         public override void OnEnter()
         {
@@ -78,13 +78,13 @@ namespace Rotorz.Tile.PlayMakerActions
 
             string[] lines = null;
 
-            if (!System.IO.File.Exists(fTestFileOpen.m_textPath))
+            if (!System.IO.File.Exists(HutongGames.PlayMaker.Actions.fOpenFile.m_textPath))
             {
                 Finish();
                 return;
             }
 
-            string txtfilename = fTestFileOpen.m_textPath;
+            string txtfilename = HutongGames.PlayMaker.Actions.fOpenFile.m_textPath;
             string[] seperatetxtfilename = txtfilename.Split(new string[] { "\\" },
                 StringSplitOptions.RemoveEmptyEntries);
 
@@ -92,7 +92,7 @@ namespace Rotorz.Tile.PlayMakerActions
             // writes back to this name.
             fplayListContainer.cuurentfilename = seperatetxtfilename[seperatetxtfilename.Length-1];
 
-            lines = System.IO.File.ReadAllLines(fTestFileOpen.m_textPath);
+            lines = System.IO.File.ReadAllLines(HutongGames.PlayMaker.Actions.fOpenFile.m_textPath);
             
 
             AudioSource songaudiosource = Music.GetComponent<AudioSource>();

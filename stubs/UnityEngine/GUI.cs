@@ -1,0 +1,84 @@
+// Plain stand-in for Unity's engine (UnityEngine): immediate-mode GUI that draws nothing; a button returns
+// true in the frame after the host clicked its label (GUILayout.Click).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GUILayoutOption
+    {
+        internal readonly string kind;
+        internal readonly object value;
+
+        internal GUILayoutOption(string kind, object value)
+        {
+            this.kind = kind;
+            this.value = value;
+        }
+    }
+
+    public static class GUI
+    {
+        public static bool Button(Rect position, string text)
+        {
+            return GUILayout.Consume(text);
+        }
+    }
+
+    public static class GUILayout
+    {
+        private static readonly List<string> pendingClicks = new List<string>();
+
+        // Host: click the button with this label; the next frame's OnGUI sees it.
+        public static void Click(string label)
+        {
+            pendingClicks.Add(label);
+        }
+
+        internal static bool Consume(string label)
+        {
+            return pendingClicks.Remove(label);
+        }
+
+        // After the frame's OnGUI: clicks no button took are dropped.
+        internal static void EndFrame()
+        {
+            pendingClicks.Clear();
+        }
+
+        internal static void ResetState()
+        {
+            pendingClicks.Clear();
+        }
+
+        public static bool Button(string text, params GUILayoutOption[] options)
+        {
+            return Consume(text);
+        }
+
+        public static void Label(string text, params GUILayoutOption[] options)
+        {
+        }
+
+        public static void BeginHorizontal(params GUILayoutOption[] options)
+        {
+        }
+
+        public static void EndHorizontal()
+        {
+        }
+
+        public static void FlexibleSpace()
+        {
+        }
+
+        public static GUILayoutOption Width(float width)
+        {
+            return new GUILayoutOption("Width", width);
+        }
+
+        public static GUILayoutOption ExpandWidth(bool expand)
+        {
+            return new GUILayoutOption("ExpandWidth", expand);
+        }
+    }
+}
