@@ -15,7 +15,7 @@ public class TxtParser
 	public void WriteToFile(string director,string filename,string data)
 	{}
 	public void CreateFile(string director,string filename)
-	{}
+	{Directory.CreateDirectory(director); writer = new StreamWriter(director + filename);}
 	public void write(string data)
 	{writer.Write(data);}
 	public void closefile()

@@ -61,6 +61,7 @@ public class bOnNoteTrigger : MonoBehaviour
                
                 GlobalData.g_hits++;
                 GlobalData.g_comboStreak++;
+                GlobalData.g_streak++;
                 GlobalData.g_maxComboStreak = Mathf.Max(GlobalData.g_maxComboStreak, GlobalData.g_comboStreak);
                 GlobalData.g_bonusAccum++;
 

@@ -147,11 +147,14 @@ namespace HutongGames.PlayMaker
             }
         }
 
-        /// <summary>One frame: OnUpdate of each unfinished action, then FINISHED if all are done.</summary>
+        /// <summary>
+        /// One frame: OnUpdate of each unfinished action, then FINISHED if all are done (also when the
+        /// last one finished outside OnUpdate, e.g. in OnGUI or a callback).
+        /// </summary>
         internal void Update()
         {
             transitionsThisFrame = 0;
-            if (active == null || AllFinished())
+            if (active == null)
             {
                 return;
             }

@@ -11,7 +11,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
 
         /// <summary>The first enabled Camera on an active object tagged "MainCamera", or null.</summary>
         public static Camera main

@@ -1,6 +1,5 @@
 // Plain stand-in for Unity's engine (UnityEngine): Component (attached to a GameObject) and Behaviour (enabled),
 // with the lifecycle bookkeeping the frame loop uses (Awake once, OnEnable/OnDisable pairs, Start once).
-using System;
 
 namespace UnityEngine
 {
@@ -48,19 +47,9 @@ namespace UnityEngine
             set { owner.tag = value; }
         }
 
-        public bool CompareTag(string tagName)
-        {
-            return owner.tag == tagName;
-        }
-
         public T GetComponent<T>() where T : Component
         {
             return owner.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
         }
 
         public T[] GetComponents<T>() where T : Component
@@ -68,29 +57,9 @@ namespace UnityEngine
             return owner.GetComponents<T>();
         }
 
-        public T GetComponentInChildren<T>() where T : Component
-        {
-            return owner.GetComponentInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>() where T : Component
-        {
-            return owner.GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
         {
             return owner.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            owner.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            owner.SendMessage(methodName, value);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -105,9 +74,6 @@ namespace UnityEngine
         public Collider2D collider2D { get { return owner.GetComponent<Collider2D>(); } }
         public ParticleSystem particleSystem { get { return owner.GetComponent<ParticleSystem>(); } }
         public Rigidbody rigidbody { get { return owner.GetComponent<Rigidbody>(); } }
-        public Camera camera { get { return owner.GetComponent<Camera>(); } }
-        public GUITexture guiTexture { get { return owner.GetComponent<GUITexture>(); } }
-        public GUIText guiText { get { return owner.GetComponent<GUIText>(); } }
 
         internal virtual bool IsEnabled
         {

@@ -35,7 +35,6 @@ namespace UnityEngine
         public Vector3 size
         {
             get { return extents * 2f; }
-            set { extents = value * 0.5f; }
         }
 
         public Vector3 min
@@ -70,13 +69,11 @@ namespace UnityEngine
         public Vector3 origin
         {
             get { return rayOrigin; }
-            set { rayOrigin = value; }
         }
 
         public Vector3 direction
         {
             get { return rayDirection; }
-            set { rayDirection = value.normalized; }
         }
 
         public Vector3 GetPoint(float distance)
@@ -94,16 +91,6 @@ namespace UnityEngine
         {
             planeNormal = inNormal.normalized;
             planeDistance = -Vector3.Dot(planeNormal, inPoint);
-        }
-
-        public Vector3 normal
-        {
-            get { return planeNormal; }
-        }
-
-        public float distance
-        {
-            get { return planeDistance; }
         }
 
         // Distance along the ray to the plane; false when the ray is parallel or points away
@@ -190,12 +177,6 @@ namespace UnityEngine
         {
             requestedLevel = name;
             Console.WriteLine("Application.LoadLevel(\"" + name + "\")");
-        }
-
-        public static void LoadLevel(int index)
-        {
-            requestedLevel = index.ToString();
-            Console.WriteLine("Application.LoadLevel(" + index + ")");
         }
 
         public static void OpenURL(string url)

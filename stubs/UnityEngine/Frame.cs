@@ -15,6 +15,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         private static double now;
+        private static bool quitSent;
 
         private sealed class PendingDestroy
         {
@@ -86,6 +87,12 @@ namespace UnityEngine
 
             Input.EndFrame();
             RunDestroys();
+
+            // Application.Quit() during the frame: scripts hear OnApplicationQuit once, as in Unity.
+            if (Application.quitRequested && !quitSent)
+            {
+                SendApplicationQuit();
+            }
         }
 
         public static void Reset()
@@ -102,6 +109,7 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             now = 0;
+            quitSent = false;
             Time.ResetClock();
             Input.ResetState();
             GUILayout.ResetState();
@@ -131,6 +139,7 @@ namespace UnityEngine
         // Sends OnApplicationQuit to every active script, as Unity does when the player quits.
         public static void SendApplicationQuit()
         {
+            quitSent = true;
             foreach (MonoBehaviour mb in LiveBehaviours())
             {
                 Messages.Send(mb, "OnApplicationQuit", null, false);
@@ -381,11 +390,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Write("Log", message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Write("Warning", message);
         }
 
         public static void LogError(object message)

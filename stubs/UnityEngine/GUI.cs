@@ -16,14 +16,6 @@ namespace UnityEngine
         }
     }
 
-    public static class GUI
-    {
-        public static bool Button(Rect position, string text)
-        {
-            return GUILayout.Consume(text);
-        }
-    }
-
     public static class GUILayout
     {
         private static readonly List<string> pendingClicks = new List<string>();

@@ -54,13 +54,6 @@ namespace UnityEngine
             get { return !destroyed && activeInHierarchyNow; }
         }
 
-        // Unity 4's old name for activeSelf/SetActive.
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (activeFlag == value)
@@ -95,17 +88,12 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tagName)
-        {
-            return tag == tagName;
-        }
-
         public T GetComponent<T>() where T : Component
         {
             return (T)GetComponent(typeof(T));
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             if (destroyed)
             {
@@ -137,33 +125,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInChildren<T>() where T : Component
-        {
-            if (!activeInHierarchy)
-            {
-                return null;
-            }
-            T own = GetComponent<T>();
-            if (own != null)
-            {
-                return own;
-            }
-            foreach (Transform child in ownTransform.ChildList)
-            {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInChildren<T>() where T : Component
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
         {
             List<T> found = new List<T>();
@@ -189,7 +150,7 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        public Component AddComponent(Type componentType)
+        private Component AddComponent(Type componentType)
         {
             Component c = AttachComponent(componentType);
             c.UpdateLifecycle(activeInHierarchy);
@@ -214,27 +175,7 @@ namespace UnityEngine
             components.Remove(c);
         }
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver, false);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver, true);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options, false);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            SendMessage(methodName, value, options, true);
-        }
-
-        private void SendMessage(string methodName, object value, SendMessageOptions options, bool hasValue)
         {
             bool received = false;
             if (activeInHierarchy)
@@ -243,7 +184,7 @@ namespace UnityEngine
                 {
                     if (c is MonoBehaviour && !c.destroyed)
                     {
-                        received |= Messages.Send(c, methodName, value, hasValue);
+                        received |= Messages.Send(c, methodName, value, true);
                     }
                 }
             }
@@ -301,11 +242,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             List<GameObject> found = new List<GameObject>();
@@ -326,8 +262,5 @@ namespace UnityEngine
         public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
-        public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-        public GUIText guiText { get { return GetComponent<GUIText>(); } }
     }
 }

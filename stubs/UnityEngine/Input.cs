@@ -212,10 +212,12 @@ namespace UnityEngine
         }
 
         // Host: report a finger. Ended/Canceled touches are seen for one frame and then removed;
-        // Began and Moved become Stationary the frame after unless set again.
+        // Began and Moved become Stationary the frame after unless set again; a Began touch moved
+        // before any frame saw it stays Began, with the move as its deltaPosition.
         public static void SetTouch(int fingerId, TouchPhase phase, Vector2 position)
         {
             TouchState s = touchStates.Find(t => t.fingerId == fingerId);
+            bool unseenBegan = s != null && s.phase == TouchPhase.Began;
             if (s == null || phase == TouchPhase.Began)
             {
                 if (s != null)
@@ -224,6 +226,11 @@ namespace UnityEngine
                 }
                 s = new TouchState { fingerId = fingerId, lastFramePosition = position, lastChangeTime = Time.time };
                 touchStates.Add(s);
+            }
+            if (phase == TouchPhase.Moved && unseenBegan)
+            {
+                // Landed and moved before a frame saw it: first seen as Began, the move as its delta.
+                phase = TouchPhase.Began;
             }
             s.deltaTime = Time.time - s.lastChangeTime;
             s.lastChangeTime = Time.time;

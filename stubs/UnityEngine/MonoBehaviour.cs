@@ -25,10 +25,6 @@ namespace UnityEngine
             return c;
         }
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public class YieldInstruction

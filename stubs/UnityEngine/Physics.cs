@@ -161,14 +161,8 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point;
         public float distance;
         public Collider collider;
-
-        public Transform transform
-        {
-            get { return collider != null ? collider.transform : null; }
-        }
     }
 
     public struct LayerMask
@@ -183,11 +177,6 @@ namespace UnityEngine
         public static int NameToLayer(string layerName)
         {
             return Array.IndexOf(layerNames, layerName);
-        }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.value;
         }
 
         public static implicit operator LayerMask(int value)
@@ -205,11 +194,6 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
         private static HashSet<ContactPair<Collider>> s_touching = new HashSet<ContactPair<Collider>>();
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-        }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
@@ -234,7 +218,6 @@ namespace UnityEngine
                 found = true;
                 hitInfo.collider = collider;
                 hitInfo.distance = distance;
-                hitInfo.point = ray.origin + direction * distance;
             }
             return found;
         }

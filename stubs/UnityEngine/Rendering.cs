@@ -174,7 +174,6 @@ namespace UnityEngine
                 m_materials = (Material[])own.Clone();
                 return own;
             }
-            set { m_materials = value != null ? (Material[])value.Clone() : new Material[0]; }
         }
 
         public Bounds bounds

@@ -1,6 +1,5 @@
 // Plain stand-in for Unity's engine (UnityEngine): Transform, a real hierarchy with local and world
 // position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,7 +10,7 @@ namespace UnityEngine
         Self
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Vector3 localPos = Vector3.zero;
         private Quaternion localRot = Quaternion.identity;
@@ -100,15 +99,10 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value, true); }
+            set { SetParent(value); }
         }
 
-        public Transform root
-        {
-            get { return parentTransform == null ? this : parentTransform.root; }
-        }
-
-        public void SetParent(Transform newParent, bool worldPositionStays)
+        private void SetParent(Transform newParent)
         {
             if (newParent == parentTransform)
             {
@@ -126,19 +120,17 @@ namespace UnityEngine
             Quaternion worldRot = rotation;
             Vector3 worldScale = lossyScale;
             AttachTo(newParent);
-            if (worldPositionStays)
+            // The world position, rotation and scale stay where they were.
+            position = worldPos;
+            rotation = worldRot;
+            if (newParent != null)
             {
-                position = worldPos;
-                rotation = worldRot;
-                if (newParent != null)
-                {
-                    Vector3 ps = newParent.lossyScale;
-                    localScl = new Vector3(Divide(worldScale.x, ps.x), Divide(worldScale.y, ps.y), Divide(worldScale.z, ps.z));
-                }
-                else
-                {
-                    localScl = worldScale;
-                }
+                Vector3 ps = newParent.lossyScale;
+                localScl = new Vector3(Divide(worldScale.x, ps.x), Divide(worldScale.y, ps.y), Divide(worldScale.z, ps.z));
+            }
+            else
+            {
+                localScl = worldScale;
             }
             gameObject.RefreshActive();
         }
@@ -172,11 +164,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
-        }
-
         public Transform Find(string name)
         {
             Transform current = this;
@@ -200,18 +187,6 @@ namespace UnityEngine
             return current;
         }
 
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-            {
-                if (t == other)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 inParent = localRot * Vector3.Scale(localScl, p) + localPos;
@@ -230,64 +205,24 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
         public void Translate(Vector3 translation)
         {
-            Translate(translation, Space.Self);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.World ? translation : TransformDirection(translation);
+            position += TransformDirection(translation);
         }
 
         public void Rotate(Vector3 eulerAngles)
         {
-            Rotate(eulerAngles, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulerAngles, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self)
-            {
-                localRot = localRot * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
+            localRot = localRot * Quaternion.Euler(eulerAngles);
         }
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+            Rotate(new Vector3(xAngle, yAngle, zAngle));
         }
 
         public void Rotate(Vector3 axis, float angle)
         {
-            Rotate(axis, angle, Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            if (relativeTo == Space.Self)
-            {
-                localRot = localRot * Quaternion.AngleAxis(angle, axis);
-            }
-            else
-            {
-                rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-            }
+            localRot = localRot * Quaternion.AngleAxis(angle, axis);
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -295,21 +230,6 @@ namespace UnityEngine
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             position = point + q * (position - point);
             rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            LookAt(target.position, worldUp);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
         }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)

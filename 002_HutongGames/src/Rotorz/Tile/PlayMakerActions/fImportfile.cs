@@ -85,11 +85,11 @@ namespace Rotorz.Tile.PlayMakerActions
             }
 
             string txtfilename = HutongGames.PlayMaker.Actions.fOpenFile.m_textPath;
-            string[] seperatetxtfilename = txtfilename.Split(new string[] { "\\" },
+            string[] seperatetxtfilename = txtfilename.Split(new string[] { "\\", "/" },
                 StringSplitOptions.RemoveEmptyEntries);
 
-            // The file name is the last backslash-separated part of the path, and the export
-            // writes back to this name.
+            // The file name is the last part of the path, split on either separator, and the
+            // export writes back to this name.
             fplayListContainer.cuurentfilename = seperatetxtfilename[seperatetxtfilename.Length-1];
 
             lines = System.IO.File.ReadAllLines(HutongGames.PlayMaker.Actions.fOpenFile.m_textPath);
