@@ -480,6 +480,9 @@ public class bDragObject : MonoBehaviour
 					}
 				}
 			}
+			// A drag that leads nowhere lets the button go, so the next press can grab again.
+			if(!m_isMoving)
+				m_movee = null;
 		}
 		
 		// actual movement here

@@ -46,7 +46,7 @@ public class bScoring : MonoBehaviour
 				// The collider goes first, then the object, then the list entry, so the list never
 				// holds a destroyed front object.
 				DestroyImmediate(GlobalData.g_melodyNotes[i][0].gameObj.collider);
-				DestroyImmediate(GlobalData.g_melodyNotes[i][0].gameObj);
+				DestroyImmediate(GlobalData.g_melodyNotes[i][0].gameObj.gameObject);
 				GlobalData.g_melodyNotes[i].RemoveAt(0);
 			}
 			

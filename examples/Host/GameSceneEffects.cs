@@ -60,7 +60,7 @@ public partial class GameScene
         Rend("InputTint", e, 0, -2, "Particles/Additive").gameObject.AddComponent<bAssignAdditiveColorTintFromInput>();
         Sprite("InputSprite", ui, 40, -280, "laser", 32).gameObject.AddComponent<bAssignColorTintColorFromInput>();
         Sprite("InputSpriteColor", ui, 80, -280, "laser", 32).gameObject.AddComponent<bAssignUISpriteColorFromInput>();
-        Label("InputOutline", ui, 0, -240, "GEM BAND").gameObject.AddComponent<bAssignUILabelOutlineColorFromInput>();
+        Label("InputOutline", ui, 0, -240, "INPUT").gameObject.AddComponent<bAssignUILabelOutlineColorFromInput>();
         GameObject boids = Make("Boids", e, 0, 3);
         for (int i = 0; i < 3; i++)
         {

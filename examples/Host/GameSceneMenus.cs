@@ -168,7 +168,7 @@ public partial class GameScene
         Menu.bgSparkles = bgSparkles;
         Menu.levelSelectionEaseType = iTween.EaseType.easeInOutCubic;
         Menu.levelSelectionTweenScaleTime = 1;
-        UILabel credits = Label("CreditsLabel", ui, 0, 100, "Gem Band|made with Unity, PlayMaker and NGUI".Replace("|", "\n"));
+        UILabel credits = Label("CreditsLabel", ui, 0, 100, "Credits");
         credits.alpha = 0;
         Fade(credits.gameObject, 0, 1, 1);
         Menu.creditsParentLabel = credits;

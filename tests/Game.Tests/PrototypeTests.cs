@@ -190,16 +190,19 @@ public class PrototypeTests
 
     // Job 23.
     [Fact]
-    public void BoardMovesAButtonDownIntoTheEmptySocketButNotRightIntoAFilledOne()
+    public void BoardMovesAButtonDownIntoAnEmptySocketButNotRightIntoAFilledOne()
     {
         Scene s = Play.Load("board");
         Play.Script(s, "0.5 mouse 0 down 316 468", "0.6 mouse 0 up 420 468", "0.9 dump");
         Assert.Equal(At("Socket5"), At("Button1"));
         Assert.Equal(At("Socket6"), At("Button2"));
 
-        Play.Script(s, "1.0 mouse 0 down 316 468", "1.1 mouse 0 up 316 330", "1.5 dump");
+        // The blocked drag let its button go: a press on Socket6 grabs Button2.
+        Play.Script(s, "1.0 mouse 0 down 532 468", "1.1 mouse 0 up 532 330", "1.5 dump");
+        Assert.Equal(At("Socket2"), At("Button2"));
+
+        Play.Script(s, "2.0 mouse 0 down 316 468", "2.1 mouse 0 up 316 330", "2.5 dump");
         Assert.Equal(At("Socket1"), At("Button1"));
-        Assert.Equal(At("Socket6"), At("Button2"));
     }
 
     // Job 24.
