@@ -23,11 +23,6 @@ namespace Rotorz.Tile
             get { return cells.GetLength(1); }
         }
 
-        public Vector3 CellSize
-        {
-            get { return cellSize; }
-        }
-
         /// <summary>
         /// Plane through the grid (normal along the transform's forward axis), for ray picks.
         /// </summary>

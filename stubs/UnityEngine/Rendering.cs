@@ -113,12 +113,6 @@ namespace UnityEngine
         {
             m_scales[propertyName] = scale;
         }
-
-        public Vector2 GetTextureScale(string propertyName)
-        {
-            Vector2 scale;
-            return m_scales.TryGetValue(propertyName, out scale) ? scale : Vector2.one;
-        }
     }
 
     /// <summary>
@@ -200,7 +194,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps its vertex positions, widths and colours; the host reads them back.</summary>
+    /// <summary>Keeps its vertex positions, widths and colours.</summary>
     public class LineRenderer : Renderer
     {
         private Vector3[] m_positions = { Vector3.zero, Vector3.forward };
@@ -209,16 +203,6 @@ namespace UnityEngine
         public float endWidth { get; private set; } = 1f;
         public Color startColor { get; private set; } = Color.white;
         public Color endColor { get; private set; } = Color.white;
-
-        public int positionCount
-        {
-            get { return m_positions.Length; }
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return m_positions[index];
-        }
 
         public void SetVertexCount(int count)
         {
