@@ -32,7 +32,6 @@ namespace UnityEngine
         public bool isOrthoGraphic
         {
             get { return orthographic; }
-            set { orthographic = value; }
         }
 
         public float aspect

@@ -44,7 +44,6 @@ namespace UnityEngine
         public string tag
         {
             get { return owner.tag; }
-            set { owner.tag = value; }
         }
 
         public T GetComponent<T>() where T : Component

@@ -15,11 +15,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject()
-            : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -257,9 +252,7 @@ namespace UnityEngine
 
         // Unity 4 shortcut properties.
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
-        public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
     }

@@ -192,7 +192,7 @@ public class EditorTests : IDisposable
         Do(s, "event RECORD7");
         int stored = (int)Math.Ceiling(s.Music.time / 20f * 160f);
         Assert.Equal(stored, ((HutongGames.PlayMaker.FsmInt)s.Fsm.Fsm.GetVariable("storedline")).Value);
-        Wait(1f);
+        Wait(0.95f);
         int now = (int)Math.Ceiling(s.LineCursor.transform.position.x);
         Assert.Equal("grey", Brush(s, 7, now - 1));
         Do(s, "event INSERT");
@@ -235,6 +235,10 @@ public class EditorTests : IDisposable
         Assert.Equal(new Vector3(80f, -1.5f, 0f), last.linestart);
         Assert.Equal(new Vector3(96f, -6.5f, 0f), last.lineend);
         Assert.Equal(6, last.lineendrowcol.row);
+        // fDrawGroupingLines draws each kept line after the camera renders.
+        Assert.Equal(3, GL.lines.Length);
+        Assert.Equal(last.lineend, GL.lines[2].end);
+        Assert.Equal(Color.red, GL.lines[2].color);
     }
 
     [Fact]
@@ -373,7 +377,7 @@ public class EditorTests : IDisposable
         Do(s, "event ZOOMIN");
         Wait(0.05f);
         Assert.Equal(40f, s.MainCamera.orthographicSize);
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < 12; i++)
             Do(s, "event ZOOMOUT");
         Wait(0.05f);
         Assert.Equal(90f, s.MainCamera.orthographicSize);

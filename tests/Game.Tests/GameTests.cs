@@ -26,6 +26,7 @@ public class GameTests : IDisposable
     {
         PlayerPrefs.path = null;
         File.Delete(prefs);
+        GlobalData.g_BONUS_REQUIREMENT = 50;
     }
 
     static string[] Lines(string[] before, params string[] more)
@@ -174,11 +175,14 @@ public class GameTests : IDisposable
     public void Job5_HeldLaneScoresTheNoteAtItsTipAndAPassedNoteIsAMiss()
     {
         GameScene scene = (GameScene)Play.Load("game");
+        GlobalData.g_BONUS_REQUIREMENT = 1; // a bonus every hit instead of every 50
         Play.Script(scene, Lines(ToGame, "14.95 key Z down", "15.25 key Z up", "15.6 dump"));
         Assert.Equal(1, GlobalData.g_hits);
+        Assert.Equal("BONUS 1", Find<UILabel>("BonusLabel").text);
         Assert.Equal(1, GlobalData.g_comboStreak);
         Assert.Equal(0, GlobalData.g_misses);
         Assert.Equal("COMBO 1", Find<UILabel>("ComboLabel").text);
+        Assert.Equal("1x", Find<UILabel>("StreakLabel").text);
         Assert.Empty(GlobalData.g_melodyNotes[0]);
         Assert.Equal(0f, GlobalData.g_penaltyTime);
 
@@ -279,14 +283,17 @@ public class GameTests : IDisposable
         Assert.Equal(0, GlobalData.g_misses);
         Assert.Equal(0f, song.time);
 
-        // Losing the focus pauses; quit (button 2) goes back to level selection.
+        // Gaining the focus does not pause, losing it does; quit (button 2) goes back to level selection and ends the game.
+        Engine.SendApplicationFocus(true);
         Play.Script(scene, "30 dump");
+        Assert.Equal(SCENE.e_GAME, GlobalData.g_CurrScene);
         Engine.SendApplicationFocus(false);
         Play.Script(scene, "30.5 dump");
         Assert.Equal(SCENE.e_PAUSE, GlobalData.g_CurrScene);
         Play.Script(scene, "33 key X down", "33.05 key X up", "36 dump");
         Assert.Equal(SCENE.e_LEVEL, GlobalData.g_CurrScene);
         Assert.False(song.isPlaying);
+        Assert.Empty(GlobalData.g_melodyNotes);
     }
 
     [Fact]
@@ -310,12 +317,18 @@ public class GameTests : IDisposable
         Assert.False(auto.enabled);
         Assert.True(GlobalData.g_input[GameScene.PedalLane]);
         Assert.Equal("input: 0001000", Find<UILabel>("InputLabel").text);
+        Assert.Equal("lane: 0001000", Find<UILabel>("LanesLabel").text);
     }
 
     [Fact]
     public void Job9_EffectsFollowInputHealthAndTheSong()
     {
         GameScene scene = (GameScene)Play.Load("game");
+        // The song is a tone here, so the spectrum has something to show.
+        string root = Resources.root;
+        Resources.root = Path.Combine(AppContext.BaseDirectory, "Data", "Tone");
+        GameObject.Find("Barcarolle").GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("Tone");
+        Resources.root = root;
         Play.Script(scene, Lines(ToGame, "13 key Z down", "13 key X down", "13.5 dump"));
         Color input = new Color(0.1f, 0.1f, 0.1f, 1) + 0.5f * (new Color(1f, 0.2f, 0.2f, 1f) + new Color(1f, 0.6f, 0.1f, 1f));
         input.a = 1;
@@ -335,7 +348,9 @@ public class GameTests : IDisposable
         Assert.InRange(Find<Transform>("SpectrumRing").localEulerAngles.z - GlobalData.g_currAudioTime * 900 % 360, -0.5f, 0.5f);
         Assert.InRange(Find<Transform>("ProgressIndicator").localPosition.x, -600 + 1200 * GlobalData.g_currAudioTime - 20, -600 + 1200 * GlobalData.g_currAudioTime);
         Assert.InRange(Find<UISprite>("BeamBase").alpha, 0.1f, 0.26f);
-        Assert.Equal(0f, GlobalData.g_averageSpectrumVal);
+        Assert.True(GlobalData.g_averageSpectrumVal > 0);
+        Assert.Equal(GlobalData.g_spectrumSamples.Average(), GlobalData.g_averageSpectrumVal, 5);
+        Assert.Equal(1 + 10 * GlobalData.g_averageSpectrumVal, Find<Transform>("SpectrumScaler").localScale.x, 4);
 
         // A touch moves its ripple under the finger and turns its emission on.
         Play.Script(scene, "14.5 touch 0 Began 640 360", "14.6 dump");

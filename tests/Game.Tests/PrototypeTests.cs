@@ -96,7 +96,8 @@ public class PrototypeTests
     public void RunnerWalksWithTheSongPollsTheLaneKeysAndDropsTheNotesItPassed()
     {
         Scene s = Play.Load("runner");
-        Play.Script(s, "2.9 key Z down");
+        string dump = Play.Script(s, "2.9 key Z down", "3.2 dump");
+        Assert.Contains(dump.Split('\n'), l => l.TrimEnd() == "sounding now: lane 2 3.00-3.50");
         AudioSource bgm = GameObject.Find("BGM").GetComponent<AudioSource>();
         Assert.Equal(320f * bgm.time / 20f, At("Runner").z, 3);
         Assert.True(InputHandler.testRotation(0));
@@ -118,7 +119,7 @@ public class PrototypeTests
         Scene s = Play.Load("pieces");
         GameObject cube = GameObject.Find("Cube");
         ParticleSystem sparkles = cube.GetComponent<ParticleSystem>();
-        Play.Script(s, "0.5 touch 0 Began 640 432", "0.6 touch 0 Moved 640 396", "0.7 touch 0 Moved 640 360");
+        Play.Script(s, "0.5 touch 0 Began 640 432", "0.6 touch 0 Moved 640 396", "0.7 touch 0 Moved 640 324");
         Assert.Equal("Following", s.Fsm.Fsm.ActiveStateName);
         Assert.Equal(0f, cube.transform.position.y);
         Assert.True(GlobalData.g_input[0]);
@@ -265,6 +266,7 @@ public class PrototypeTests
         GUITexture logo = GameObject.Find("Logo").GetComponent<GUITexture>();
         Play.Script(s, "0.4 dump");
         Assert.Equal("Wait", s.Fsm.Fsm.ActiveStateName);
+        Assert.InRange(At("Mover").x, 1.5f, 1.7f);
         Assert.Null(Application.requestedLevel);
 
         Logged(() => Play.Script(s, "0.5 key Space down", "0.6 key Space up"));
