@@ -6,8 +6,7 @@
 // sparkles (fCubeFollowing), finds the gem under it (fIsIntersectingByTag) and stops sparkling when
 // back (fEnableParticleSystem). The four keys (layer 10) swap places under two touches
 // (fSwapDetection) and switch material when a touch ends on one at rest (fSwitchDetection).
-// bGlobalVariables clears the finger table the pick actions share. The hammer rests at y 1.5, out of
-// fSwitchDetection's reach (it casts on every layer, but switches only pieces resting at y 1).
+// bGlobalVariables clears the finger table the pick actions share.
 using System.IO;
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;

@@ -95,9 +95,33 @@ public static class Runner
             if (rest.Length == 0) return false;
             GUILayout.Click(rest);
             return true;
+        case "focus":
+            if (p.Length != 3 || (p[2] != "on" && p[2] != "off")) return false;
+            Engine.SendApplicationFocus(p[2] == "on");
+            return true;
+        case "orientation":
+            if (p.Length != 3) return false;
+            Input.deviceOrientation = (DeviceOrientation)Enum.Parse(typeof(DeviceOrientation), p[2], true);
+            return true;
+        case "gyro":
+            if (p.Length != 6) return false;
+            Input.gyro.attitude = new Quaternion(F(p[2]), F(p[3]), F(p[4]), F(p[5]));
+            return true;
+        case "gravity":
+            if (p.Length != 5) return false;
+            Input.gyro.gravity = new Vector3(F(p[2]), F(p[3]), F(p[4]));
+            return true;
         case "event":
             if (p.Length != 3 || scene.Fsm == null) return false;
-            scene.Fsm.Fsm.Event(p[2]);
+            try
+            {
+                scene.Fsm.Fsm.Event(p[2]);
+            }
+            catch (Exception e)
+            {
+                // As in the frame loop: an exception from the game's code is logged and the script goes on.
+                Debug.LogError(e.ToString());
+            }
             return true;
         case "set":
             if (p.Length != 4 || scene.Fsm == null) return false;
@@ -131,7 +155,14 @@ public static class Runner
         else if (t == typeof(bool)) parsed = bool.Parse(value);
         else if (t == typeof(string)) parsed = value;
         else return false;
-        prop.SetValue(v, parsed);
+        try
+        {
+            prop.SetValue(v, parsed);
+        }
+        catch (TargetInvocationException e)
+        {
+            Debug.LogError((e.InnerException ?? e).ToString());
+        }
         return true;
     }
 

@@ -74,7 +74,7 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public float updateInterval { get; set; }
         public Quaternion attitude { get; set; }
-        public Vector3 gravity { get; }
+        public Vector3 gravity { get; set; }
 
         internal Gyroscope()
         {

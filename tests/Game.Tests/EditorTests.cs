@@ -265,6 +265,11 @@ public class EditorTests : IDisposable
         fnotecontainer.groupline left = Assert.Single(fnotecontainer.grouplinesinfo, l => l.linestartrowcol.col == 70);
         Assert.Equal(80, left.lineendrowcol.col);
         Assert.DoesNotContain(fnotecontainer.grouplinesinfo, l => l.linestartrowcol.col == 48 || l.lineendrowcol.col == 48);
+
+        // Deleting the first of two leaves the other alone: it leaves the group too.
+        Cell(s, "DELETE", 4, 70);
+        Assert.Equal("", Group(2));
+        Assert.Equal("80:2:-1:0", Notes(5));
     }
 
     [Fact]
@@ -404,5 +409,8 @@ public class EditorTests : IDisposable
             Assert.False(((HutongGames.PlayMaker.FsmBool)fsm.GetVariable("issolid")).Value);
             Assert.False(((HutongGames.PlayMaker.FsmBool)fsm.GetVariable("hasflag")).Value);
         }
+
+        // An empty cell has no flags to set: the error is logged and the script goes on.
+        Assert.Contains("NullReferenceException", Play.Logged(() => Do(s, "set column 70", "event USERFLAG")));
     }
 }

@@ -80,18 +80,8 @@ public class GameTests : IDisposable
         Assert.True(scene.Menu.GetComponent<AudioSource>().mute);
         Assert.Equal("audioToUnmute", scene.Menu.icon[2].spriteName);
 
-        TextWriter console = Console.Out;
-        StringWriter printed = new StringWriter();
-        Console.SetOut(printed);
-        try
-        {
-            Play.Script(scene, "12 key M down", "12.017 key M up", "12.5 key V down", "12.6 key V up", "15 dump");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("Application.OpenURL(\"http://social.example/band.game\")", printed.ToString());
+        string printed = Play.Logged(() => Play.Script(scene, "12 key M down", "12.017 key M up", "12.5 key V down", "12.6 key V up", "15 dump"));
+        Assert.Contains("Application.OpenURL(\"http://social.example/band.game\")", printed);
         Assert.Equal(SCENE.e_LEVEL, GlobalData.g_CurrScene);
         Assert.Equal("next - back play howToPlay - previous", Icons(scene));
 
@@ -284,11 +274,9 @@ public class GameTests : IDisposable
         Assert.Equal(0f, song.time);
 
         // Gaining the focus does not pause, losing it does; quit (button 2) goes back to level selection and ends the game.
-        Engine.SendApplicationFocus(true);
-        Play.Script(scene, "30 dump");
+        Play.Script(scene, "29.9 focus on", "30 dump");
         Assert.Equal(SCENE.e_GAME, GlobalData.g_CurrScene);
-        Engine.SendApplicationFocus(false);
-        Play.Script(scene, "30.5 dump");
+        Play.Script(scene, "30.4 focus off", "30.5 dump");
         Assert.Equal(SCENE.e_PAUSE, GlobalData.g_CurrScene);
         Play.Script(scene, "33 key X down", "33.05 key X up", "36 dump");
         Assert.Equal(SCENE.e_LEVEL, GlobalData.g_CurrScene);
@@ -393,8 +381,7 @@ public class GameTests : IDisposable
         Assert.True(Find<UIToggle>("SilentToggle").value);
         Assert.Equal("volume off", Find<UILabel>("SilentLabel").text);
         Assert.Equal(0f, Find<AudioSource>("ClickFX").volume);
-        Input.deviceOrientation = DeviceOrientation.LandscapeRight;
-        Play.Script(scene, "2 dump");
+        Play.Script(scene, "1 orientation LandscapeRight", "2 dump");
         Assert.Equal(180f, Find<Transform>("OrientationRoot").localEulerAngles.z, 1);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Xunit;
 
@@ -14,6 +15,23 @@ static class Play
     {
         StringWriter w = new StringWriter();
         Assert.True(Runner.Run(scene, lines, w), w.ToString());
+        return w.ToString();
+    }
+
+    /// <summary>What the game printed (Debug.Log, Application) while the action ran.</summary>
+    public static string Logged(Action action)
+    {
+        TextWriter old = Console.Out;
+        StringWriter w = new StringWriter();
+        Console.SetOut(w);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(old);
+        }
         return w.ToString();
     }
 }

@@ -9,23 +9,6 @@ using Xunit;
 
 public class PrototypeTests
 {
-    /// <summary>What the game printed (Debug.Log, Application) while the action ran.</summary>
-    static string Logged(Action action)
-    {
-        TextWriter old = Console.Out;
-        StringWriter w = new StringWriter();
-        Console.SetOut(w);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return w.ToString();
-    }
-
     /// <summary>Runs the action with Resources read from tests/Game.Tests/Data/FOLDER.</summary>
     static string WithResources(string folder, Action action)
     {
@@ -33,7 +16,7 @@ public class PrototypeTests
         Resources.root = Path.Combine(AppContext.BaseDirectory, "Data", folder);
         try
         {
-            return Logged(action);
+            return Play.Logged(action);
         }
         finally
         {
@@ -169,6 +152,11 @@ public class PrototypeTests
         Assert.Equal(5.5f, At("Key1").x);
         Assert.Equal(2.5f, At("Key3").x);
         Assert.Equal(4f, At("Key2").x);
+
+        // The hammer is outside the keys' layer: ending touches on it and on Key2 together swaps nothing.
+        Play.Script(s, "1.3 touch 3 Ended 820 432", "1.5 touch 5 Began 280 468", "1.5 touch 6 Began 928 432", "1.7 touch 5 Ended 280 468", "1.7 touch 6 Ended 928 432");
+        Assert.Equal(4f, At("Key2").x);
+        Assert.Equal(-5f, At("Hammer").x);
     }
 
     // Job 22.
@@ -269,7 +257,7 @@ public class PrototypeTests
         Assert.InRange(At("Mover").x, 1.5f, 1.7f);
         Assert.Null(Application.requestedLevel);
 
-        Logged(() => Play.Script(s, "0.5 key Space down", "0.6 key Space up"));
+        Play.Logged(() => Play.Script(s, "0.5 key Space down", "0.6 key Space up"));
         Assert.Equal("MainMenu", Application.requestedLevel);
         Assert.Equal("Fade", s.Fsm.Fsm.ActiveStateName);
         Play.Script(s, "1.1 dump");
@@ -277,5 +265,11 @@ public class PrototypeTests
         Play.Script(s, "1.8 dump");
         Assert.Equal("Started", s.Fsm.Fsm.ActiveStateName);
         Assert.InRange(logo.color.a, 0f, 0.02f);
+
+        // The gyro label and gravity follow the device.
+        Play.Script(s, "1.9 orientation LandscapeLeft", "1.9 gyro 0.1 0.2 0.3 0.9", "1.9 gravity 0.2 -1 0", "2 dump");
+        Assert.Equal("LandscapeLeft, (0.10, 0.20, 0.30, 0.90)", GameObject.Find("GyroLabel").GetComponent<UILabel>().text);
+        Assert.Equal(1f, Physics.gravity.x, 3);
+        Assert.Equal(-8.81f, Physics.gravity.y, 3);
     }
 }

@@ -40,8 +40,8 @@ namespace HutongGames.PlayMaker.Actions{
 
 					// The two hits must be different objects by name; two pieces with the same
 					// name are never swapped.
-					if (Physics.Raycast(ray1, out hitInfo1, ActionHelpers.LayerArrayToLayerMask(layerMask, invertMask.Value)) &&
-							Physics.Raycast(ray2, out hitInfo2, ActionHelpers.LayerArrayToLayerMask(layerMask, invertMask.Value)) &&
+					if (Physics.Raycast(ray1, out hitInfo1, Mathf.Infinity, ActionHelpers.LayerArrayToLayerMask(layerMask, invertMask.Value)) &&
+							Physics.Raycast(ray2, out hitInfo2, Mathf.Infinity, ActionHelpers.LayerArrayToLayerMask(layerMask, invertMask.Value)) &&
 							hitInfo1.collider.gameObject.name != hitInfo2.collider.gameObject.name){
 
 						// The first position is held aside so the two transforms can swap places.

@@ -34,9 +34,7 @@ namespace HutongGames.PlayMaker.Actions{
 					Ray ray = Camera.main.ScreenPointToRay( Input.touches[i].position );
 					RaycastHit hitInfo;
 					
-					// The layer mask is passed in the distance slot here, so the cast length is
-					// the mask's numeric value.
-					if (Physics.Raycast(ray, out hitInfo, ((float)ActionHelpers.LayerArrayToLayerMask(layerMask, invertMask.Value)) ) ){
+					if (Physics.Raycast(ray, out hitInfo, Mathf.Infinity, ActionHelpers.LayerArrayToLayerMask(layerMask, invertMask.Value)) ){
 						
 						// Only pieces resting at exactly y equal to 1 toggle; a piece mid-move
 						// fails the exact float compare.

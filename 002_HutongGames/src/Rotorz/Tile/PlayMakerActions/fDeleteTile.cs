@@ -99,6 +99,7 @@ namespace Rotorz.Tile.PlayMakerActions {
 						fnotecontainer.Rowninfo[lastItem[0].row-1].Remove(temp);
 						fnotecontainer.GridInfo[lastItem[0].row-1][lastItem[0].col].Mnoteinfo.group = -1;
 						fnotecontainer.Rowninfo[lastItem[0].row-1].Add(fnotecontainer.GridInfo[lastItem[0].row-1][lastItem[0].col].Mnoteinfo);
+						fnotecontainer.GroupInfo[tempgroup].Remove(lastItem[0]);
 					}
 					else
 					{
