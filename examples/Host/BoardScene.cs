@@ -22,8 +22,8 @@ public class BoardScene : Scene
         }
         // The buttons have no collider: a press finds the socket, and the button inside it.
         for (int i = 0; i < 4; i++)
-            buttons[i] = Proto.Obj("Button" + (i + 1), sockets[4 + i].transform.position);
-        bDragObject board = Proto.Obj("Board", Vector3.zero).AddComponent<bDragObject>();
+            buttons[i] = Proto.Make("Button" + (i + 1), null, sockets[4 + i].transform.position.x, sockets[4 + i].transform.position.y);
+        bDragObject board = Proto.Make("Board", null, 0, 0).AddComponent<bDragObject>();
         board._sockets = sockets;
         board._buttons = buttons;
     }

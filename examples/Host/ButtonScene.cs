@@ -14,8 +14,8 @@ public class ButtonScene : Scene
     public override void Build()
     {
         Proto.MainCamera();
-        GameObject origin = Proto.Obj("Origin", new Vector3(-3, 2, 0));
-        GameObject destination = Proto.Obj("Destination", new Vector3(-3, -2, 0));
+        GameObject origin = Proto.Make("Origin", null, -3, 2);
+        GameObject destination = Proto.Make("Destination", null, -3, -2);
         button = Proto.Box("SlideButton", origin.transform.position, new Vector3(2, 1, 0.2f));
 
         Fsm = button.AddComponent<PlayMakerFSM>();
@@ -49,7 +49,7 @@ public class ButtonScene : Scene
         f.AddTransition("Hold", "RETURN", "Return");
         f.AddTransition("Return", "BACK", "Pick");
 
-        dial = Proto.Obj("Dial", new Vector3(4, 0, 0));
+        dial = Proto.Make("Dial", null, 4, 0);
         GameObject dialBox = Proto.Box("DialBox", new Vector3(4, 0, 0), new Vector3(2, 2, 2));
         dial.AddComponent<fButtonMotion>().mContainer = dialBox;
     }

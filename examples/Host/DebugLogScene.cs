@@ -12,16 +12,16 @@ public class DebugLogScene : Scene
     public override void Build()
     {
         // The root first, so bInitDebugLog starts before the scripts that log.
-        GameObject root = Proto.Obj("DebugLog UI Root (2D)", Vector3.zero);
+        GameObject root = Proto.Make("DebugLog UI Root (2D)", null, 0, 0);
         root.AddComponent<bInitDebugLog>();
         for (int i = 0; i < 16; i++)
         {
             string name = i == 0 ? "Label0_Bottom(FirstToUpdate)" : "Label" + i;
-            labels[i] = Proto.Obj(name, new Vector3(0, 20 * i, 0), root.transform).AddComponent<UILabel>();
+            labels[i] = Proto.Make(name, root.transform, 0, 20 * i).AddComponent<UILabel>();
         }
-        Proto.Obj("Example", Vector3.zero).AddComponent<bDebugLogExample>();
-        Proto.Obj("Tester", Vector3.zero).AddComponent<bTestDebugLog>();
-        Proto.Obj("FileIO", Vector3.zero).AddComponent<bFileIOTest>();
+        Proto.Make("Example", null, 0, 0).AddComponent<bDebugLogExample>();
+        Proto.Make("Tester", null, 0, 0).AddComponent<bTestDebugLog>();
+        Proto.Make("FileIO", null, 0, 0).AddComponent<bFileIOTest>();
     }
 
     /// <summary>The sixteen lines as shown, top (Label15) to bottom (Label0).</summary>

@@ -40,7 +40,8 @@ public class EditorScene : Scene
 
     public override void Build()
     {
-        ResetStores();
+        // The game keeps the editor's data in statics; a fresh scene starts them as a fresh program does.
+        ResetStatics(typeof(fnotecontainer), typeof(fplayListContainer), typeof(fOpenFile), typeof(GlobalData));
 
         GameObject music = new GameObject("Music");
         Music = music.AddComponent<AudioSource>();
@@ -76,25 +77,6 @@ public class EditorScene : Scene
 
         Fsm = new GameObject("Editor").AddComponent<PlayMakerFSM>();
         BuildFsm(Fsm.Fsm, cam);
-    }
-
-    /// <summary>The game keeps the editor's data in statics; a fresh scene starts them as a fresh program does.</summary>
-    static void ResetStores()
-    {
-        fnotecontainer.GridInfo.Clear();
-        fnotecontainer.Rowninfo.Clear();
-        fnotecontainer.GroupInfo.Clear();
-        fnotecontainer.grouplinesinfo.Clear();
-        fnotecontainer.CopyInfo.Clear();
-        fnotecontainer.lastgroupindex = 0;
-        fnotecontainer.emptiedindex = 0;
-        fnotecontainer.prevgroupnote = new fnotecontainer.noterowcol();
-        fplayListContainer.playlistinfo.Clear();
-        fplayListContainer.currentplaylistindex = -1;
-        fplayListContainer.cuurentfilename = null;
-        fOpenFile.m_textPath = null;
-        GlobalData.g_gameStart = false;
-        GlobalData.g_gamePause = false;
     }
 
     T Var<T>(Fsm fsm, string name, T v) where T : NamedVariable
@@ -142,7 +124,7 @@ public class EditorScene : Scene
         Func<FsmStateAction> follow = () => new fCursorMove { tileSystemComponent = ts, Music = Music.gameObject, LineCursor = cursor };
         Func<FsmStateAction> camera = () => new fAudioPlayCursor { isCameraFollowing = following, sourceBGM = Music };
         Func<FsmStateAction> position = () => new GetTilePosition { tileSystemComponent = ts, rowIndex = row, columnIndex = column,
-            space = Rotorz.Tile.Space.World, positionFrom = PositionFrom.Center, position = tilepos };
+            space = Space.World, positionFrom = PositionFrom.Center, position = tilepos };
         Func<FsmStateAction> readSolid = () => new GetTileSolidFlag { tileSystemComponent = ts, rowIndex = row, columnIndex = column,
             storeResult = isSolid };
         Func<FsmStateAction> readFlag = () => new GetTileUserFlag { tileSystemComponent = ts, rowIndex = row, columnIndex = column,

@@ -3,8 +3,8 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Reflection.Emit;
 using UnityEngine;
+using static Proto;
 
 public partial class GameScene : Scene
 {
@@ -41,11 +41,8 @@ public partial class GameScene : Scene
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         // A fresh start of the game: its statics hold their first values again.
-        RunStaticInitializer(typeof(GlobalData));
-        RunStaticInitializer(typeof(bLorenzAttractor));
+        ResetStatics(typeof(GlobalData), typeof(bLorenzAttractor));
 
-        for (int i = 0; i < 7; i++)
-            LayerMask.layerNames[8 + i] = "Lane" + (i + 1);
         silence = (AudioClip)Resources.Load("Songs/Silence");
 
         // Everything is built under one inactive root, then woken at once (Awake sees the wiring).
@@ -70,31 +67,7 @@ public partial class GameScene : Scene
         root.SetActive(true);
     }
 
-    /// <summary>
-    /// Runs a type's static field initializers again (reflection's TypeInitializer.Invoke does not rerun them),
-    /// as a new start of the program would: a scene loaded twice in one process starts from the same state.
-    /// </summary>
-    static void RunStaticInitializer(Type type)
-    {
-        DynamicMethod rerun = new DynamicMethod("Rerun" + type.Name, null, Type.EmptyTypes, type.Module, true);
-        ILGenerator il = rerun.GetILGenerator();
-        il.Emit(OpCodes.Call, type.TypeInitializer);
-        il.Emit(OpCodes.Ret);
-        rerun.Invoke(null, null);
-    }
-
     // ---- building helpers ----
-
-    /// <summary>A new object under parent at local (x, y, z), unrotated, unscaled.</summary>
-    static GameObject Make(string name, Transform parent, float x, float y, float z = 0)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent;
-        go.transform.localPosition = new Vector3(x, y, z);
-        go.transform.localRotation = Quaternion.identity;
-        go.transform.localScale = Vector3.one;
-        return go;
-    }
 
     static UISprite Sprite(string name, Transform parent, float x, float y, string spriteName, int width = 64)
     {
@@ -209,15 +182,5 @@ public partial class GameScene : Scene
             foreach (var lane in GlobalData.g_melodyNotes)
                 n += lane.Count;
         return n;
-    }
-
-    static string C(Color c)
-    {
-        return "(" + F(c.r) + ", " + F(c.g) + ", " + F(c.b) + ")";
-    }
-
-    static string F(float v)
-    {
-        return v.ToString("0.###", CultureInfo.InvariantCulture);
     }
 }

@@ -4,6 +4,7 @@
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
+using static Proto;
 
 public partial class GameScene
 {

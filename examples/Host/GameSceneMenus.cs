@@ -2,6 +2,7 @@
 // each screen, level selection (covers, previews, stars), health and progress bars, pause button, results
 // labels, the auto pedal toggle and the print labels.
 using UnityEngine;
+using static Proto;
 
 public partial class GameScene
 {

@@ -1,6 +1,7 @@
 // The `game` scene, play part: the note manager and its lanes (panels, spawn and end points, tips, miss and
 // kill lines), the two master notes, feedback labels, countdown, title, disco ball and fireworks.
 using UnityEngine;
+using static Proto;
 
 public partial class GameScene
 {

@@ -15,29 +15,29 @@ public class HatGuyScene : Scene
     {
         Physics.gravity = new Vector3(0, -9.81f, 0);
 
-        player = Proto.Obj("HatGuy", new Vector3(0, 0, 0));
+        player = Proto.Make("HatGuy", null, 0, 0);
         player.tag = "Player";
         player.AddComponent<BoxCollider>();
         player.AddComponent<Rigidbody>();
-        rock = Proto.Obj("Rock", new Vector3(3, 0, 0));
+        rock = Proto.Make("Rock", null, 3, 0);
         rock.AddComponent<BoxCollider>();
         rock.AddComponent<Rigidbody>();
 
         // Two diamonds under the hat guy, one under the rock.
-        Vector3[] at = { new Vector3(0, -2, 0), new Vector3(0, -5, 0), new Vector3(3, -3.5f, 0) };
+        float[] x = { 0, 0, 3 }, y = { -2, -5, -3.5f };
         for (int i = 0; i < 3; i++)
         {
-            diamonds[i] = Proto.Obj("Diamond" + (i + 1), at[i]);
+            diamonds[i] = Proto.Make("Diamond" + (i + 1), null, x[i], y[i]);
             diamonds[i].AddComponent<BoxCollider>().isTrigger = true;
             diamonds[i].AddComponent<HatGuyDiamond>();
         }
 
-        cam = Proto.Obj("Main Camera", new Vector3(0, 1, -10));
+        cam = Proto.Make("Main Camera", null, 0, 1, -10);
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         cam.AddComponent<HatGuyCameraFollow>();
 
-        button = Proto.Obj("TouchButton", Vector3.zero).AddComponent<HatGuyTouchButton>();
+        button = Proto.Make("TouchButton", null, 0, 0).AddComponent<HatGuyTouchButton>();
     }
 
     public override void Dump(TextWriter w)

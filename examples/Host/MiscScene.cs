@@ -4,8 +4,7 @@
 // (AnimatedUVs, PinchExample), a sprite flying to a target (LinearMove), the particle container lookup
 // (FlyParticleToTarget), the flock target under the first touch (bSetFlockTarget), an orbiter
 // (bRotateAroundTarget), a note moving to its goal (bMoveNoteTest), the disco ball spun by mouse drags
-// in the main menu with its album projector and sparkles (bDiscoBallSpinner, bAlbumProjectorAlignZAxis,
-// bDiscoBallSparklesEnabler), the pulsing disco cube (bDiscoCubeScript), blinking children
+// in the main menu with its album projector (bDiscoBallSpinner, bAlbumProjectorAlignZAxis), the pulsing disco cube (bDiscoCubeScript), blinking children
 // (bToggleChildrenActive), sparks that stop when their parent's particles are not playing
 // (bCheckParentDead), the shader model and gyroscope labels (bCheckShaderModel, bPrintGyroscope),
 // gravity from the gyroscope (bNGUILabelPrintGyroGravity), the lane layers of seven panels
@@ -20,18 +19,15 @@ public class MiscScene : Scene
 {
     GameObject logo, scroller, pinch, mover, flock, orbiter, note, discoBall, projector, discoCube, blinker, sparks;
     FlyParticleToTarget flyer;
-    ParticleSystem ballSparkles;
     GUIText shaderInfo;
     UILabel gyroLabel;
     UIPanel[] panels = new UIPanel[7];
 
     public override void Build()
     {
-        for (int i = 0; i < 7; i++)
-            LayerMask.layerNames[8 + i] = "Lane" + (i + 1);
         Camera camera = Proto.MainCamera();
 
-        logo = Proto.Obj("Logo", Vector3.zero);
+        logo = Proto.Make("Logo", null, 0, 0);
         logo.AddComponent<GUITexture>().color = new Color(1, 1, 1, 1);
         Fsm = logo.AddComponent<PlayMakerFSM>();
         Fsm.Fsm.AddState("Wait", new fFinishAfterTimeElapsed { nextSceneName = "MainMenu", _triggerTime = 2 });
@@ -42,22 +38,22 @@ public class MiscScene : Scene
         Fsm.Fsm.AddTransition("Fade", "FINISHED", "Poll");
         Fsm.Fsm.AddTransition("Poll", "FINISHED", "Started");
 
-        scroller = Proto.Obj("Scroller", new Vector3(-6, 3, 0));
+        scroller = Proto.Make("Scroller", null, -6, 3);
         scroller.AddComponent<Renderer>();
         AnimatedUVs uvs = scroller.AddComponent<AnimatedUVs>();
         uvs.obj = scroller;
         uvs.uvAnimationRate = new Vector2(-0.75f, 0);
-        pinch = Proto.Obj("Pinch", new Vector3(-4, 3, 0));
+        pinch = Proto.Make("Pinch", null, -4, 3);
         pinch.AddComponent<Renderer>();
         pinch.AddComponent<PinchExample>();
 
-        GameObject container = Proto.Obj("particle container", Vector3.zero);
+        GameObject container = Proto.Make("particle container", null, 0, 0);
         container.AddComponent<AllocatedParticles>().ArrayOfParticles =
-            new GameObject[] { Proto.Obj("Particle1", Vector3.zero, container.transform), Proto.Obj("Particle2", Vector3.zero, container.transform) };
-        flyer = Proto.Obj("Flyer", Vector3.zero).AddComponent<FlyParticleToTarget>();
+            new GameObject[] { Proto.Make("Particle1", container.transform, 0, 0), Proto.Make("Particle2", container.transform, 0, 0) };
+        flyer = Proto.Make("Flyer", null, 0, 0).AddComponent<FlyParticleToTarget>();
 
-        GameObject goal = Proto.Obj("MoveTarget", new Vector3(4, 2, 0));
-        mover = Proto.Obj("Mover", new Vector3(0, 2, 0));
+        GameObject goal = Proto.Make("MoveTarget", null, 4, 2);
+        mover = Proto.Make("Mover", null, 0, 2);
         mover.AddComponent<Renderer>();
         LinearMove move = mover.AddComponent<LinearMove>();
         move.target = goal.transform;
@@ -65,64 +61,61 @@ public class MiscScene : Scene
         // Nothing in the game calls Restart any more; the scene starts the flight once.
         move.Restart();
 
-        flock = Proto.Obj("FlockTarget", Vector3.zero);
+        flock = Proto.Make("FlockTarget", null, 0, 0);
         flock.AddComponent<bSetFlockTarget>().camera = camera;
 
-        GameObject pivot = Proto.Obj("Pivot", new Vector3(0, 0, 5));
-        orbiter = Proto.Obj("Orbiter", Vector3.zero);
+        GameObject pivot = Proto.Make("Pivot", null, 0, 0, 5);
+        orbiter = Proto.Make("Orbiter", null, 0, 0);
         bRotateAroundTarget orbit = orbiter.AddComponent<bRotateAroundTarget>();
         orbit.target = pivot;
         orbit.rotateSpeed = 90;
         orbit.rotationAxis = Vector3.up;
 
-        GameObject noteGoal = Proto.Obj("NoteGoal", new Vector3(0, -3, 20));
-        note = Proto.Obj("Note", new Vector3(0, -3, 0));
+        GameObject noteGoal = Proto.Make("NoteGoal", null, 0, -3, 20);
+        note = Proto.Make("Note", null, 0, -3);
         note.AddComponent<bMoveNoteTest>()._target = noteGoal.transform;
 
         // The disco ball spins only in the main menu.
         GlobalData.g_CurrScene = SCENE.e_MAIN;
-        discoBall = Proto.Obj("DiscoBall", new Vector3(6, 0, 0));
+        discoBall = Proto.Make("DiscoBall", null, 6, 0);
         discoBall.AddComponent<BoxCollider>();
         discoBall.AddComponent<Rigidbody>().useGravity = false;
         discoBall.AddComponent<bDiscoBallSpinner>();
-        projector = Proto.Obj("AlbumProjector", new Vector3(6, 0, 0), discoBall.transform);
+        projector = Proto.Make("AlbumProjector", discoBall.transform, 0, 0);
         projector.AddComponent<Projector>();
         projector.AddComponent<bAlbumProjectorAlignZAxis>();
-        ballSparkles = Proto.Obj("BallSparkles", new Vector3(6, 0, 0), discoBall.transform).AddComponent<ParticleSystem>();
-        ballSparkles.enableEmission = false;
-        ballSparkles.gameObject.AddComponent<bDiscoBallSparklesEnabler>();
 
-        discoCube = Proto.Obj("DiscoCube", new Vector3(6, -3, 0));
+        discoCube = Proto.Make("DiscoCube", null, 6, -3);
         discoCube.AddComponent<bDiscoCubeScript>();
 
-        blinker = Proto.Obj("Blinker", new Vector3(-6, -3, 0));
+        blinker = Proto.Make("Blinker", null, -6, -3);
         blinker.AddComponent<bToggleChildrenActive>();
-        Proto.Obj("BlinkA", Vector3.zero, blinker.transform);
-        Proto.Obj("BlinkB", Vector3.zero, blinker.transform).SetActive(false);
+        Proto.Make("BlinkA", blinker.transform, 0, 0);
+        Proto.Make("BlinkB", blinker.transform, 0, 0).SetActive(false);
 
         // The fireworks are not playing; their sparks were started on their own.
-        GameObject fireworks = Proto.Obj("Fireworks", new Vector3(-3, -3, 0));
+        GameObject fireworks = Proto.Make("Fireworks", null, -3, -3);
         fireworks.AddComponent<ParticleSystem>();
-        sparks = Proto.Obj("Sparks", new Vector3(-3, -3, 0), fireworks.transform);
+        sparks = Proto.Make("Sparks", fireworks.transform, 0, 0);
         sparks.AddComponent<ParticleSystem>().Play();
         sparks.AddComponent<bCheckParentDead>();
 
-        shaderInfo = Proto.Obj("ShaderInfo", Vector3.zero).AddComponent<GUIText>();
+        shaderInfo = Proto.Make("ShaderInfo", null, 0, 0).AddComponent<GUIText>();
         shaderInfo.gameObject.AddComponent<bCheckShaderModel>();
         Input.gyro.enabled = true;
-        gyroLabel = Proto.Obj("GyroLabel", Vector3.zero).AddComponent<UILabel>();
+        gyroLabel = Proto.Make("GyroLabel", null, 0, 0).AddComponent<UILabel>();
         gyroLabel.gameObject.AddComponent<bPrintGyroscope>();
-        GameObject gravityLabel = Proto.Obj("GravityLabel", Vector3.zero);
+        GameObject gravityLabel = Proto.Make("GravityLabel", null, 0, 0);
         gravityLabel.AddComponent<UILabel>();
         gravityLabel.AddComponent<bNGUILabelPrintGyroGravity>().bias = new Vector3(0, -9.81f, 0);
 
-        GameObject lanes = Proto.Obj("Lanes", Vector3.zero);
+        GameObject lanes = Proto.Make("Lanes", null, 0, 0);
         for (int i = 0; i < 7; i++)
-            panels[i] = Proto.Obj("LanePanel" + (i + 1), Vector3.zero, lanes.transform).AddComponent<UIPanel>();
+            panels[i] = Proto.Make("LanePanel" + (i + 1), lanes.transform, 0, 0).AddComponent<UIPanel>();
         lanes.AddComponent<bSetPanelLayers>().panels = panels;
 
         // As a settings button would: ask for 30 frames a second.
-        Proto.Obj("FrameRate", Vector3.zero).AddComponent<bSetTargetFrameRate>().Set(30);
+        Proto.Make("FrameRate", null, 0, 0).AddComponent<bSetTargetFrameRate>().Set(30);
     }
 
     public override void Dump(TextWriter w)
@@ -136,8 +129,7 @@ public class MiscScene : Scene
         w.WriteLine("flock target at " + Proto.V(flock.transform.position) + ", orbiter at " + Proto.V(orbiter.transform.position)
             + " facing " + Proto.V(orbiter.transform.eulerAngles) + ", note at " + Proto.V(note.transform.position));
         w.WriteLine("disco ball: rotation " + Proto.V(discoBall.transform.eulerAngles) + ", spin " + Proto.V(discoBall.rigidbody.angularVelocity)
-            + "; projector yaw " + Proto.F(projector.transform.localEulerAngles.y) + ", near clip " + Proto.F(projector.GetComponent<Projector>().nearClipPlane)
-            + "; sparkles emission " + ballSparkles.enableEmission);
+            + "; projector yaw " + Proto.F(projector.transform.localEulerAngles.y) + ", near clip " + Proto.F(projector.GetComponent<Projector>().nearClipPlane));
         string blink = "";
         for (int i = 0; i < blinker.transform.childCount; i++)
             blink += " " + blinker.transform.GetChild(i).name + (blinker.transform.GetChild(i).gameObject.activeSelf ? " on" : " off");

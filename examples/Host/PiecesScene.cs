@@ -31,11 +31,11 @@ public class PiecesScene : Scene
         AudioClip click = (AudioClip)Resources.Load("Songs/Silence");
         for (int i = 0; i < 3; i++)
         {
-            sounds[i] = Proto.Obj("Switch Sound " + (i + 1), Vector3.zero).AddComponent<AudioSource>();
+            sounds[i] = Proto.Make("Switch Sound " + (i + 1), null, 0, 0).AddComponent<AudioSource>();
             sounds[i].clip = click;
         }
 
-        GameObject board = Proto.Obj("Board", Vector3.zero);
+        GameObject board = Proto.Make("Board", null, 0, 0);
         board.AddComponent<bGlobalVariables>();
 
         hammer = Proto.Box("Hammer", new Vector3(-5, 1.5f, 0), Vector3.one, HammerLayer);
@@ -67,7 +67,7 @@ public class PiecesScene : Scene
         cube = Proto.Box("Cube", new Vector3(0, 1, 0), Vector3.one, CubeLayer);
         cube.renderer.sharedMaterial = warm;
         sparkles = cube.AddComponent<ParticleSystem>();
-        gem = Proto.Obj("Gem", Vector3.zero);
+        gem = Proto.Make("Gem", null, 0, 0);
         gem.tag = "gem";
         Fsm = cube.AddComponent<PlayMakerFSM>();
         Fsm cf = Fsm.Fsm;

@@ -1,18 +1,19 @@
-// What the prototype scenes (runner, pieces, button, board, hatguy, debuglog, misc; one file each)
-// share: making objects, the orthographic main camera they look through, and printing values.
+// What the scenes share: making objects, printing values, and the orthographic main camera the prototype
+// scenes (runner, pieces, button, board, hatguy, debuglog, misc; one file each) look through.
 using System.Globalization;
 using HutongGames.PlayMaker;
 using UnityEngine;
 
 public static class Proto
 {
-    /// <summary>An object at a world position, under a parent if one is given.</summary>
-    public static GameObject Obj(string name, Vector3 position, Transform parent = null)
+    /// <summary>A new object under parent (if one is given) at local (x, y, z), unrotated, unscaled.</summary>
+    public static GameObject Make(string name, Transform parent, float x, float y, float z = 0)
     {
         GameObject go = new GameObject(name);
-        if (parent != null)
-            go.transform.parent = parent;
-        go.transform.position = position;
+        go.transform.parent = parent;
+        go.transform.localPosition = new Vector3(x, y, z);
+        go.transform.localRotation = Quaternion.identity;
+        go.transform.localScale = Vector3.one;
         return go;
     }
 
@@ -22,7 +23,7 @@ public static class Proto
     /// </summary>
     public static Camera MainCamera()
     {
-        GameObject go = Obj("Main Camera", new Vector3(0, 0, -10));
+        GameObject go = Make("Main Camera", null, 0, 0, -10);
         go.tag = "MainCamera";
         Camera camera = go.AddComponent<Camera>();
         camera.orthographic = true;
@@ -33,7 +34,7 @@ public static class Proto
     /// <summary>A visible box: a renderer and a box collider of the object's scale.</summary>
     public static GameObject Box(string name, Vector3 position, Vector3 scale, int layer = 0)
     {
-        GameObject go = Obj(name, position);
+        GameObject go = Make(name, null, position.x, position.y, position.z);
         go.transform.localScale = scale;
         go.layer = layer;
         go.AddComponent<Renderer>();
@@ -59,6 +60,11 @@ public static class Proto
     public static string F(float v)
     {
         return v.ToString("0.00", CultureInfo.InvariantCulture);
+    }
+
+    public static string C(Color c)
+    {
+        return "(" + F(c.r) + ", " + F(c.g) + ", " + F(c.b) + ")";
     }
 
     public static string V(Vector3 v)

@@ -153,7 +153,6 @@ public static class Runner
         if (t == typeof(int)) parsed = int.Parse(value, CultureInfo.InvariantCulture);
         else if (t == typeof(float)) parsed = F(value);
         else if (t == typeof(bool)) parsed = bool.Parse(value);
-        else if (t == typeof(string)) parsed = value;
         else return false;
         try
         {

@@ -23,15 +23,15 @@ public class RunnerScene : Scene
     public override void Build()
     {
         AudioClip song = (AudioClip)Resources.Load("Songs/Silence");
-        bgm = Proto.Obj("BGM", Vector3.zero).AddComponent<AudioSource>();
+        bgm = Proto.Make("BGM", null, 0, 0).AddComponent<AudioSource>();
         bgm.clip = song;
-        AudioSource melody = Proto.Obj("Melody", Vector3.zero).AddComponent<AudioSource>();
+        AudioSource melody = Proto.Make("Melody", null, 0, 0).AddComponent<AudioSource>();
         melody.clip = song;
 
         // The camera rides behind the runner; the walk goes towards +z (a negative
         // _realTotalDistance), the way bScoring counts a note as passed.
-        runner = Proto.Obj("Runner", Vector3.zero);
-        GameObject cam = Proto.Obj("Main Camera", new Vector3(0, 2, -6), runner.transform);
+        runner = Proto.Make("Runner", null, 0, 0);
+        GameObject cam = Proto.Make("Main Camera", runner.transform, 0, 2, -6);
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
 
@@ -43,7 +43,7 @@ public class RunnerScene : Scene
         {
             int lane = (int)Notes[n, 0] - 1;
             float start = Notes[n, 1], duration = Notes[n, 2];
-            GameObject note = Proto.Obj("Note" + (n + 1), new Vector3(lane - 1.5f, 0, (start + duration / 2) * UnitsPerSecond));
+            GameObject note = Proto.Make("Note" + (n + 1), null, lane - 1.5f, 0, (start + duration / 2) * UnitsPerSecond);
             BoxCollider box = note.AddComponent<BoxCollider>();
             box.size = new Vector3(0.8f, 0.2f, duration * UnitsPerSecond);
             GlobalData.GameData data = new GlobalData.GameData();
@@ -52,7 +52,7 @@ public class RunnerScene : Scene
             data.endTime = start + duration;
             GlobalData.g_melodyNotes[lane].Add(data);
         }
-        Proto.Obj("Scoring", Vector3.zero).AddComponent<bScoring>().indexes = new int[] { 0, 3 };
+        Proto.Make("Scoring", null, 0, 0).AddComponent<bScoring>().indexes = new int[] { 0, 3 };
 
         Fsm = runner.AddComponent<PlayMakerFSM>();
         Fsm.Fsm.AddState("Load", new fLoadMelodyResources { _whichLevel = 1 });

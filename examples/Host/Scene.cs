@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 
 public abstract class Scene
@@ -27,12 +29,37 @@ public abstract class Scene
         { "misc", () => new MiscScene() },
     };
 
+    /// <summary>
+    /// Puts the types' static fields back as a new start of the program holds them: cleared, then their
+    /// initializers run again (reflection's TypeInitializer.Invoke does not rerun them), so a scene loaded
+    /// twice in one process starts from the same state.
+    /// </summary>
+    protected static void ResetStatics(params Type[] types)
+    {
+        foreach (Type type in types)
+        {
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!f.IsLiteral && !f.IsInitOnly)
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (type.TypeInitializer == null)
+                continue;
+            DynamicMethod rerun = new DynamicMethod("Rerun" + type.Name, null, Type.EmptyTypes, type.Module, true);
+            ILGenerator il = rerun.GetILGenerator();
+            il.Emit(OpCodes.Call, type.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            rerun.Invoke(null, null);
+        }
+    }
+
     /// <summary>Resets the engine and builds the named scene.</summary>
     public static Scene Load(string name)
     {
         if (!All.ContainsKey(name))
             throw new ArgumentException("unknown scene '" + name + "'; scenes: " + string.Join(", ", All.Keys));
         Engine.Reset();
+        // The project's layers (its tag manager): Lane1..Lane7 are layers 8-14.
+        for (int i = 0; i < 7; i++)
+            LayerMask.layerNames[8 + i] = "Lane" + (i + 1);
         Scene scene = All[name]();
         scene.Build();
         return scene;

@@ -55,20 +55,9 @@ public class FileBrowser
             enter = parent.FullName;
         }
 
-        string[] folders;
-        string[] files;
-        try
-        {
-            folders = Directory.GetDirectories(CurrentDirectory);
-            string pattern = string.IsNullOrEmpty(SelectionPattern) ? "*" : SelectionPattern;
-            files = Directory.GetFiles(CurrentDirectory, pattern);
-        }
-        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-        {
-            GUILayout.Label("cannot read this folder: " + e.Message);
-            folders = new string[0];
-            files = new string[0];
-        }
+        string[] folders = Directory.GetDirectories(CurrentDirectory);
+        string pattern = string.IsNullOrEmpty(SelectionPattern) ? "*" : SelectionPattern;
+        string[] files = Directory.GetFiles(CurrentDirectory, pattern);
         Array.Sort(folders, StringComparer.Ordinal);
         Array.Sort(files, StringComparer.Ordinal);
 

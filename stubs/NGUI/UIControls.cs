@@ -138,10 +138,10 @@ public class UIButton : MonoBehaviour
 
 public class UICamera : MonoBehaviour
 {
-    // True while a text field has the keyboard; the game has no text field, so only the host sets it.
+    // True while a text field has the keyboard; the game has no text field, so it stays false.
     public static bool inputHasFocus;
 
-    // The camera of the UI that handles input: the first UICamera's camera unless the host sets another.
+    // The camera of the UI that handles input: the first UICamera's camera.
     public static Camera currentCamera;
 
     // Screen position of the latest press, drag or release.

@@ -1,7 +1,8 @@
 // Small replacement for NGUI: the tweens (UITweener with TweenAlpha, TweenColor, TweenScale, TweenPosition,
 // TweenRotation) and UIPlayTween. A tween has a factor from 0 (from) to 1 (to); while it is enabled its Update
 // moves the factor by Time.deltaTime / duration in its direction and writes the value to its widget or
-// transform. A Once tween that reaches its end disables itself and runs its onFinished delegates.
+// transform. A tween that reaches its end disables itself and runs its onFinished delegates (the game plays
+// every tween Once).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,8 +11,6 @@ public abstract class UITweener : MonoBehaviour
     public enum Style
     {
         Once,
-        Loop,
-        PingPong,
     }
 
     public Style style = Style.Once;
@@ -26,24 +25,7 @@ public abstract class UITweener : MonoBehaviour
         float step = duration > 0f ? Time.deltaTime / duration : 1f;
         mFactor += mDirection * step;
 
-        if (style == Style.Loop)
-        {
-            mFactor -= Mathf.Floor(mFactor);
-        }
-        else if (style == Style.PingPong)
-        {
-            if (mFactor > 1f)
-            {
-                mFactor = 2f - mFactor;
-                mDirection = -mDirection;
-            }
-            else if (mFactor < 0f)
-            {
-                mFactor = -mFactor;
-                mDirection = -mDirection;
-            }
-        }
-        else if ((mDirection > 0f && mFactor >= 1f) || (mDirection < 0f && mFactor <= 0f))
+        if ((mDirection > 0f && mFactor >= 1f) || (mDirection < 0f && mFactor <= 0f))
         {
             mFactor = Mathf.Clamp01(mFactor);
             Sample(mFactor);
@@ -156,15 +138,12 @@ public class TweenRotation : UITweener
     }
 }
 
-// Plays every tween on tweenTarget (its own object when none is set) forward or back.
+// Plays every tween on its own object forward or back.
 public class UIPlayTween : MonoBehaviour
 {
-    public GameObject tweenTarget;
-
     public void Play(bool forward)
     {
-        GameObject target = tweenTarget != null ? tweenTarget : gameObject;
-        foreach (UITweener t in target.GetComponents<UITweener>())
+        foreach (UITweener t in GetComponents<UITweener>())
         {
             t.Play(forward);
         }

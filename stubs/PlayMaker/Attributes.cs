@@ -15,10 +15,7 @@ namespace HutongGames.PlayMaker
     {
         public TooltipAttribute(string text)
         {
-            Text = text;
         }
-
-        public string Text { get; }
     }
 
     public sealed class RequiredFieldAttribute : Attribute
@@ -29,39 +26,27 @@ namespace HutongGames.PlayMaker
     {
         public ActionCategoryAttribute(string category)
         {
-            Category = category;
         }
-
-        public string Category { get; }
     }
 
     public sealed class ObjectTypeAttribute : Attribute
     {
         public ObjectTypeAttribute(Type objectType)
         {
-            ObjectType = objectType;
         }
-
-        public Type ObjectType { get; }
     }
 
     public sealed class HelpUrlAttribute : Attribute
     {
         public HelpUrlAttribute(string url)
         {
-            Url = url;
         }
-
-        public string Url { get; }
     }
 
     public sealed class UIHintAttribute : Attribute
     {
         public UIHintAttribute(UIHint hint)
         {
-            Hint = hint;
         }
-
-        public UIHint Hint { get; }
     }
 }

@@ -1,7 +1,7 @@
 // Small replacement for PlayMaker: a finite state machine of named states, each with its actions and
 // its event -> state transitions, plus a table of named variables. The host builds it in code
-// (AddState, AddTransition, StartState, AddVariable) the way a scene file would have held it.
-using System;
+// (AddState, AddTransition, AddVariable) the way a scene file would have held it; the first state added is
+// the one entered on Start.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,9 +11,6 @@ namespace HutongGames.PlayMaker
     {
         /// <summary>The event sent when every action of the active state has finished.</summary>
         const string FinishedEvent = "FINISHED";
-
-        /// <summary>More transitions than this in one frame means a loop: further ones are dropped.</summary>
-        const int MaxTransitionsPerFrame = 1000;
 
         sealed class State
         {
@@ -27,15 +24,12 @@ namespace HutongGames.PlayMaker
         readonly Dictionary<string, NamedVariable> variables = new Dictionary<string, NamedVariable>();
         State active;
         int entries;
-        int transitionsThisFrame;
+        string startState;
 
         internal Fsm(PlayMakerFSM owner)
         {
             this.owner = owner;
         }
-
-        /// <summary>Name of the state entered on Start; the first state added when not set.</summary>
-        public string StartState { get; set; }
 
         /// <summary>Name of the state the FSM is in, or null before Start.</summary>
         public string ActiveStateName
@@ -46,18 +40,14 @@ namespace HutongGames.PlayMaker
         /// <summary>Adds a state running the given actions in order; the actions are bound to this FSM.</summary>
         public void AddState(string name, params FsmStateAction[] actions)
         {
-            if (states.ContainsKey(name))
-            {
-                throw new InvalidOperationException("FSM already has a state '" + name + "'");
-            }
             foreach (FsmStateAction action in actions)
             {
                 action.Fsm = this;
             }
             states.Add(name, new State { Name = name, Actions = actions });
-            if (StartState == null)
+            if (startState == null)
             {
-                StartState = name;
+                startState = name;
             }
         }
 
@@ -122,12 +112,6 @@ namespace HutongGames.PlayMaker
                 return;
             }
             State next = Find(target);
-            if (++transitionsThisFrame > MaxTransitionsPerFrame)
-            {
-                Debug.LogError("FSM: more than " + MaxTransitionsPerFrame + " transitions in one frame; '"
-                    + eventName + "' from '" + active.Name + "' dropped");
-                return;
-            }
             State leaving = active;
             active = null;
             foreach (FsmStateAction action in leaving.Actions)
@@ -140,10 +124,9 @@ namespace HutongGames.PlayMaker
         /// <summary>Enters the start state (PlayMakerFSM.Start).</summary>
         internal void Start()
         {
-            transitionsThisFrame = 0;
-            if (StartState != null)
+            if (startState != null)
             {
-                Enter(Find(StartState));
+                Enter(Find(startState));
             }
         }
 
@@ -153,7 +136,6 @@ namespace HutongGames.PlayMaker
         /// </summary>
         internal void Update()
         {
-            transitionsThisFrame = 0;
             if (active == null)
             {
                 return;

@@ -14,10 +14,6 @@ namespace Rotorz.Tile
         Corner
     }
 
-    /// <summary>
-    /// Same values as UnityEngine.Space; declared here so the tile actions in Rotorz.Tile.* see it
-    /// without importing UnityEngine. Files that import both namespaces must not name it bare.
-    /// </summary>
     public enum Space
     {
         World,

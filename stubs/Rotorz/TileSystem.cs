@@ -36,10 +36,6 @@ namespace Rotorz.Tile
         /// </summary>
         public void CreateSystem(Vector3 cellSize, int rows, int columns)
         {
-            if (rows < 0 || columns < 0)
-            {
-                throw new System.ArgumentOutOfRangeException(rows < 0 ? "rows" : "columns");
-            }
             this.cellSize = cellSize;
             cells = new TileData[rows, columns];
         }

@@ -5,19 +5,11 @@ using System.IO;
 
 namespace UnityEngine
 {
+    // Nothing is drawn and nothing reads a rectangle back, so it holds nothing.
     public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
         }
     }
 
@@ -213,7 +205,6 @@ namespace UnityEngine
 
     public enum SendMessageOptions
     {
-        RequireReceiver,
         DontRequireReceiver
     }
 
@@ -301,11 +292,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute
     {
-        public readonly string componentMenu;
-
         public AddComponentMenu(string menuName)
         {
-            componentMenu = menuName;
         }
     }
 

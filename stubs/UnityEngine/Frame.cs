@@ -11,17 +11,11 @@ namespace UnityEngine
         public const float FrameLength = 1f / 60f;
 
         private static readonly List<GameObject> objects = new List<GameObject>();
-        private static readonly List<PendingDestroy> pendingDestroys = new List<PendingDestroy>();
+        private static readonly List<Object> pendingDestroys = new List<Object>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         private static double now;
         private static bool quitSent;
-
-        private sealed class PendingDestroy
-        {
-            public Object target;
-            public double time;
-        }
 
         private sealed class PendingInvoke
         {
@@ -116,18 +110,7 @@ namespace UnityEngine
             Screen.ResetState();
             Application.ResetState();
             Random.ResetState();
-            LayerMask.layerNames = DefaultLayerNames();
             AudioSettings.ResetClock();
-        }
-
-        private static string[] DefaultLayerNames()
-        {
-            string[] names = new string[32];
-            names[0] = "Default";
-            names[1] = "TransparentFX";
-            names[2] = "Ignore Raycast";
-            names[4] = "Water";
-            return names;
         }
 
         // Sends OnApplicationFocus(focus) to every active script, as when the window gains or loses focus.
@@ -252,22 +235,19 @@ namespace UnityEngine
             }
         }
 
-        internal static void ScheduleDestroy(Object obj, float delay)
+        internal static void ScheduleDestroy(Object obj)
         {
-            pendingDestroys.Add(new PendingDestroy { target = obj, time = now + delay });
+            pendingDestroys.Add(obj);
         }
 
         private static void RunDestroys()
         {
-            foreach (PendingDestroy d in pendingDestroys.ToArray())
+            foreach (Object target in pendingDestroys.ToArray())
             {
-                if (d.time <= now + 1e-6)
+                pendingDestroys.Remove(target);
+                if (!target.destroyed)
                 {
-                    pendingDestroys.Remove(d);
-                    if (!d.target.destroyed)
-                    {
-                        DestroyNow(d.target);
-                    }
+                    DestroyNow(target);
                 }
             }
         }

@@ -4,16 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    // Nothing is laid out, so an option holds nothing.
     public sealed class GUILayoutOption
     {
-        internal readonly string kind;
-        internal readonly object value;
-
-        internal GUILayoutOption(string kind, object value)
-        {
-            this.kind = kind;
-            this.value = value;
-        }
     }
 
     public static class GUILayout
@@ -65,12 +58,12 @@ namespace UnityEngine
 
         public static GUILayoutOption Width(float width)
         {
-            return new GUILayoutOption("Width", width);
+            return new GUILayoutOption();
         }
 
         public static GUILayoutOption ExpandWidth(bool expand)
         {
-            return new GUILayoutOption("ExpandWidth", expand);
+            return new GUILayoutOption();
         }
     }
 }

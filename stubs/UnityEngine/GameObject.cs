@@ -172,20 +172,15 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
-            bool received = false;
             if (activeInHierarchy)
             {
                 foreach (Component c in components.ToArray())
                 {
                     if (c is MonoBehaviour && !c.destroyed)
                     {
-                        received |= Messages.Send(c, methodName, value, true);
+                        Messages.Send(c, methodName, value, true);
                     }
                 }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver on " + name + "!");
             }
         }
 

@@ -99,7 +99,6 @@ namespace UnityEngine
         public float drag;
         public float angularDrag = 0.05f;
         public bool useGravity = true;
-        public bool isKinematic;
         public Vector3 velocity = Vector3.zero;
         /// <summary>Radians per second, world axes.</summary>
         public Vector3 angularVelocity = Vector3.zero;
@@ -122,11 +121,6 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            if (isKinematic)
-            {
-                m_force = m_torque = Vector3.zero;
-                return;
-            }
             Transform t = transform;
             Vector3 acceleration = m_force / mass + (useGravity ? Physics.gravity : Vector3.zero);
             velocity = (velocity + acceleration * dt) * Math.Max(0f, 1f - drag * dt);

@@ -1,6 +1,6 @@
 // Plain stand-in for Unity's engine (UnityEngine): rendering components and GPU state. Nothing is
-// drawn; renderers, materials, line renderers, particle systems, GL lines and GUI elements keep what
-// is set on them so the host can read it back.
+// drawn; renderers, materials, particle systems, GL lines and GUI elements keep what the game sets on
+// them and reads back (and the host dumps).
 using System;
 using System.Collections.Generic;
 
@@ -44,7 +44,6 @@ namespace UnityEngine
         private readonly Dictionary<string, Color> m_colors;
         private readonly Dictionary<string, float> m_floats;
         private readonly Dictionary<string, Vector2> m_offsets;
-        private readonly Dictionary<string, Vector2> m_scales;
 
         /// <summary>The renderer that made this material as its own instance (Renderer.material).</summary>
         internal Renderer owner;
@@ -57,7 +56,6 @@ namespace UnityEngine
             m_colors["_Color"] = Color.white;
             m_floats = new Dictionary<string, float>();
             m_offsets = new Dictionary<string, Vector2>();
-            m_scales = new Dictionary<string, Vector2>();
         }
 
         public Material(Material source)
@@ -67,7 +65,6 @@ namespace UnityEngine
             m_colors = new Dictionary<string, Color>(source.m_colors);
             m_floats = new Dictionary<string, float>(source.m_floats);
             m_offsets = new Dictionary<string, Vector2>(source.m_offsets);
-            m_scales = new Dictionary<string, Vector2>(source.m_scales);
         }
 
         public void SetColor(string propertyName, Color color)
@@ -109,9 +106,9 @@ namespace UnityEngine
             return m_offsets.TryGetValue(propertyName, out offset) ? offset : Vector2.zero;
         }
 
+        // Nothing is drawn and nothing reads the scale back.
         public void SetTextureScale(string propertyName, Vector2 scale)
         {
-            m_scales[propertyName] = scale;
         }
     }
 
@@ -195,42 +192,23 @@ namespace UnityEngine
     }
 
     /// <summary>Keeps its vertex positions, widths and colours.</summary>
+    // Nothing is drawn, so the line's points, widths and colours are not kept.
     public class LineRenderer : Renderer
     {
-        private Vector3[] m_positions = { Vector3.zero, Vector3.forward };
-
-        public float startWidth { get; private set; } = 1f;
-        public float endWidth { get; private set; } = 1f;
-        public Color startColor { get; private set; } = Color.white;
-        public Color endColor { get; private set; } = Color.white;
-
         public void SetVertexCount(int count)
         {
-            Vector3[] positions = new Vector3[Math.Max(0, count)];
-            Array.Copy(m_positions, positions, Math.Min(m_positions.Length, positions.Length));
-            m_positions = positions;
         }
 
         public void SetPosition(int index, Vector3 position)
         {
-            if (index < 0 || index >= m_positions.Length)
-            {
-                Debug.LogError("LineRenderer.SetPosition index out of bounds!");
-                return;
-            }
-            m_positions[index] = position;
         }
 
         public void SetWidth(float start, float end)
         {
-            startWidth = start;
-            endWidth = end;
         }
 
         public void SetColors(Color start, Color end)
         {
-            startColor = start;
-            endColor = end;
         }
     }
 

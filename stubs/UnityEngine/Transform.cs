@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
-
     public class Transform : Component
     {
         private Vector3 localPos = Vector3.zero;
@@ -107,14 +101,6 @@ namespace UnityEngine
             if (newParent == parentTransform)
             {
                 return;
-            }
-            for (Transform t = newParent; t != null; t = t.parentTransform)
-            {
-                if (t == this)
-                {
-                    Debug.LogError("Cannot make " + name + " a child of itself.");
-                    return;
-                }
             }
             Vector3 worldPos = position;
             Quaternion worldRot = rotation;

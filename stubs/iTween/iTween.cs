@@ -40,7 +40,7 @@ public class iTween : MonoBehaviour
     // Arguments, read when the call is made.
     private bool hasVector;
     private Vector3 vector;
-    private float? x, y, z;
+    private float? x;
     private float time = 1f;
     private float speed;
     private float delay;
@@ -146,8 +146,6 @@ public class iTween : MonoBehaviour
             tween.vector = (Vector3)args[vectorKey];
         }
         tween.x = GetFloat(args, "x");
-        tween.y = GetFloat(args, "y");
-        tween.z = GetFloat(args, "z");
         tween.time = GetFloat(args, "time") ?? tween.time;
         tween.speed = GetFloat(args, "speed") ?? 0f;
         tween.delay = GetFloat(args, "delay") ?? 0f;
@@ -196,21 +194,13 @@ public class iTween : MonoBehaviour
         }
     }
 
-    // The vector argument with its x, y, z overrides, over a base value.
+    // The vector argument with its x override (the only one the game passes), over a base value.
     private Vector3 Resolve(Vector3 baseValue)
     {
         Vector3 v = hasVector ? vector : baseValue;
         if (x.HasValue)
         {
             v.x = x.Value;
-        }
-        if (y.HasValue)
-        {
-            v.y = y.Value;
-        }
-        if (z.HasValue)
-        {
-            v.z = z.Value;
         }
         return v;
     }

@@ -323,11 +323,13 @@ public class EditorTests : IDisposable
                 Assert.Equal((AUDIO_TRACK)lane, read.mAT);
                 Assert.Equal((float)n.timing, read.mStartTime);
                 Assert.Equal((float)(n.timing + 0.1 * fnotecontainer.numberofgrid(n.type) / 16), read.mEndTime);
+                Assert.Equal(read.mStartTime - 0.1f, read.mSpawnTime);
                 Assert.Equal((int)n.type, (int)read.mBrushType);
                 Assert.Equal(n.group, read.mSwipeID);
                 Assert.Equal(n.state == 1, read.isBitNote);
             }
         }
+        Assert.Equal(fnotecontainer.GroupInfo.Count, GlobalData.max_swipe);
         Assert.Equal(0.4f, lanes[6][0].mStartTime);
         Assert.Equal(0.5f, lanes[6][0].mEndTime);
     }

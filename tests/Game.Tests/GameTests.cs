@@ -26,7 +26,6 @@ public class GameTests : IDisposable
     {
         PlayerPrefs.path = null;
         File.Delete(prefs);
-        GlobalData.g_BONUS_REQUIREMENT = 50;
     }
 
     static string[] Lines(string[] before, params string[] more)
