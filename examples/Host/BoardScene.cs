@@ -22,7 +22,10 @@ public class BoardScene : Scene
         }
         // The buttons have no collider: a press finds the socket, and the button inside it.
         for (int i = 0; i < 4; i++)
-            buttons[i] = Proto.Make("Button" + (i + 1), null, sockets[4 + i].transform.position.x, sockets[4 + i].transform.position.y);
+        {
+            Vector3 at = sockets[4 + i].transform.position;
+            buttons[i] = Proto.Make("Button" + (i + 1), null, at.x, at.y);
+        }
         bDragObject board = Proto.Make("Board", null, 0, 0).AddComponent<bDragObject>();
         board._sockets = sockets;
         board._buttons = buttons;

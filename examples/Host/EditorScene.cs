@@ -299,11 +299,6 @@ public class EditorScene : Scene
 
     static string Show(object v)
     {
-        if (v is Vector3)
-        {
-            Vector3 p = (Vector3)v;
-            return string.Format(Inv, "({0:0.##},{1:0.##},{2:0.##})", p.x, p.y, p.z);
-        }
-        return v.ToString();
+        return v is Vector3 ? Proto.V((Vector3)v) : v.ToString();
     }
 }

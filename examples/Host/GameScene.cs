@@ -1,6 +1,5 @@
 // The `game` scene: builds in code what the rhythm game's Unity scene held (splash, menus, level selection,
 // lanes and notes, results, pause, effects and settings) and dumps the game's state.
-using System;
 using System.Globalization;
 using System.IO;
 using UnityEngine;

@@ -15,7 +15,7 @@ public class FileBrowser
     private readonly Action<string> callback;
 
     /// <summary>
-    /// Pattern the listed files must match, e.g. "*.txt"; null or empty lists every file.
+    /// Pattern the listed files must match, e.g. "*.txt".
     /// </summary>
     public string SelectionPattern;
 
@@ -56,8 +56,7 @@ public class FileBrowser
         }
 
         string[] folders = Directory.GetDirectories(CurrentDirectory);
-        string pattern = string.IsNullOrEmpty(SelectionPattern) ? "*" : SelectionPattern;
-        string[] files = Directory.GetFiles(CurrentDirectory, pattern);
+        string[] files = Directory.GetFiles(CurrentDirectory, SelectionPattern);
         Array.Sort(folders, StringComparer.Ordinal);
         Array.Sort(files, StringComparer.Ordinal);
 

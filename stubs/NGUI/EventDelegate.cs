@@ -2,7 +2,6 @@
 // as NGUI's tweens and toggles run it when they finish or change.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 [Serializable]
@@ -33,17 +32,10 @@ public class EventDelegate
         {
             return;
         }
-        for (Type t = mTarget.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+        if (!Messages.Send(mTarget, mMethodName, null, false))
         {
-            MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic
-                | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-            if (m != null)
-            {
-                m.Invoke(mTarget, null);
-                return;
-            }
+            Debug.LogError("EventDelegate: " + mTarget.GetType().Name + " has no method " + mMethodName);
         }
-        Debug.LogError("EventDelegate: " + mTarget.GetType().Name + " has no method " + mMethodName);
     }
 
     // Runs every delegate of the list, in order.

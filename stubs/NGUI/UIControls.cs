@@ -122,7 +122,6 @@ public class UIButton : MonoBehaviour
         tc.from = w.color;
         tc.to = isDown ? pressed : defaultColor;
         tc.duration = TintDuration;
-        tc.style = UITweener.Style.Once;
         tc.PlayForward();
         tc.ResetToBeginning();
     }

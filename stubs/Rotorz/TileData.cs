@@ -1,7 +1,5 @@
 // Small replacement for the Rotorz tile system: TileData, the tile painted into one cell, with
 // the brush that painted it, a solid flag and sixteen user flags.
-using System;
-
 namespace Rotorz.Tile
 {
     public class TileData
@@ -44,10 +42,6 @@ namespace Rotorz.Tile
 
         private static int FlagBit(int flag)
         {
-            if (flag < 1 || flag > 16)
-            {
-                throw new ArgumentOutOfRangeException("flag", flag, "user flags are numbered 1 to 16");
-            }
             return 1 << (flag - 1);
         }
     }

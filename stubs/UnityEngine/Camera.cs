@@ -36,7 +36,7 @@ namespace UnityEngine
 
         public float aspect
         {
-            get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; }
+            get { return (float)Screen.width / Screen.height; }
         }
 
         /// <summary>
@@ -59,8 +59,8 @@ namespace UnityEngine
         private Vector3 ViewPoint(Vector3 screen, float depth)
         {
             Transform t = transform;
-            float nx = Screen.width > 0 ? screen.x / Screen.width * 2f - 1f : 0f;
-            float ny = Screen.height > 0 ? screen.y / Screen.height * 2f - 1f : 0f;
+            float nx = screen.x / Screen.width * 2f - 1f;
+            float ny = screen.y / Screen.height * 2f - 1f;
             float halfHeight = orthographic
                 ? orthographicSize
                 : depth * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);

@@ -127,24 +127,12 @@ namespace UnityEngine
         }
     }
 
+    // A 1280x720 screen.
     public static class Screen
     {
-        // Host-settable screen size in pixels.
-        public static int width { get; set; }
-        public static int height { get; set; }
-        public static bool showCursor { get; set; }
-
-        static Screen()
-        {
-            ResetState();
-        }
-
-        internal static void ResetState()
-        {
-            width = 1280;
-            height = 720;
-            showCursor = true;
-        }
+        public static int width { get { return 1280; } }
+        public static int height { get { return 720; } }
+        public static bool showCursor { get; set; } = true;
     }
 
     public static class Application

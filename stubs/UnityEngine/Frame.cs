@@ -106,8 +106,7 @@ namespace UnityEngine
             quitSent = false;
             Time.ResetClock();
             Input.ResetState();
-            GUILayout.ResetState();
-            Screen.ResetState();
+            GUILayout.EndFrame();
             Application.ResetState();
             Random.ResetState();
             AudioSettings.ResetClock();
@@ -265,11 +264,6 @@ namespace UnityEngine
                 return;
             }
             Component c = obj as Component;
-            if (c is Transform)
-            {
-                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-                return;
-            }
             if (c != null)
             {
                 DestroyComponent(c);

@@ -19,25 +19,15 @@ namespace UnityEngine
             pendingClicks.Add(label);
         }
 
-        internal static bool Consume(string label)
-        {
-            return pendingClicks.Remove(label);
-        }
-
-        // After the frame's OnGUI: clicks no button took are dropped.
+        // After the frame's OnGUI (and on a reset): clicks no button took are dropped.
         internal static void EndFrame()
-        {
-            pendingClicks.Clear();
-        }
-
-        internal static void ResetState()
         {
             pendingClicks.Clear();
         }
 
         public static bool Button(string text, params GUILayoutOption[] options)
         {
-            return Consume(text);
+            return pendingClicks.Remove(text);
         }
 
         public static void Label(string text, params GUILayoutOption[] options)

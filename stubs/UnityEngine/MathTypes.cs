@@ -166,7 +166,6 @@ namespace UnityEngine
         {
             return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
         }
-
     }
 
     public struct Vector4
@@ -413,7 +412,6 @@ namespace UnityEngine
         public static bool operator !=(Color x, Color y) { return !(x == y); }
 
         public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
-
 
         public override bool Equals(object other)
         {

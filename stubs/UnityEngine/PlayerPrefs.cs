@@ -61,7 +61,7 @@ namespace UnityEngine
             Values.Clear();
         }
 
-        /// <summary>Writes every key to the file, one "type key value" line each (tab separated, escaped).</summary>
+        /// <summary>Writes every key to the file, one "type key value" line each (tab separated).</summary>
         public static void Save()
         {
             StringBuilder text = new StringBuilder();
@@ -71,7 +71,7 @@ namespace UnityEngine
                 string value = entry.Value is int
                     ? ((int)entry.Value).ToString(CultureInfo.InvariantCulture)
                     : ((float)entry.Value).ToString("R", CultureInfo.InvariantCulture);
-                text.Append(type).Append('\t').Append(Escape(entry.Key)).Append('\t').Append(value).Append('\n');
+                text.Append(type).Append('\t').Append(entry.Key).Append('\t').Append(value).Append('\n');
             }
             File.WriteAllText(path, text.ToString());
         }
@@ -102,7 +102,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                string key = Unescape(parts[1]);
+                string key = parts[1];
                 if (parts[0] == "int")
                 {
                     values[key] = int.Parse(parts[2], CultureInfo.InvariantCulture);
@@ -113,29 +113,6 @@ namespace UnityEngine
                 }
             }
             return values;
-        }
-
-        private static string Escape(string s)
-        {
-            return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-        }
-
-        private static string Unescape(string s)
-        {
-            StringBuilder result = new StringBuilder();
-            for (int i = 0; i < s.Length; i++)
-            {
-                if (s[i] == '\\' && i + 1 < s.Length)
-                {
-                    i++;
-                    result.Append(s[i] == 't' ? '\t' : s[i] == 'n' ? '\n' : s[i] == 'r' ? '\r' : s[i]);
-                }
-                else
-                {
-                    result.Append(s[i]);
-                }
-            }
-            return result.ToString();
         }
     }
 }

@@ -133,15 +133,11 @@ namespace UnityEngine
         {
             get
             {
-                Material first = sharedMaterial;
-                if (first == null || first.owner == this)
+                Material own = Own(sharedMaterial);
+                if (own != sharedMaterial)
                 {
-                    return first;
+                    SetFirst(own);
                 }
-                Material own = new Material(first);
-                own.name = first.name + " (Instance)";
-                own.owner = this;
-                SetFirst(own);
                 return own;
             }
             set { SetFirst(value); }
@@ -154,17 +150,24 @@ namespace UnityEngine
                 Material[] own = (Material[])m_materials.Clone();
                 for (int i = 0; i < own.Length; i++)
                 {
-                    if (own[i] != null && own[i].owner != this)
-                    {
-                        Material copy = new Material(own[i]);
-                        copy.name = own[i].name + " (Instance)";
-                        copy.owner = this;
-                        own[i] = copy;
-                    }
+                    own[i] = Own(own[i]);
                 }
                 m_materials = (Material[])own.Clone();
                 return own;
             }
+        }
+
+        // This renderer's own copy of the material (the material itself when it is already its own).
+        private Material Own(Material m)
+        {
+            if (m == null || m.owner == this)
+            {
+                return m;
+            }
+            Material copy = new Material(m);
+            copy.name = m.name + " (Instance)";
+            copy.owner = this;
+            return copy;
         }
 
         public Bounds bounds
@@ -191,7 +194,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps its vertex positions, widths and colours.</summary>
     // Nothing is drawn, so the line's points, widths and colours are not kept.
     public class LineRenderer : Renderer
     {

@@ -1,5 +1,5 @@
 // Plain stand-in for Unity's engine (UnityEngine): Resources.Load from the Resources folder beside
-// the program (text files as TextAsset, .wav files as AudioClip), and TextAsset.
+// the program (.txt files as TextAsset, .wav files as AudioClip), and TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,13 +27,11 @@ namespace UnityEngine
         /// <summary>The folder Load reads from (host-settable).</summary>
         public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-        private static readonly string[] s_textExtensions = { ".txt", ".csv", ".json", ".xml" };
         private static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
 
         /// <summary>
-        /// Loads root/PATH.ext (file name matched without regard to case): a text file gives a
-        /// TextAsset, a .wav an AudioClip; a missing file gives null. The same asset is returned again
-        /// until it is unloaded.
+        /// Loads root/PATH.txt as a TextAsset or root/PATH.wav as an AudioClip; a missing file gives
+        /// null. The same asset is returned again until it is unloaded.
         /// </summary>
         public static Object Load(string path)
         {
@@ -48,7 +46,7 @@ namespace UnityEngine
                 return asset;
             }
             string name = Path.GetFileNameWithoutExtension(file);
-            if (Path.GetExtension(file).Equals(".wav", StringComparison.OrdinalIgnoreCase))
+            if (file.EndsWith(".wav"))
             {
                 asset = AudioClip.FromWav(name, File.ReadAllBytes(file));
             }
@@ -82,35 +80,15 @@ namespace UnityEngine
 
         private static string Find(string path)
         {
-            if (string.IsNullOrEmpty(path))
+            foreach (string ext in new[] { ".txt", ".wav" })
             {
-                return null;
-            }
-            string dir = Path.Combine(root, Path.GetDirectoryName(path) ?? "");
-            string wanted = Path.GetFileName(path);
-            if (!Directory.Exists(dir))
-            {
-                return null;
-            }
-            string found = null;
-            string[] files = Directory.GetFiles(dir);
-            Array.Sort(files, StringComparer.Ordinal);
-            foreach (string file in files)
-            {
-                string ext = Path.GetExtension(file).ToLowerInvariant();
-                bool known = ext == ".wav" || Array.IndexOf(s_textExtensions, ext) >= 0;
-                string stem = Path.GetFileNameWithoutExtension(file);
-                if (!known || !stem.Equals(wanted, StringComparison.OrdinalIgnoreCase))
-                {
-                    continue;
-                }
-                if (stem == wanted)
+                string file = Path.Combine(root, path + ext);
+                if (File.Exists(file))
                 {
                     return file;
                 }
-                found = found ?? file;
             }
-            return found;
+            return null;
         }
     }
 }
