@@ -37,6 +37,7 @@ public class LinearMove : MonoBehaviour {
 				this.enabled = false;
 				this.renderer.enabled = false;
 				this.gameObject.SetActive(false);
+				return;
 			}
 			
 			this.transform.Rotate(Vector3.forward * Time.deltaTime * myRotSpeed);

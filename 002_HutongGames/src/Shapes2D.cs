@@ -9,6 +9,7 @@ public static class Shapes2D {
 
         // Compute the line vector and possibly normalize it
         Vector3 lineVector = _lineEnd - _lineStart;
+        float lineLength = lineVector.magnitude;
 
         // When start equals end the vector stays zero, the projection is 0, and the test becomes
         // whether the start point lies within the radius.
@@ -20,9 +21,10 @@ public static class Shapes2D {
         float projectionLength = Vector3.Dot( lineStartToCenter, lineVector.normalized );
 
         float hypotenuseSquared = Vector3.Dot( lineStartToCenter, lineStartToCenter );
-        // Pythagoras gives the squared perpendicular distance. This tests the infinite line, not
-        // the segment, so circles beyond either end can still return true.
-        float distanceFromCenterToLineSquared = hypotenuseSquared - projectionLength * projectionLength;
+        // Pythagoras gives the squared perpendicular distance; beyond either end of the segment the
+        // distance past that end is added, so the segment is tested, not the infinite line.
+        float overshoot = projectionLength - Mathf.Clamp( projectionLength, 0f, lineLength );
+        float distanceFromCenterToLineSquared = hypotenuseSquared - projectionLength * projectionLength + overshoot * overshoot;
         return distanceFromCenterToLineSquared <= _circleRadius * _circleRadius;
     }
 

@@ -47,7 +47,7 @@ public class TxtParser
 			if (lineStrings[lineIndex].Length == 0)
 			{ continue; }
 			
-			if ( lineStrings[lineIndex].Length >= _skipToken.Length && 
+			if ( _skipToken.Length > 0 && lineStrings[lineIndex].Length >= _skipToken.Length && 
 			    _skipToken == lineStrings[lineIndex].Substring(0,_skipToken.Length) )
 			{ continue; }
 		

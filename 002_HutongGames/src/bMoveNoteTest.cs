@@ -17,7 +17,7 @@ public class bMoveNoteTest : MonoBehaviour
     {
         this.transform.LookAt(_target.position, Vector3.up);
         // Extra 90 degree turn after LookAt to orient the object along its travel direction.
-        this.transform.Rotate(transform.right, 90.0f);
+        this.transform.Rotate(Vector3.right, 90.0f);
         this.transform.position += _speed * Time.deltaTime * m_myDir.normalized;
     }
 }

@@ -1,5 +1,5 @@
 // Host scene `pieces` (job 21): touch pieces on a board seen from the front (see Proto.MainCamera for
-// the screen mapping). The hammer (layer 8) is claimed by a touch that lands moving down
+// the screen mapping). The hammer (layer 8) is claimed by a touch on it moving down
 // (fGetTouchPick), dragged down and sprung back (fITweenMoveBy), then checked for a finger still on it
 // (fGetTouchRelease); a touch ending on it switches its material. The cube (layer 9) is claimed by
 // any touch (fCubeWaiting), follows it down to the floor where it presses input slot currIndex and

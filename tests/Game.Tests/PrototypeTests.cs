@@ -102,6 +102,8 @@ public class PrototypeTests
         Scene s = Play.Load("pieces");
         GameObject cube = GameObject.Find("Cube");
         ParticleSystem sparkles = cube.GetComponent<ParticleSystem>();
+        // Were it sent before the cube lands on the gem, OFF_GEM would end the drag.
+        s.Fsm.Fsm.AddTransition("Following", "OFF_GEM", "Rest");
         Play.Script(s, "0.5 touch 0 Began 640 432", "0.6 touch 0 Moved 640 396", "0.7 touch 0 Moved 640 324");
         Assert.Equal("Following", s.Fsm.Fsm.ActiveStateName);
         Assert.Equal(0f, cube.transform.position.y);
@@ -119,7 +121,7 @@ public class PrototypeTests
     }
 
     [Fact]
-    public void HammerIsClaimedOnlyByATouchLandingMovingDownWhileATapSwitchesIt()
+    public void HammerIsClaimedOnlyByATouchMovingDownWhileATapSwitchesIt()
     {
         Scene s = Play.Load("pieces");
         GameObject hammer = GameObject.Find("Hammer");
@@ -138,6 +140,10 @@ public class PrototypeTests
         Assert.Equal(1.5f, hammer.transform.position.y, 3);
         Assert.False(bGlobalVariables.fingerIndexTable[2]);
         Assert.Equal("Cool", hammer.renderer.sharedMaterial.name);
+
+        // A touch landing still claims it once it moves down.
+        Play.Script(s, "2.0 touch 3 Began 280 468", "2.1 touch 3 Moved 280 450");
+        Assert.Equal("Drag", State("Hammer"));
     }
 
     [Fact]
@@ -167,6 +173,7 @@ public class PrototypeTests
         Play.Script(s, "0.5 touch 0 Began 424 504", "1.2 dump");
         Assert.Equal("Hold", s.Fsm.Fsm.ActiveStateName);
         Assert.Equal(-2f, At("SlideButton").y, 3);
+        Assert.True(((FsmBool)s.Fsm.Fsm.GetVariable("collision")).Value);
 
         Play.Script(s, "1.5 touch 0 Ended 424 216", "2.2 dump");
         Assert.Equal("Pick", s.Fsm.Fsm.ActiveStateName);
@@ -175,6 +182,16 @@ public class PrototypeTests
 
         Play.Script(s, "2.5 mouse 0 down 640 600", "2.6 mouse 0 up 640 600", "2.7 mouse 0 down 928 360", "2.8 mouse 0 up 928 360", "3.5 dump");
         Assert.Equal(90f, GameObject.Find("Dial").transform.eulerAngles.x, 1);
+    }
+
+    [Fact]
+    public void SlideButtonHeldByASecondFingerKeepsHoldingWhenTheFirstLifts()
+    {
+        Scene s = Play.Load("button");
+        string log = Play.Logged(() => Play.Script(s, "0.5 touch 0 Began 900 100", "0.5 touch 1 Began 424 504", "1.3 touch 0 Ended 900 100", "1.5 dump"));
+        Assert.Equal(1, s.Fsm.Fsm.GetFsmInt("touchIndex").Value);
+        Assert.Equal("Hold", s.Fsm.Fsm.ActiveStateName);
+        Assert.DoesNotContain("Exception", log);
     }
 
     // Job 23.
@@ -252,9 +269,14 @@ public class PrototypeTests
     {
         Scene s = Play.Load("misc");
         GUITexture logo = GameObject.Find("Logo").GetComponent<GUITexture>();
+        // A goal off to the side: the note's long (y) axis points along its way to it.
+        GameObject.Find("NoteGoal").transform.position = new Vector3(4, -3, 20);
         Play.Script(s, "0.4 dump");
         Assert.Equal("Wait", s.Fsm.Fsm.ActiveStateName);
         Assert.InRange(At("Mover").x, 1.5f, 1.7f);
+        Vector3 up = GameObject.Find("Note").transform.up, way = new Vector3(4, 0, 20).normalized;
+        Assert.Equal(way.x, up.x, 3);
+        Assert.Equal(way.z, up.z, 3);
         Assert.Null(Application.requestedLevel);
 
         Play.Logged(() => Play.Script(s, "0.5 key Space down", "0.6 key Space up"));
@@ -271,5 +293,22 @@ public class PrototypeTests
         Assert.Equal("LandscapeLeft, (0.10, 0.20, 0.30, 0.90)", GameObject.Find("GyroLabel").GetComponent<UILabel>().text);
         Assert.Equal(1f, Physics.gravity.x, 3);
         Assert.Equal(-8.81f, Physics.gravity.y, 3);
+    }
+
+    [Fact]
+    public void LogoWaitsAndFadesInFullWhenItsStatesAreEnteredAgain()
+    {
+        Scene s = Play.Load("misc");
+        GUITexture logo = GameObject.Find("Logo").GetComponent<GUITexture>();
+        Play.Script(s, "3.2 dump");
+        Assert.Equal("Started", s.Fsm.Fsm.ActiveStateName);
+
+        s.Fsm.Fsm.AddTransition("Started", "AGAIN", "Wait");
+        logo.color = new Color(1, 1, 1, 1);
+        Play.Script(s, "3.3 event AGAIN", "4.3 dump");
+        Assert.Equal("Wait", s.Fsm.Fsm.ActiveStateName);
+        Play.Script(s, "5.8 dump");
+        Assert.Equal("Fade", s.Fsm.Fsm.ActiveStateName);
+        Assert.InRange(logo.color.a, 0.4f, 0.6f);
     }
 }

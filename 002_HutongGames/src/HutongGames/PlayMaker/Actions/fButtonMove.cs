@@ -70,7 +70,8 @@ namespace HutongGames.PlayMaker.Actions {
 					{
 						Ray ray = Camera.main.ScreenPointToRay(Input.touches[touchIndex.Value].position);
 						RaycastHit hit = new RaycastHit();
-						Physics.Raycast(ray, out hit, Mathf.Infinity, ~m_unityGameObj.layer); 
+						if(!Physics.Raycast(ray, out hit, Mathf.Infinity, 1 << m_unityGameObj.layer))
+							return;
 						// Only the y of the hit point is used. x and z stay fixed, so the button
 						// travels on a vertical track.
 						float p = ray.GetPoint(hit.distance).y;

@@ -44,7 +44,7 @@ namespace HutongGames.PlayMaker.Actions {
 				RaycastHit hit = new RaycastHit();
 				// isPicked is overwritten for each touch, so it holds the last touch tested, not
 				// whether any touch hit the owner.
-				isPicked.Value = Physics.Raycast(ray, out hit, Mathf.Infinity, ~m_unityGameObj.layer); 
+				isPicked.Value = Physics.Raycast(ray, out hit, Mathf.Infinity, 1 << m_unityGameObj.layer); 
 				if (isPicked.Value && hit.collider.gameObject == m_unityGameObj)
 				{	
 					

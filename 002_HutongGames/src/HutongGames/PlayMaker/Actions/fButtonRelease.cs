@@ -19,7 +19,7 @@ namespace HutongGames.PlayMaker.Actions {
 		public override void OnEnter()
 		{
 			// collision is true while this state runs and false after it exits.
-			collision = true;
+			collision.Value = true;
 
 		}
 		
@@ -27,7 +27,7 @@ namespace HutongGames.PlayMaker.Actions {
 		{
 			// Needs a picked touch, and the stored index must still fall within the current
 			// touches.
-			if(touchIndex.Value != -1 
+			if(touchIndex.Value != -1 && touchIndex.Value < Input.touchCount
 			   && Input.touches[touchIndex.Value].phase == TouchPhase.Ended){
 				Fsm.Event(transit);
 			}
@@ -35,7 +35,7 @@ namespace HutongGames.PlayMaker.Actions {
         
 		public override	void OnExit()
 		{
-			collision = false;
+			collision.Value = false;
 		}
 		
 	}

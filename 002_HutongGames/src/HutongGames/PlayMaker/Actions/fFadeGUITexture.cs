@@ -19,20 +19,22 @@ namespace HutongGames.PlayMaker.Actions{
 			
 			if (!m_unityGameObj){
 				Debug.LogError("FadeGUITexture: missing unity game object!");
+				Finish();
 				return;
 			}
 
 			if (!m_unityGameObj.GetComponent<GUITexture>()){
 				Debug.LogError("FadeGUITexture: missing GUITexture component!");
+				Finish();
 				return;
 			}
+
+			m_currentTime = 0;
 
 		}
 		
 		public override void OnUpdate()
 		{
-			// The timer is never reset in OnEnter, so re-entering the state keeps counting from
-			// the previous total.
 			m_currentTime += Time.deltaTime;
 			if (m_currentTime > _exitTime)
 			{

@@ -12,7 +12,7 @@ namespace HutongGames.PlayMaker.Actions{
 		
 		public override void OnEnter()
 		{
-			
+			m_currentTime = 0;
 		}
 		
 		public override void OnUpdate()

@@ -29,10 +29,10 @@ namespace HutongGames.PlayMaker.Actions{
 			for (int i = 0; i < Input.touchCount; i++) {
 				
 
-				if (Input.touches [i].phase == TouchPhase.Began) {
+				if (Input.touches [i].phase == TouchPhase.Began || Input.touches [i].phase == TouchPhase.Moved) {
 
-					// Only a touch that begins with a downward delta of more than 5 pixels claims
-					// a piece; this is what separates a drag from a tap.
+					// Only a touch moving down by more than 5 pixels claims a piece; this is what
+					// separates a drag from a tap.
 					if (Input.touches [i].deltaPosition.y < -5f) {
 						Ray ray = Camera.main.ScreenPointToRay( Input.touches[i].position );
 						RaycastHit hitInfo = new RaycastHit();

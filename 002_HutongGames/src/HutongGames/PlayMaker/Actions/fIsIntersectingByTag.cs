@@ -69,9 +69,10 @@ namespace HutongGames.PlayMaker.Actions{
 					storeResult.Value = true;
 					Fsm.Event (triggerEvent);
 				}
+				else{
+					Fsm.Event (triggerNotEvent);
+				}
 			}
-			
-			Fsm.Event (triggerNotEvent);
 			
 			
 		}
