@@ -197,6 +197,7 @@ public static class GlobalData
             return;
 
         g_TotalNotes = 0;
+        max_swipe = 0;
         for (int i = 0; i < LaneNum; i++) 
         {
             int numNotesPerLane = Convert.ToInt32 (totalPerLane [i]);
@@ -231,7 +232,7 @@ public static class GlobalData
             }
         }
         // max_swipe becomes the count of swipe IDs (highest ID + 1), suitable for sizing per-swipe
-        // arrays. It is not reset here, so it carries over from earlier loads.
+        // arrays.
         max_swipe++;
     }
     /***************************************************************************
@@ -302,9 +303,9 @@ public static class GlobalData
         if (gameObj.GetComponent<TweenColor> ()) 
         {
             gameObj.GetComponent<TweenColor> ().enabled = false;
-            // A fresh grey-to-white TweenColor replaces the existing one, which is disabled, to
-            // play a short flash when the note is killed.
-            TweenColor tc = gameObj.gameObject.AddComponent<TweenColor> ();
+            // The existing TweenColor, stopped, is set up again to play a short grey-to-white
+            // flash when the note is killed.
+            TweenColor tc = gameObj.GetComponent<TweenColor> ();
             tc.from = Color.grey;  
             tc.to = Color.white;  
             tc.duration = 0.01f;  

@@ -14,9 +14,7 @@ public class UIButtonKey : MonoBehaviour
 		// Skipped while an NGUI input field has focus, so typing does not trigger the button.
 		if (!UICamera.inputHasFocus)
 		{
-			// GetKey is true on every frame the key is held, so OnPress(true) repeats each frame
-			// rather than once.
-			if (Input.GetKey(keyCode) || Input.GetKeyDown(keyCode))
+			if (Input.GetKeyDown(keyCode))
 			{
 				SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 			}

@@ -50,9 +50,10 @@ public class bMenuButtons : MonoBehaviour {
 	Vector3 HighScoreLabelOriginPos;
 
 	bool resumeThreadStarted = false;
+	Coroutine resumeThread;
 	/// <summary>
 	/// Sets the flag before the delay so a second resume press during the wait does not start
-	/// another copy. PauseButtonPressed clears it again.
+	/// another copy. PauseButtonPressed stops a pending wait and clears the flag again.
 	/// </summary>
 	IEnumerator PlaySoundAfterDelay(AudioSource audioSource, float delay)
 	{
@@ -431,6 +432,8 @@ public class bMenuButtons : MonoBehaviour {
 	}
 
 	public void PauseButtonPressed(){
+		if (resumeThread != null)
+			StopCoroutine(resumeThread);
 		resumeThreadStarted = false;
 		rain2.Stop();
 		bgSparkles.Stop();
@@ -976,7 +979,7 @@ public class bMenuButtons : MonoBehaviour {
 					{
 						// Only one delayed-play coroutine may run per pause. See
 						// resumeThreadStarted.
-						StartCoroutine(PlaySoundAfterDelay(noteManager.mAudio, (float)GlobalData.g_delayBeforeSong));
+						resumeThread = StartCoroutine(PlaySoundAfterDelay(noteManager.mAudio, (float)GlobalData.g_delayBeforeSong));
 					}
 					HandleUnPauseGame();
 				}

@@ -23,11 +23,11 @@ public class bNoteHandler : MonoBehaviour
             for (int j = 0; j < GlobalData.g_melodyNotes[i].Count; j++)
             {
                 Vector3 localScale = GlobalData.g_melodyNotes[i][j].gameObj.gameObject.transform.localScale;
-                // A note shrunk below 0.01 has finished its hit tween and is removed; continue
-                // skips the now-shifted next note at the same index.
+                // A note shrunk below 0.01 has finished its hit tween and is removed; j steps back
+                // so the next note, shifted to the same index, is still handled this frame.
                 if (localScale.y < 0.01f)
                 {
-                    GlobalData.KillOffNote(i, j);
+                    GlobalData.KillOffNote(i, j--);
                     continue;
                 }
 

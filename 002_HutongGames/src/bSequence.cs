@@ -71,13 +71,13 @@ public class bSequence : MonoBehaviour
 					
 					//-----------tween alpha stuff----------
 					TweenColor tween_temp = sprite_temp.gameObject.GetComponent<TweenColor>();
-					// Any older tween left on the pooled sprite is disabled before a new one is
-					// added.
+					// A tween left on the pooled sprite is disabled and played again from its
+					// start; a sprite without one gets a new one.
 					if(tween_temp)
 					{
 						tween_temp.enabled = false;
 					}
-					TweenColor tween_new = sprite_temp.gameObject.AddComponent<TweenColor>();
+					TweenColor tween_new = tween_temp ? tween_temp : sprite_temp.gameObject.AddComponent<TweenColor>();
 					if(tween_new)
 					{
 						tween_new.enabled = true;
@@ -85,6 +85,7 @@ public class bSequence : MonoBehaviour
 						tween_new.to = GlobalData.GetColor(i);
 						tween_new.duration = 0.1f;
 						tween_new.PlayForward();
+						tween_new.ResetToBeginning();
 					}
 					//--------------------------------------
 					
@@ -211,14 +212,14 @@ public class bSequence : MonoBehaviour
 										}
 										else
 										{
-											// The new note spawns no later than prevs and attaches
+											// The new note spawns no earlier than prevs and attaches
 											// after it, then becomes the head.
 											spawnedObj.startColor = GlobalData.GetColor(prevl);	
 											spawnedObj.endColor = GlobalData.GetColor(i);
 											
 											spawnedObj.swipeObj = prevs.gameObj;
 											prevs.attachedToObj = spawnedObj.gameObj;																					
-											prevs.diffNormTime = prevs.startTime;
+											spawnedObj.diffNormTime = prevs.startTime;
 											
 											prevObj[sID].mObj.prevData = null;
 											prevObj[sID].mObj.prevLane = -1;											

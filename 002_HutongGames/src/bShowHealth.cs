@@ -139,6 +139,7 @@ public class bShowHealth : MonoBehaviour
 		// lower audio pitch if low
 		if (m_myUISprite.fillAmount < 0.5f)
 		{
+			m_lowHPSoundCooldown -= Time.deltaTime;
 			// The warning fires only while health is still below the bar, meaning it is dropping.
 			if (GlobalData.g_health < m_myUISprite.fillAmount)
 			{
@@ -149,8 +150,8 @@ public class bShowHealth : MonoBehaviour
 				// play low health SFX once every (n) seconds
 				if (m_lowHPSoundCooldown <= 0.0f)
 				{
-					// The cooldown only ticks in the else branch, so with the bar under 0.5 the
-					// sound plays once until it recovers.
+					// The cooldown ticks in both branches, so while health keeps dropping under
+					// half the sound repeats every m_lowHPSoundTimeThreshold seconds.
 					m_lowHPSoundCooldown = m_lowHPSoundTimeThreshold;
 					if (!lowHPSoundFX.isPlaying)
 					{

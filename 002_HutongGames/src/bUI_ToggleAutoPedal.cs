@@ -37,7 +37,7 @@ public class bUI_ToggleAutoPedal : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Toggles on release. If both OnPress and OnClick fire for one tap, the state flips twice.
+    /// Toggles on release, of the key or of a click.
     /// </summary>
     public void OnPress(bool isDown) {
         if (!isDown) {
@@ -46,6 +46,6 @@ public class bUI_ToggleAutoPedal : MonoBehaviour {
     }
 
     public void OnClick() {
-        this.ToggleAutoPedal();
+        // The release before the click has already toggled.
     }
 }

@@ -199,8 +199,9 @@ public partial class GameScene
         Menu.winlose = new[] { "-", "-", "retry", "-", "levelSelect", "-", "-" };
         Menu.pause = new[] { "credits", "levelSelect", "audioToMute", "resume", "howToPlay", "restart", "social" };
 
-        // Auto pedal: its key toggles it; it takes over the pedal lane's button, key and input.
+        // Auto pedal: its key or a click toggles it; it takes over the pedal lane's button, key and input.
         UISprite pedal = Sprite("AutoPedal", ui, 600, -200, "pedal", 64);
+        pedal.gameObject.AddComponent<CircleCollider2D>().radius = 32;
         bUI_ToggleAutoPedal toggle = pedal.gameObject.AddComponent<bUI_ToggleAutoPedal>();
         toggle.myOnNoteTrigger = tips[PedalLane].GetComponent<bOnNoteTrigger>();
         toggle.myButton = buttons[PedalLane].GetComponent<UIButton>();

@@ -25,6 +25,10 @@ namespace UnityEngine
             return c;
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
+        }
     }
 
     public class YieldInstruction

@@ -161,11 +161,29 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void ASwipeChainSpawningOutOfLaneOrderTimesEachLineFromTheNoteBefore()
+    {
+        // Lanes 2, 3 and 4 at 0.09, 0.08 and 0.095 of the song: all three spawn in the first frame of play, in lane order.
+        GameScene scene = (GameScene)Play.Load("game");
+        string root = Resources.root;
+        Resources.root = Path.Combine(AppContext.BaseDirectory, "Data", "Swipe");
+        Play.Script(scene, Lines(ToGame, "12.5 dump"));
+        Resources.root = root;
+        GlobalData.GameData second = GlobalData.g_melodyNotes[1][0], first = GlobalData.g_melodyNotes[2][0], third = GlobalData.g_melodyNotes[3][0];
+        Assert.Same(first.gameObj, second.swipeObj);
+        Assert.Equal(first.startTime, second.diffNormTime);
+        Assert.Same(second.gameObj, third.swipeObj);
+        Assert.Equal(second.startTime, third.diffNormTime);
+    }
+
+    [Fact]
     public void Job5_HeldLaneScoresTheNoteAtItsTipAndAPassedNoteIsAMiss()
     {
         GameScene scene = (GameScene)Play.Load("game");
         GlobalData.g_BONUS_REQUIREMENT = 1; // a bonus every hit instead of every 50
-        Play.Script(scene, Lines(ToGame, "14.95 key Z down", "15.25 key Z up", "15.6 dump"));
+        Play.Script(scene, Lines(ToGame, "14.9 dump"));
+        UISprite hit = GlobalData.g_melodyNotes[0][0].gameObj;
+        Play.Script(scene, "14.95 key Z down", "15.25 key Z up", "15.6 dump");
         Assert.Equal(1, GlobalData.g_hits);
         Assert.Equal("BONUS 1", Find<UILabel>("BonusLabel").text);
         Assert.Equal(1, GlobalData.g_comboStreak);
@@ -174,6 +192,8 @@ public class GameTests : IDisposable
         Assert.Equal("1x", Find<UILabel>("StreakLabel").text);
         Assert.Empty(GlobalData.g_melodyNotes[0]);
         Assert.Equal(0f, GlobalData.g_penaltyTime);
+        // The pooled sprite keeps one colour tween for its spawn and its kill.
+        Assert.Single(hit.GetComponents<TweenColor>());
 
         // The lane 4 beat note passes unplayed: a miss costs 0.1 health (against 2 s of regain) and the combo,
         // and the kill line takes the note.
@@ -284,6 +304,27 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void PausingDuringTheResumeCountdownHoldsTheSongUntilTheNextResume()
+    {
+        GameScene scene = (GameScene)Play.Load("game");
+        AudioSource song = scene.NoteManager.mAudio;
+        // Paused, resumed, and paused again at 18 s, before the countdown plays the song (at about 19 s).
+        Play.Script(scene, Lines(ToGame, "14 key Escape down", "14.05 key Escape up", "17 key V down", "17.05 key V up",
+            "18 key Escape down", "18.05 key Escape up", "18.5 dump"));
+        float at = song.time;
+        Play.Script(scene, "20 dump");
+        Assert.Equal(SCENE.e_PAUSE, GlobalData.g_CurrScene);
+        Assert.Equal(at, song.time);
+
+        // The next resume plays the song again after its own countdown.
+        Play.Script(scene, "21 key V down", "21.05 key V up", "22.9 dump");
+        Assert.False(song.isPlaying);
+        Play.Script(scene, "23.5 dump");
+        Assert.True(song.isPlaying);
+        Assert.InRange(song.time - at, 0.3f, 0.5f);
+    }
+
+    [Fact]
     public void Job8_AutoPedalTakesTheLaneButtonKeyAndInputAndGivesThemBack()
     {
         GameScene scene = (GameScene)Play.Load("game");
@@ -305,6 +346,11 @@ public class GameTests : IDisposable
         Assert.True(GlobalData.g_input[GameScene.PedalLane]);
         Assert.Equal("input: 0001000", Find<UILabel>("InputLabel").text);
         Assert.Equal("lane: 0001000", Find<UILabel>("LanesLabel").text);
+
+        // One click on the pedal button turns it on.
+        Play.Script(scene, "9.6 key V up", "10 mouse 0 down 1240 160", "10.05 mouse 0 up 1240 160", "10.2 dump");
+        Assert.True(GlobalData.g_isAutoPedalOn);
+        Assert.True(auto.enabled);
     }
 
     [Fact]
