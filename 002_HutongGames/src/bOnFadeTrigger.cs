@@ -11,7 +11,7 @@ public class bOnFadeTrigger : MonoBehaviour
 
     public void MyDestroy()
     {
-        if (null != tc)
+        if (null != tc && tc == UITweener.current)
         {
             tc.enabled = false;
         }
@@ -43,7 +43,7 @@ public class bOnFadeTrigger : MonoBehaviour
             myTweenComp.to = Color.grey;
             myTweenComp.duration = 0.2f;
             myTweenComp.style = UITweener.Style.Once;
-            // Only the latest tween is kept, so MyDestroy disables only the most recent one.
+            // Only the latest tween is kept; MyDestroy disables it when it is the one that finished.
             tc = myTweenComp;
 
             myEvent.Set(this, "MyDestroy");

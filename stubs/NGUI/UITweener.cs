@@ -17,6 +17,9 @@ public abstract class UITweener : MonoBehaviour
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
+    /// <summary>The tween whose onFinished delegates are running, else null.</summary>
+    public static UITweener current;
+
     private float mFactor;
     private float mDirection = 1f;
 
@@ -30,7 +33,9 @@ public abstract class UITweener : MonoBehaviour
             mFactor = Mathf.Clamp01(mFactor);
             Sample(mFactor);
             enabled = false;
+            current = this;
             EventDelegate.Execute(onFinished);
+            current = null;
             return;
         }
         Sample(mFactor);
