@@ -61,8 +61,11 @@ public static class fnotecontainer  {
 		public noterowcolcomparer(){
 		}
 		public int Compare(noterowcol x ,noterowcol  y){
-			if(x.col >= y.col){
+			if(x.col > y.col){
 				return 1;
+			}
+			if(x.col == y.col){
+				return 0;
 			}
 			return -1;
 		}
@@ -97,6 +100,9 @@ public static class fnotecontainer  {
 			if(x.timing > y.timing){
 				return 1;
 			}
+			if(x.timing == y.timing){
+				return 0;
+			}
 			return -1;
 		}
 	}
@@ -106,9 +112,13 @@ public static class fnotecontainer  {
         }
 		public int Compare(noteinfo x, noteinfo y)
 		{
-            if (x.columnnum >= y.columnnum	 )
+            if (x.columnnum > y.columnnum	 )
 			{
 				return 1;
+			}
+            if (x.columnnum == y.columnnum)
+			{
+				return 0;
 			}
             
 				return -1;
@@ -123,9 +133,13 @@ public static class fnotecontainer  {
 		}
 		public int Compare(copyinfo x, copyinfo y)
 		{
-            if (x.startgrid >= y.startgrid)
+            if (x.startgrid > y.startgrid)
 			{
 				return 1;
+			}
+            if (x.startgrid == y.startgrid)
+			{
+				return 0;
 			}
             
 				return -1;

@@ -49,14 +49,14 @@ public class EditorTests : IDisposable
         Runner.RunUntil(Time.time + seconds);
     }
 
-    /// <summary>Opens Demo.txt from the file row and the browser; the FSM imports it.</summary>
-    static EditorScene Open(EditorScene s = null)
+    /// <summary>Opens a level (Demo.txt) from the file row and the browser; the FSM imports it.</summary>
+    static EditorScene Open(EditorScene s = null, string file = "Demo.txt")
     {
         s = s ?? (EditorScene)Play.Load("editor");
         Wait(0.1f);
         Do(s, "event OPEN");
         Do(s, "click ...");
-        Do(s, "click Demo.txt");
+        Do(s, "click " + file);
         Wait(0.1f);
         Assert.Equal("idle", State(s));
         return s;
@@ -102,6 +102,22 @@ public class EditorTests : IDisposable
         Assert.Equal(new object[] { "Songs/Silence", 20.0, 10, 120, 2.0, 0.1, 0.5, 0.025 },
             new object[] { last.titlename, last.songduration, last.numofbars, last.bpm,
                 last.realtimeperbar, last.normtimeperbar, last.realtimeperbeat, last.normtimeperbeat });
+
+        // A comma-decimal culture reads the file's dot decimals the same.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Play.Load("editor");
+            Wait(0.1f);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        last = fplayListContainer.playlistinfo[8];
+        Assert.Equal(new[] { 20.0, 2.0, 0.1, 0.5, 0.025 },
+            new[] { last.songduration, last.realtimeperbar, last.normtimeperbar, last.realtimeperbeat, last.normtimeperbeat });
     }
 
     [Fact]
@@ -180,6 +196,21 @@ public class EditorTests : IDisposable
         Do(s, "mouse 0 up 328 300", "event TOGGLE");
         Assert.Equal("40:0:-1:0", Notes(5));
         Assert.Equal(new[] { "note", "note" }, new[] { Brush(s, 5, 40), Brush(s, 5, 41) });
+
+        // A release on the empty cell before the eighth toggles nothing.
+        Do(s, "mouse 0 down 312 300");
+        Do(s, "mouse 0 up 312 300", "set column 39", "event PAINT");
+        Do(s, "mouse 0 down 312 300");
+        Do(s, "mouse 0 up 312 300", "event TOGGLE");
+        Assert.Equal("40:0:-1:0", Notes(5));
+        Assert.Null(Brush(s, 5, 0));
+
+        // With no note brush, turning a beat eighth off erases its tiles.
+        ((HutongGames.PlayMaker.FsmObject)s.Fsm.Fsm.GetVariable("notebrush")).Value = null;
+        Do(s, "mouse 0 down 512 300");
+        Do(s, "mouse 0 up 512 300", "set row 4", "set column 64", "event TOGGLE");
+        Assert.Equal("64:0:-1:0", Notes(4));
+        Assert.Equal(new string[] { null, null }, new[] { Brush(s, 4, 64), Brush(s, 4, 65) });
     }
 
     [Fact]
@@ -206,6 +237,24 @@ public class EditorTests : IDisposable
     }
 
     [Fact]
+    public void RecordToTheSongEndErasesItsPreviewAndKeepsTheNoteItCrosses()
+    {
+        EditorScene s = Open();
+        Cell(s, "PAINT", 7, 157, 1);
+        Do(s, "set column 152", "mouse 0 up 1216 300", "event SEEK");
+        Do(s, "event PLAY");
+        Do(s, "event RECORD7");
+        Wait(0.9f);
+        Assert.Equal("grey", Brush(s, 7, 155));
+        Wait(0.4f);
+        Assert.Equal(0f, s.LineCursor.transform.position.x);
+        Do(s, "event INSERT");
+        Assert.Equal("157:1:-1:0", Notes(7));
+        Assert.Equal(new[] { null, null, "note", "beat" },
+            new[] { Brush(s, 7, 0), Brush(s, 7, 155), Brush(s, 7, 157), Brush(s, 7, 160) });
+    }
+
+    [Fact]
     public void GreyFillsTheLeadInAndTheColumnAfterTheSong()
     {
         EditorScene s = Open();
@@ -214,6 +263,13 @@ public class EditorTests : IDisposable
             new[] { Brush(s, 0, 0), Brush(s, 5, 31), Brush(s, 5, 32), Brush(s, 3, 160), Brush(s, 3, 159) });
         Cell(s, "PAINT", 5, 30, 0);
         Assert.Empty(fnotecontainer.Rowninfo[4]);
+
+        // A listed song whose clip is missing has no length to find the last column by.
+        File.WriteAllText("Barcarolle.txt", "Barcarolle\n20\n10\n2\n0.1\n0,0,0,0,0,0,0\n");
+        Open(s, "Barcarolle.txt");
+        Assert.Null(s.Music.clip);
+        Do(s, "event GREY");
+        Assert.Equal("idle", State(s));
     }
 
     [Fact]
@@ -227,6 +283,11 @@ public class EditorTests : IDisposable
         Cell(s, "GROUP", 1, 80);
         Cell(s, "GROUP", 6, 96);
         Cell(s, "GROUP", 3, 4);
+        Do(s, "event GREY");
+        Cell(s, "GROUP", 3, 4);
+        Cell(s, "GROUP", 8, 32);
+        Cell(s, "GROUP", 2, 1920);
+        Assert.Equal("idle", State(s));
         Assert.Equal("1,32 1,80 6,96", Group(1));
         Assert.Equal("32:1:1:0 80:2:1:0", Notes(1));
         Assert.Equal("96:3:1:0", Notes(6));
@@ -239,6 +300,23 @@ public class EditorTests : IDisposable
         Assert.Equal(3, GL.lines.Length);
         Assert.Equal(last.lineend, GL.lines[2].end);
         Assert.Equal(Color.red, GL.lines[2].color);
+    }
+
+    [Fact]
+    public void GroupingALongNoteByItsMiddleLeavesTheNoteAfterIt()
+    {
+        EditorScene s = Open();
+        Cell(s, "PAINT", 5, 40, 1);
+        Cell(s, "PAINT", 5, 44, 0);
+        Cell(s, "PAINT", 4, 70, 1);
+        Cell(s, "PAINT", 4, 74, 0);
+        Do(s, "set firstgrid false");
+        Cell(s, "GROUP", 1, 32);
+        Cell(s, "GROUP", 5, 42);
+        Cell(s, "GROUP", 4, 72);
+        Assert.Equal("1,32 5,40 4,70", Group(1));
+        Assert.Equal("40:1:1:0 44:0:-1:0", Notes(5));
+        Assert.Equal("64:0:-1:1 70:1:1:0 74:0:-1:0", Notes(4));
     }
 
     [Fact]
@@ -281,15 +359,27 @@ public class EditorTests : IDisposable
         Cell(s, "SELECT", 2, 49);
         Cell(s, "SELECT", 3, 50);
         Cell(s, "SELECT", 3, 20);
+        Do(s, "event GREY");
+        Cell(s, "SELECT", 3, 20);
         Assert.Equal(new[] { "selection", "selection" }, new[] { Brush(s, 2, 48), Brush(s, 3, 51) });
         Do(s, "set cursorcolumn 136", "event PASTE");
         Assert.Equal("48:0:0:0 136:0:1:0", Notes(2));
         Assert.Equal("50:0:0:0 138:0:1:0", Notes(3));
         Assert.Equal("2,136 3,138", Group(1));
         Assert.Contains(fnotecontainer.grouplinesinfo, l => l.linestartrowcol.col == 136 && l.lineendrowcol.col == 138);
+        // At the grid's end only the first fits: the group holds it alone.
+        Do(s, "set cursorcolumn 1918", "event PASTE");
+        Assert.Equal("2,1918", Group(2));
         Do(s, "event CLEAR");
         Assert.Empty(fnotecontainer.CopyInfo);
         Assert.Equal(new[] { "note", "note" }, new[] { Brush(s, 2, 48), Brush(s, 3, 51) });
+
+        // With no note brush, clearing the selection erases it.
+        ((HutongGames.PlayMaker.FsmObject)s.Fsm.Fsm.GetVariable("notebrush")).Value = null;
+        Cell(s, "SELECT", 2, 48);
+        Do(s, "event CLEAR");
+        Assert.Empty(fnotecontainer.CopyInfo);
+        Assert.Equal(new string[] { null, null }, new[] { Brush(s, 2, 48), Brush(s, 2, 49) });
     }
 
     [Fact]
@@ -301,7 +391,17 @@ public class EditorTests : IDisposable
         Assert.False(Directory.Exists("Level_1"));
         Open(s);
         Cell(s, "PAINT", 7, 64, 3);
-        Do(s, "event EXPORT");
+        // Written in a comma-decimal culture, the chart still reads back.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Do(s, "event EXPORT");
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         Assert.True(File.Exists(Path.Combine(dir, "Level_1", "Demo.txt")));
 
         Resources.root = dir;
@@ -412,7 +512,9 @@ public class EditorTests : IDisposable
             Assert.False(((HutongGames.PlayMaker.FsmBool)fsm.GetVariable("hasflag")).Value);
         }
 
-        // An empty cell has no flags to set: the error is logged and the script goes on.
-        Assert.Contains("NullReferenceException", Play.Logged(() => Do(s, "set column 70", "event USERFLAG")));
+        // An empty cell has no flags to set: both actions leave it empty and finish.
+        Assert.DoesNotContain("Exception", Play.Logged(() => Do(s, "set column 70", "event SOLID", "event USERFLAG")));
+        Assert.Equal("idle", State(s));
+        Assert.Null(s.Tiles.GetTile(1, 70));
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 
 
@@ -77,15 +78,15 @@ namespace HutongGames.PlayMaker.Actions
             tp.CreateFile(folder, filename);
             origin += fplayListContainer.playlistinfo[playlistindex].titlename;
             origin += "\r\n";
-            origin += songtime.ToString();
+            origin += songtime.ToString(CultureInfo.InvariantCulture);
             origin += "\r\n";
             int numofbars = fplayListContainer.playlistinfo[playlistindex].numofbars;
             origin += numofbars.ToString();
             origin += "\r\n";
-            origin += fplayListContainer.playlistinfo[playlistindex].realtimeperbar;
+            origin += fplayListContainer.playlistinfo[playlistindex].realtimeperbar.ToString(CultureInfo.InvariantCulture);
             origin += "\r\n";
             // With 45 bars this writes about 0.0222.
-            origin += 1.0f/numofbars;
+            origin += (1.0f/numofbars).ToString(CultureInfo.InvariantCulture);
             origin += "\r\n";
             
             tp.write(origin);
@@ -117,12 +118,12 @@ namespace HutongGames.PlayMaker.Actions
 
                 for (int j = 0; j < fnotecontainer.Rowninfo[i].Count; j++)
                 {
-                    origin += System.Convert.ToString(fnotecontainer.Rowninfo[i][j].timing);
+                    origin += System.Convert.ToString(fnotecontainer.Rowninfo[i][j].timing, CultureInfo.InvariantCulture);
                     origin += ",";
 
                     // The end time is the start timing plus the note length, using the normalised
                     // time per bar.
-                    origin += System.Convert.ToString(fnotecontainer.Rowninfo[i][j].timing + timeofnote(fnotecontainer.Rowninfo[i][j].type, timeperbar));
+                    origin += System.Convert.ToString(fnotecontainer.Rowninfo[i][j].timing + timeofnote(fnotecontainer.Rowninfo[i][j].type, timeperbar), CultureInfo.InvariantCulture);
                     origin += ",";
 
                     // Rows are written one-based, while Rowninfo is indexed from zero.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 
 
@@ -45,14 +46,14 @@ namespace HutongGames.PlayMaker.Actions
             {
                 fplayListContainer.playlist singleplaylist = new fplayListContainer.playlist();
                 singleplaylist.titlename = Convert.ToString(temptex[index++]);
-                singleplaylist.songduration = Convert.ToDouble(temptex[index++]);
+                singleplaylist.songduration = Convert.ToDouble(temptex[index++], CultureInfo.InvariantCulture);
                 singleplaylist.numofbars = Convert.ToInt32(temptex[index++]);
                 // The bpm is parsed as an integer, so a decimal bpm fails to convert.
                 singleplaylist.bpm = Convert.ToInt32(temptex[index++]);
-                singleplaylist.realtimeperbar = Convert.ToDouble(temptex[index++]);
-                singleplaylist.normtimeperbar = Convert.ToDouble(temptex[index++]);
-                singleplaylist.realtimeperbeat = Convert.ToDouble(temptex[index++]);
-                singleplaylist.normtimeperbeat = Convert.ToDouble(temptex[index++]);
+                singleplaylist.realtimeperbar = Convert.ToDouble(temptex[index++], CultureInfo.InvariantCulture);
+                singleplaylist.normtimeperbar = Convert.ToDouble(temptex[index++], CultureInfo.InvariantCulture);
+                singleplaylist.realtimeperbeat = Convert.ToDouble(temptex[index++], CultureInfo.InvariantCulture);
+                singleplaylist.normtimeperbeat = Convert.ToDouble(temptex[index++], CultureInfo.InvariantCulture);
                 fplayListContainer.playlistinfo.Add(singleplaylist);
             }
             Finish();

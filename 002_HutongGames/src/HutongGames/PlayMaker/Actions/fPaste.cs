@@ -206,9 +206,9 @@ namespace HutongGames.PlayMaker.Actions
                         }
                         break;
                 }
-                // This runs even when the note was skipped as occupied or past the end, so such a
-                // spot is still listed in its group.
-                if(getnewgroup != -1)
+                // Only a note actually pasted is listed in its group; one skipped as occupied or past
+                // the end is not.
+                if(getnewgroup != -1 && flag == false && flagend == false)
                 {
                     TileIndex inrowcol = new TileIndex();
                     inrowcol.row = rownum;

@@ -70,8 +70,11 @@ namespace Rotorz.Tile.PlayMakerActions
       TileData tileData = tileSystem.GetTile(rowIndex.Value, columnIndex.Value);
 
       // Writes through the TileData reference that GetTile returns, so the flag changes on the
-      // tile itself rather than on a copy held by this action.
-      tileData.SolidFlag = setSolid.Value;
+      // tile itself rather than on a copy held by this action; an empty cell has no flag to set.
+      if (tileData != null)
+      {
+        tileData.SolidFlag = setSolid.Value;
+      }
     }
   }
 }

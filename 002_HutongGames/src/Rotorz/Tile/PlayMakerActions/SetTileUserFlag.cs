@@ -77,8 +77,11 @@ namespace Rotorz.Tile.PlayMakerActions
       TileData tileData = tileSystem.GetTile(rowIndex.Value, columnIndex.Value);
 
       // The flag number is passed as given, in the same numbering GetTileUserFlag reads, so a pair
-      // of actions agree on which flag they mean.
-      tileData.SetUserFlag(flagNumber.Value, setFlag.Value);
+      // of actions agree on which flag they mean. An empty cell has no flags to set.
+      if (tileData != null)
+      {
+        tileData.SetUserFlag(flagNumber.Value, setFlag.Value);
+      }
     }
   }
 }

@@ -75,8 +75,8 @@ namespace Rotorz.Tile.PlayMakerActions
 			empty = checkempty(rowIndex.Value , columnIndex.Value, 2);
 			if(empty == true){
 
-				// The toggle happens only on the frame the mouse button is released.
-				if(Input.GetMouseButtonUp(0)){
+				// The toggle happens only on the frame the mouse button is released on a note.
+				if(Input.GetMouseButtonUp(0) && fnotecontainer.GridInfo[rowIndex.Value-1][columnIndex.Value].fill){
 
 					// Tile rows map to GridInfo rows one lower (tile row N uses GridInfo row N -
 					// 1).
@@ -103,8 +103,14 @@ namespace Rotorz.Tile.PlayMakerActions
 					//when user click and the tile is currently active...
 					else if(mystate == 1){ 
 						//it will make whole note unselected.
-						brush.Paint(tileSystem, rowIndex.Value , ostrow , 0);
-						brush.Paint(tileSystem, rowIndex.Value , ostrow + 1, 0);
+						if(brush != null){
+							brush.Paint(tileSystem, rowIndex.Value , ostrow , 0);
+							brush.Paint(tileSystem, rowIndex.Value , ostrow + 1, 0);
+						}
+						else{
+							tileSystem.EraseTile(rowIndex.Value , ostrow);
+							tileSystem.EraseTile(rowIndex.Value , ostrow + 1);
+						}
 						fnotecontainer.Rowninfo[rowIndex.Value-1].Remove(fnotecontainer.GridInfo[rowIndex.Value-1][columnIndex.Value].Mnoteinfo);
 						for(int i = 0 ;i < 2 ; i ++){
 							fnotecontainer.GridInfo[rowIndex.Value - 1][ostrow + i].Mnoteinfo.state = 0;

@@ -38,13 +38,17 @@ namespace Rotorz.Tile.PlayMakerActions
 				int state = fnotecontainer.GridInfo[item.rownum - 1][item.startgrid].Mnoteinfo.state;
 				for (int i = item.startgrid;i <= item.endgrid;i++)
 				{
-                    if (state == 1)
+                    if (state == 1 && beatbr != null)
                     {
                         beatbr.Paint(ts, item.rownum, i, 1);
                     }
-                    else
+                    else if (state != 1 && br != null)
                     {
                         br.Paint(ts, item.rownum, i, 1);
+                    }
+                    else
+                    {
+                        ts.EraseTile(item.rownum, i);
                     }
 					// Refreshes neighbours so connecting tiles update their joins.
 					ts.RefreshSurroundingTiles(item.rownum, i);

@@ -39,8 +39,9 @@ namespace Rotorz.Tile.PlayMakerActions
             Brush tileBrush = brush.Value as Brush;
             Brush tileGridBrush = gridbrush.Value as Brush;
 
-            // With no playlist entry selected, there is no bpm to count bars with.
-            if (fplayListContainer.currentplaylistindex == -1)
+            // With no playlist entry selected, there is no bpm to count bars with; with no clip, no
+            // song length.
+            if (fplayListContainer.currentplaylistindex == -1 || audioSrc.clip == null)
             {
                 Finish();
                 return;

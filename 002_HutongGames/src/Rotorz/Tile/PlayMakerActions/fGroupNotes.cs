@@ -51,9 +51,8 @@ namespace Rotorz.Tile.PlayMakerActions
                 return;
             }
 
-            // This only rejects input when both row and column are out of range. Either one alone
-            // passes through.
-            if (GridRow.Value-1 > 7 && GridColumn.Value > fnotecontainer.numberofcolumn)
+            // Rejects a row or a column beyond the note grid's 7 rows and numberofcolumn columns.
+            if (GridRow.Value-1 >= 7 || GridColumn.Value >= fnotecontainer.numberofcolumn)
             {
                 Debug.LogError("Row and Col is larger than allocated row and col.");
                 Finish();
@@ -69,7 +68,7 @@ namespace Rotorz.Tile.PlayMakerActions
                 mnoterowcol.row = GridRow.Value;
                 mnoterowcol.worldpos = tileworldpos.Value;
 
-                if (m_tileTmp != null)
+                if (m_tileTmp != null && fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value].fill)
                 {
 
                     fnotecontainer.gridinfo currgridinfo = fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value];
@@ -152,7 +151,7 @@ namespace Rotorz.Tile.PlayMakerActions
                             gridgroupsize = fnotecontainer.numberofgrid(fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value].Mnoteinfo.type);
                             for (int i = 0; i < gridgroupsize; i++)
                             {
-                                fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value + i].Mnoteinfo.group
+                                fnotecontainer.GridInfo[GridRow.Value - 1][mnoterowcol.col + i].Mnoteinfo.group
                                     = newgroupnoteindex;
                             }
 
@@ -188,7 +187,7 @@ namespace Rotorz.Tile.PlayMakerActions
                             int gridgroupsize = fnotecontainer.numberofgrid(previnfo.type);
                             for (int i = 0; i < gridgroupsize; i++)
                             {
-                                fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value + i].Mnoteinfo.group =
+                                fnotecontainer.GridInfo[GridRow.Value - 1][mnoterowcol.col + i].Mnoteinfo.group =
                                     mytmpgridinfo.Mnoteinfo.group;
                             }
 

@@ -100,10 +100,10 @@ namespace Rotorz.Tile.PlayMakerActions
                 {
                     //1/8
                     case 0:
-                        // For an eighth, an occupied spot with the left button just released
-                        // toggles the existing note instead of painting.
+                        // For an eighth, an occupied spot with the left button just released on a
+                        // note toggles that note instead of painting.
                         flag = checkempty(rowIndex.Value, columnIndex.Value, 2);
-                        if (flag && Input.GetMouseButtonUp(0))
+                        if (flag && Input.GetMouseButtonUp(0) && fnotecontainer.GridInfo[rowIndex.Value - 1][columnIndex.Value].fill)
                         {
                             // GridInfo and Rowninfo are indexed row - 1, so tile rows start at 1
                             // here and row 0 is not usable for notes.

@@ -32,11 +32,11 @@ namespace Rotorz.Tile.PlayMakerActions
         {
             TileSystem target = tileSystemComponent.Value as TileSystem;
 
-            // Only an occupied cell with a brush set is selected; empty cells add nothing.
+            // Only a note's cell with a brush set is selected; other cells add nothing.
             TileData tile = target.GetTile(rowIndex.Value, columnIndex.Value);
             Brush targetBrush = brush.Value as Brush;
 
-            if (targetBrush != null && tile != null)
+            if (targetBrush != null && tile != null && fnotecontainer.GridInfo[rowIndex.Value - 1][columnIndex.Value].fill)
             {
                 // Row index - 1 matches the row numbering used by fnotecontainer.
                 fnotecontainer.gridinfo tempinfo = fnotecontainer.GridInfo[rowIndex.Value - 1][columnIndex.Value];

@@ -34,10 +34,13 @@ namespace Rotorz.Tile.PlayMakerActions
 		[Tooltip("Last Column")]
 		public FsmInt LastColumn;
 
+		// The columns this preview painted, the only ones OnExit erases.
+		private System.Collections.Generic.List<int> painted = new System.Collections.Generic.List<int>();
+
 		public override void OnEnter()
 		{
             // The cursor's local x has two units per column, so x = 3.2 gives ceil(1.6) = 2. The
-            // column at press time is kept so OnExit knows where to start erasing.
+            // column at press time is kept in FirstColumn.
             int x = (int)(Math.Ceiling(linecursor.Value.transform.localPosition.x / 2f));
             FirstColumn.Value = x;
 
@@ -52,13 +55,14 @@ namespace Rotorz.Tile.PlayMakerActions
 
             int x = (int)(Math.Ceiling(linecursor.Value.transform.localPosition.x / 2f));
 
-			if (brush != null)
+			if (brush != null && tileSystem.GetTile(rowIndex, x) == null)
 			{
-				// Paints the column under the cursor every frame as a preview.
+				// Paints the empty column under the cursor as a preview, leaving notes as they are.
 				brush.Paint(tileSystem, rowIndex, x, int.MinValue);	
                 tileSystem.RefreshSurroundingTiles(rowIndex, x);
+                painted.Add(x);
 			}
-            LastColumn = x;
+            LastColumn.Value = x;
 
            
 
@@ -66,18 +70,18 @@ namespace Rotorz.Tile.PlayMakerActions
 		}
 
 		/// <summary>
-		/// Erases from the press column up to the last previewed column. If the cursor ended left
-		/// of where it started, the loop does not run.
+		/// Erases every column the preview painted, wherever the cursor went.
 		/// </summary>
 		public override void OnExit()
 		{
 
 			TileSystem tileSystem = tileSystemComponent.Value as TileSystem;
-            for (int i = FirstColumn.Value; i <= LastColumn.Value; ++i)
+            foreach (int i in painted)
             {
                 tileSystem.EraseTile(rowIndex, i);
                 tileSystem.RefreshSurroundingTiles(rowIndex, i);
             }
+            painted.Clear();
 
 		}
     }
