@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Schemata;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Static state shared by every scene: chart data, playback clock, stats, scene tracking and the
@@ -184,10 +185,10 @@ public static class GlobalData
 
         int formatIndex = 0;
         mSongTitle = strSeparator[formatIndex++];
-        mAudioDuration = (float)Convert.ToSingle (strSeparator[formatIndex++]);
-        mTotalRev = (float)Convert.ToSingle (strSeparator[formatIndex++]);
-        mBarDuration = (float)Convert.ToSingle (strSeparator[formatIndex++]);
-        mBarDurationNorm = (float)Convert.ToSingle (strSeparator[formatIndex++]);
+        mAudioDuration = (float)Convert.ToSingle (strSeparator[formatIndex++], CultureInfo.InvariantCulture);
+        mTotalRev = (float)Convert.ToSingle (strSeparator[formatIndex++], CultureInfo.InvariantCulture);
+        mBarDuration = (float)Convert.ToSingle (strSeparator[formatIndex++], CultureInfo.InvariantCulture);
+        mBarDurationNorm = (float)Convert.ToSingle (strSeparator[formatIndex++], CultureInfo.InvariantCulture);
         mBarsPerRev = 1;
 
         string[] totalPerLane =  strSeparator[formatIndex++].Split (new char[] {','});
@@ -218,8 +219,8 @@ public static class GlobalData
                 // index. A lane outside that range makes the indexing throw.
                 int whichList = Convert.ToInt32 (scratchBoard [2])-1;
                 Note note = new Note ();
-                note.mStartTime = Convert.ToSingle (scratchBoard [0]);
-                note.mEndTime = Convert.ToSingle (scratchBoard [1]);
+                note.mStartTime = Convert.ToSingle (scratchBoard [0], CultureInfo.InvariantCulture);
+                note.mEndTime = Convert.ToSingle (scratchBoard [1], CultureInfo.InvariantCulture);
                 note.mAT = (AUDIO_TRACK)whichList;
                 note.mBrushType = (BRUSH)Convert.ToUInt16 (scratchBoard [3]);
                 // A note spawns one normalized bar ahead of its hit time; for example start 5.0

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Collections;
 
 /// <summary>
@@ -70,10 +71,10 @@ public static class LoadMelodyNoteEvents
         for (int i = 0; i < parser.formattedData.Count; i++) 
         {
             MelodyNoteLean noteLean =  new MelodyNoteLean ();
-            noteLean.start = float.Parse (((TxtParser.LineEntry)parser.formattedData[i]).attribStrings[2]);
+            noteLean.start = float.Parse (((TxtParser.LineEntry)parser.formattedData[i]).attribStrings[2], CultureInfo.InvariantCulture);
             // Field 3 is a duration, so end = start + duration; for example 2.0 and 0.5 give an
             // end of 2.5.
-            noteLean.end = noteLean.start + float.Parse (((TxtParser.LineEntry)parser.formattedData[i]).attribStrings[3]);
+            noteLean.end = noteLean.start + float.Parse (((TxtParser.LineEntry)parser.formattedData[i]).attribStrings[3], CultureInfo.InvariantCulture);
             noteLean.intersectionTime = 0.0f;
             // Only the first character of field 5 selects the lane, so "12" is routed to lane 1.
             char ch = ((TxtParser.LineEntry)parser.formattedData[i]).attribStrings[5][0];

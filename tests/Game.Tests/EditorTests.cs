@@ -104,17 +104,11 @@ public class EditorTests : IDisposable
                 last.realtimeperbar, last.normtimeperbar, last.realtimeperbeat, last.normtimeperbeat });
 
         // A comma-decimal culture reads the file's dot decimals the same.
-        CultureInfo culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try
+        Play.InCommaCulture(() =>
         {
             Play.Load("editor");
             Wait(0.1f);
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = culture;
-        }
+        });
         last = fplayListContainer.playlistinfo[8];
         Assert.Equal(new[] { 20.0, 2.0, 0.1, 0.5, 0.025 },
             new[] { last.songduration, last.realtimeperbar, last.normtimeperbar, last.realtimeperbeat, last.normtimeperbeat });
@@ -391,23 +385,17 @@ public class EditorTests : IDisposable
         Assert.False(Directory.Exists("Level_1"));
         Open(s);
         Cell(s, "PAINT", 7, 64, 3);
-        // Written in a comma-decimal culture, the chart still reads back.
-        CultureInfo culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try
+        // Written and read in a comma-decimal culture, the chart keeps its times.
+        Play.InCommaCulture(() =>
         {
             Do(s, "event EXPORT");
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = culture;
-        }
-        Assert.True(File.Exists(Path.Combine(dir, "Level_1", "Demo.txt")));
+            Assert.True(File.Exists(Path.Combine(dir, "Level_1", "Demo.txt")));
 
-        Resources.root = dir;
-        GlobalData.max_swipe = 0;
-        GlobalData.g_Filename = "Level_1/Demo";
-        GlobalData.DataExtract();
+            Resources.root = dir;
+            GlobalData.max_swipe = 0;
+            GlobalData.g_Filename = "Level_1/Demo";
+            GlobalData.DataExtract();
+        });
         List<List<Note>> lanes = null;
         GlobalData.GetDataList(ref lanes);
         Assert.Equal(20f, GlobalData.GetAudioDuration());

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -33,5 +34,20 @@ static class Play
             Console.SetOut(old);
         }
         return w.ToString();
+    }
+
+    /// <summary>Runs the action in a comma-decimal culture (de-DE), then restores the current one.</summary>
+    public static void InCommaCulture(Action action)
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            action();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }

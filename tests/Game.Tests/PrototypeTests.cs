@@ -60,7 +60,8 @@ public class PrototypeTests
     [Fact]
     public void MelodyLevelsFallBackToLevelOneAndAMalformedLineFailsTheWholeChart()
     {
-        LoadMelodyNoteEvents.Load(0);
+        // The chart's dot decimals read the same in a comma-decimal culture.
+        Play.InCommaCulture(() => LoadMelodyNoteEvents.Load(0));
         Assert.Equal("2-3", Lane(LoadMelodyNoteEvents.g_MelodyNotesLeanArray1));
         LoadMelodyNoteEvents.Load(7);
         Assert.Equal("2-2.5 6-6.25", Lane(LoadMelodyNoteEvents.g_MelodyNotesLeanArray1));
