@@ -127,7 +127,7 @@ public static class GlobalData
     {
         g_bonusAccum = 0;
         g_bonusCounter = 0;
-        g_overpressTime = 0.0f;
+        g_overpressTime = new float[LaneNum];
         g_penaltyTime = 0.0f;
         g_health = 1.0f;
         g_comboStreak = 0;
@@ -687,7 +687,7 @@ public static class GlobalData
     public static float g_GAIN_PER_HIT      = 0.1f;
     public static float g_GAIN_PER_SEC      = 0.04f;
 
-    public static float g_overpressTime = 0.0f;
+    public static float[] g_overpressTime = new float[LaneNum];
     public static float g_penaltyTime   = 0.0f;
 
     public static int g_comboStreak     = 0;

@@ -208,7 +208,7 @@ public class bNoteManager : MonoBehaviour
         {
             GlobalData.g_bonusAccum = 0;
             GlobalData.g_bonusCounter = 0;
-            GlobalData.g_overpressTime = 0;
+            GlobalData.g_overpressTime = new float[GlobalData.LaneNum];
             GlobalData.g_penaltyTime = 0;
             GlobalData.g_health = 1f;
             GlobalData.g_comboStreak = 0;

@@ -149,17 +149,17 @@ public class bOnNoteTrigger : MonoBehaviour
             {
                 // Consumes the hit flag so each step needs a fresh overlap to avoid the penalty.
                 GlobalData.g_intersection[whichIndex] = false;
-                GlobalData.g_overpressTime = 0;
+                GlobalData.g_overpressTime[whichIndex] = 0;
             }
             else
             {
                 if (GlobalData.CanRunUpdate())
                 {
-                    GlobalData.g_overpressTime += Time.deltaTime;
+                    GlobalData.g_overpressTime[whichIndex] += Time.deltaTime;
 
                     // Penalty starts only after 0.2 s of continuous pressing without a hit, and
                     // then accrues per second of further holding.
-                    if (GlobalData.g_overpressTime > WRONGFUL_PRESS_TIME_THRESHOLD)
+                    if (GlobalData.g_overpressTime[whichIndex] > WRONGFUL_PRESS_TIME_THRESHOLD)
                     {
                         GlobalData.g_penaltyTime += Time.deltaTime;
 
