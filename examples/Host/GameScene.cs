@@ -37,6 +37,7 @@ public partial class GameScene : Scene
 
     public override void Build()
     {
+        // The labels print numbers with a dot, whatever this machine's culture.
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         // A fresh start of the game: its statics hold their first values again.

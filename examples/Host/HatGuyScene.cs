@@ -13,6 +13,7 @@ public class HatGuyScene : Scene
 
     public override void Build()
     {
+        // Engine.Reset leaves gravity as the misc scene's gyro label may have set it.
         Physics.gravity = new Vector3(0, -9.81f, 0);
 
         player = Proto.Make("HatGuy", null, 0, 0);

@@ -4,7 +4,8 @@
 // (AnimatedUVs, PinchExample), a sprite flying to a target (LinearMove), the particle container lookup
 // (FlyParticleToTarget), the flock target under the first touch (bSetFlockTarget), an orbiter
 // (bRotateAroundTarget), a note moving to its goal (bMoveNoteTest), the disco ball spun by mouse drags
-// in the main menu with its album projector (bDiscoBallSpinner, bAlbumProjectorAlignZAxis), the pulsing disco cube (bDiscoCubeScript), blinking children
+// in the main menu with its album projector (bDiscoBallSpinner, bAlbumProjectorAlignZAxis), the pulsing
+// disco cube (bDiscoCubeScript), blinking children
 // (bToggleChildrenActive), sparks that stop when their parent's particles are not playing
 // (bCheckParentDead), the shader model and gyroscope labels (bCheckShaderModel, bPrintGyroscope),
 // gravity from the gyroscope (bNGUILabelPrintGyroGravity), the lane layers of seven panels
@@ -58,7 +59,7 @@ public class MiscScene : Scene
         LinearMove move = mover.AddComponent<LinearMove>();
         move.target = goal.transform;
         move.maxScale = 2;
-        // Nothing in the game calls Restart any more; the scene starts the flight once.
+        // Nothing in the game calls Restart; the scene starts the flight once.
         move.Restart();
 
         flock = Proto.Make("FlockTarget", null, 0, 0);

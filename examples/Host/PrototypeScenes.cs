@@ -1,5 +1,5 @@
-// What the scenes share: making objects, printing values, and the orthographic main camera the prototype
-// scenes (runner, pieces, button, board, hatguy, debuglog, misc; one file each) look through.
+// What the scenes share: making objects, printing values, and the orthographic main camera that the pieces,
+// button, board and misc scenes look through.
 using System.Globalization;
 using HutongGames.PlayMaker;
 using UnityEngine;

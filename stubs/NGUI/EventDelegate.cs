@@ -1,5 +1,5 @@
 // Small replacement for NGUI: EventDelegate, a saved call of a named method (no arguments) on a script,
-// as NGUI's tweens and toggles run it when they finish or change.
+// as NGUI's tweens, toggles and buttons run it when they finish, change or are clicked.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -160,11 +160,6 @@ public class UICamera : MonoBehaviour
 
     void Update()
     {
-        if (!Input.GetMouseButtonDown(0) && !Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0) && Input.touchCount == 0
-            && mPressed.Count == 0)
-        {
-            return;
-        }
         Pointer(-1, Input.GetMouseButtonDown(0), Input.GetMouseButton(0), Input.GetMouseButtonUp(0), Input.mousePosition);
         foreach (Touch t in Input.touches)
         {
@@ -179,9 +174,12 @@ public class UICamera : MonoBehaviour
     {
         GameObject pressed;
         mPressed.TryGetValue(id, out pressed);
-        if (down)
+        if (down || pressed != null)
         {
             lastTouchPosition = position;
+        }
+        if (down)
+        {
             pressed = Hit(position);
             if (pressed != null)
             {
@@ -193,14 +191,12 @@ public class UICamera : MonoBehaviour
         else if (held && pressed != null && position != mLast[id])
         {
             Vector2 delta = position - mLast[id];
-            lastTouchPosition = position;
             mLast[id] = position;
             pressed.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
         }
         if (up && pressed != null)
         {
             mPressed.Remove(id);
-            lastTouchPosition = position;
             pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             if (Hit(position) == pressed)
             {
@@ -215,27 +211,20 @@ public class UICamera : MonoBehaviour
     {
         Camera cam = GetComponent<Camera>();
         RaycastHit hit;
-        if (Physics.Raycast(cam.ScreenPointToRay(screen), out hit, float.MaxValue))
+        if (Physics.Raycast(cam.ScreenPointToRay(screen), out hit, Mathf.Infinity))
         {
             return hit.collider.gameObject;
         }
         Vector2 p = cam.ScreenToWorldPoint(screen);
         GameObject best = null;
         float bestDistance = float.MaxValue;
-        foreach (GameObject go in Engine.AllObjects)
+        foreach (CircleCollider2D c in Physics2D.EnabledCircles())
         {
-            if (!go.activeInHierarchy)
+            float d = (c.WorldCenter - p).sqrMagnitude;
+            if (d <= c.WorldRadius * c.WorldRadius && d < bestDistance)
             {
-                continue;
-            }
-            foreach (CircleCollider2D c in go.GetComponents<CircleCollider2D>())
-            {
-                float d = (c.WorldCenter - p).sqrMagnitude;
-                if (c.enabled && d <= c.WorldRadius * c.WorldRadius && d < bestDistance)
-                {
-                    best = go;
-                    bestDistance = d;
-                }
+                best = c.gameObject;
+                bestDistance = d;
             }
         }
         return best;

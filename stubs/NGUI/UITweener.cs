@@ -17,7 +17,7 @@ public abstract class UITweener : MonoBehaviour
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    /// <summary>The tween whose onFinished delegates are running, else null.</summary>
+    // The tween whose onFinished delegates are running, else null.
     public static UITweener current;
 
     private float mFactor;

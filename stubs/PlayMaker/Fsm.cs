@@ -140,19 +140,7 @@ namespace HutongGames.PlayMaker
             {
                 return;
             }
-            int entry = entries;
-            foreach (FsmStateAction action in active.Actions)
-            {
-                if (!action.finished)
-                {
-                    action.OnUpdate();
-                    if (entry != entries)
-                    {
-                        return;
-                    }
-                }
-            }
-            if (AllFinished())
+            if (EachUnfinished(action => action.OnUpdate()) && AllFinished())
             {
                 Event(FinishedEvent);
             }
@@ -165,18 +153,25 @@ namespace HutongGames.PlayMaker
             {
                 return;
             }
+            EachUnfinished(action => action.OnGUI());
+        }
+
+        /// <summary>Calls each unfinished action of the active state in order; false when one of them left the state.</summary>
+        bool EachUnfinished(System.Action<FsmStateAction> call)
+        {
             int entry = entries;
             foreach (FsmStateAction action in active.Actions)
             {
                 if (!action.finished)
                 {
-                    action.OnGUI();
+                    call(action);
                     if (entry != entries)
                     {
-                        return;
+                        return false;
                     }
                 }
             }
+            return true;
         }
 
         void Enter(State state)

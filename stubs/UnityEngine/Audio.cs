@@ -343,7 +343,7 @@ namespace UnityEngine
         public static double dspTime { get; private set; }
 
         /// <summary>Moves dspTime by dt and every playing AudioSource with it.</summary>
-        public static void Advance(float dt)
+        internal static void Advance(float dt)
         {
             double from = dspTime;
             dspTime += dt;
@@ -358,7 +358,7 @@ namespace UnityEngine
             }
         }
 
-        public static void ResetClock()
+        internal static void ResetClock()
         {
             dspTime = 0;
         }

@@ -139,7 +139,7 @@ namespace UnityEngine
     {
         // Set by Quit(); the host reads it and stops.
         public static bool quitRequested;
-        // The last level asked for by LoadLevel (name, or the index as text); the host reads it.
+        // The last level name asked for by LoadLevel; the host reads it.
         public static string requestedLevel;
         public static int targetFrameRate = -1;
 

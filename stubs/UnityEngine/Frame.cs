@@ -119,13 +119,10 @@ namespace UnityEngine
         }
 
         // Sends OnApplicationQuit to every active script, as Unity does when the player quits.
-        public static void SendApplicationQuit()
+        private static void SendApplicationQuit()
         {
             quitSent = true;
-            foreach (MonoBehaviour mb in LiveBehaviours())
-            {
-                Messages.Send(mb, "OnApplicationQuit", null, false);
-            }
+            Broadcast("OnApplicationQuit", null);
         }
 
         private static void Broadcast(string message, object value)
@@ -241,9 +238,10 @@ namespace UnityEngine
 
         private static void RunDestroys()
         {
-            foreach (Object target in pendingDestroys.ToArray())
+            Object[] due = pendingDestroys.ToArray();
+            pendingDestroys.Clear();
+            foreach (Object target in due)
             {
-                pendingDestroys.Remove(target);
                 if (!target.destroyed)
                 {
                     DestroyNow(target);

@@ -229,7 +229,6 @@ namespace UnityEngine
             }
             if (phase == TouchPhase.Moved && unseenBegan)
             {
-                // Landed and moved before a frame saw it: first seen as Began, the move as its delta.
                 phase = TouchPhase.Began;
             }
             s.deltaTime = Time.time - s.lastChangeTime;

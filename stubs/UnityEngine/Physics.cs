@@ -220,7 +220,7 @@ namespace UnityEngine
         /// One physics step: moves every rigidbody on an active object, then sends OnTriggerEnter to
         /// both objects of each pair of boxes that began to overlap (at least one being a trigger).
         /// </summary>
-        public static void Step(float dt)
+        internal static void Step(float dt)
         {
             List<Rigidbody> bodies = new List<Rigidbody>();
             foreach (GameObject go in Engine.AllObjects)

@@ -40,13 +40,8 @@ namespace UnityEngine
     {
         private static HashSet<ContactPair<CircleCollider2D>> s_touching = new HashSet<ContactPair<CircleCollider2D>>();
 
-        /// <summary>
-        /// One 2D step. A pair of enabled circles on active objects (different objects, at least one
-        /// a trigger) that overlap gets OnTriggerEnter2D on its first step and OnTriggerStay2D on each
-        /// later one; OnTriggerExit2D when they part. A pair whose collider is disabled, inactive or
-        /// destroyed is forgotten without a message.
-        /// </summary>
-        public static void Step()
+        /// <summary>The enabled circle colliders of active objects, in creation order.</summary>
+        internal static List<CircleCollider2D> EnabledCircles()
         {
             List<CircleCollider2D> circles = new List<CircleCollider2D>();
             foreach (GameObject go in Engine.AllObjects)
@@ -63,6 +58,18 @@ namespace UnityEngine
                     }
                 }
             }
+            return circles;
+        }
+
+        /// <summary>
+        /// One 2D step. A pair of enabled circles on active objects (different objects, at least one
+        /// a trigger) that overlap gets OnTriggerEnter2D on its first step and OnTriggerStay2D on each
+        /// later one; OnTriggerExit2D when they part. A pair whose collider is disabled, inactive or
+        /// destroyed is forgotten without a message.
+        /// </summary>
+        internal static void Step()
+        {
+            List<CircleCollider2D> circles = EnabledCircles();
 
             HashSet<ContactPair<CircleCollider2D>> touching = new HashSet<ContactPair<CircleCollider2D>>();
             List<ContactPair<CircleCollider2D>> current = new List<ContactPair<CircleCollider2D>>();

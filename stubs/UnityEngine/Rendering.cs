@@ -36,7 +36,7 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>Keeps its shader and every property set on it; unset colours read as clear, floats as 0.</summary>
+    /// <summary>Keeps its shader, colours, floats and texture offsets (not scales); _Color starts white, other unset colours read as clear, floats as 0.</summary>
     public class Material : Object
     {
         public Shader shader;
@@ -147,13 +147,11 @@ namespace UnityEngine
         {
             get
             {
-                Material[] own = (Material[])m_materials.Clone();
-                for (int i = 0; i < own.Length; i++)
+                for (int i = 0; i < m_materials.Length; i++)
                 {
-                    own[i] = Own(own[i]);
+                    m_materials[i] = Own(m_materials[i]);
                 }
-                m_materials = (Material[])own.Clone();
-                return own;
+                return (Material[])m_materials.Clone();
             }
         }
 

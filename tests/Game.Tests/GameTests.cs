@@ -79,7 +79,7 @@ public class GameTests : IDisposable
         Assert.True(scene.Menu.GetComponent<AudioSource>().mute);
         Assert.Equal("audioToUnmute", scene.Menu.icon[2].spriteName);
 
-        string printed = Play.Logged(() => Play.Script(scene, "12 key M down", "12.017 key M up", "12.5 key V down", "12.6 key V up", "15 dump"));
+        string printed = Play.Logged(() => Play.Script(scene, "12 key M down", "12.1 key M up", "12.5 key V down", "12.6 key V up", "15 dump"));
         Assert.Contains("Application.OpenURL(\"http://social.example/band.game\")", printed);
         Assert.Equal(SCENE.e_LEVEL, GlobalData.g_CurrScene);
         Assert.Equal("next - back play howToPlay - previous", Icons(scene));
@@ -165,10 +165,7 @@ public class GameTests : IDisposable
     {
         // Lanes 2, 3 and 4 at 0.09, 0.08 and 0.095 of the song: all three spawn in the first frame of play, in lane order.
         GameScene scene = (GameScene)Play.Load("game");
-        string root = Resources.root;
-        Resources.root = Path.Combine(AppContext.BaseDirectory, "Data", "Swipe");
-        Play.Script(scene, Lines(ToGame, "12.5 dump"));
-        Resources.root = root;
+        Play.WithResources("Swipe", () => Play.Script(scene, Lines(ToGame, "12.5 dump")));
         GlobalData.GameData second = GlobalData.g_melodyNotes[1][0], first = GlobalData.g_melodyNotes[2][0], third = GlobalData.g_melodyNotes[3][0];
         Assert.Same(first.gameObj, second.swipeObj);
         Assert.Equal(first.startTime, second.diffNormTime);
@@ -358,10 +355,7 @@ public class GameTests : IDisposable
     {
         GameScene scene = (GameScene)Play.Load("game");
         // The song is a tone here, so the spectrum has something to show.
-        string root = Resources.root;
-        Resources.root = Path.Combine(AppContext.BaseDirectory, "Data", "Tone");
-        GameObject.Find("Barcarolle").GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("Tone");
-        Resources.root = root;
+        Play.WithResources("Tone", () => Find<AudioSource>("Barcarolle").clip = (AudioClip)Resources.Load("Tone"));
         Play.Script(scene, Lines(ToGame, "13 key Z down", "13 key X down", "13.5 dump"));
         Color input = new Color(0.1f, 0.1f, 0.1f, 1) + 0.5f * (new Color(1f, 0.2f, 0.2f, 1f) + new Color(1f, 0.6f, 0.1f, 1f));
         input.a = 1;

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 /// <summary>Loads a host scene and runs script lines against it, as the host's start does.</summary>
@@ -34,6 +35,21 @@ static class Play
             Console.SetOut(old);
         }
         return w.ToString();
+    }
+
+    /// <summary>Runs the action with Resources read from tests/Game.Tests/Data/FOLDER; returns what it logged.</summary>
+    public static string WithResources(string folder, Action action)
+    {
+        string old = Resources.root;
+        Resources.root = Path.Combine(AppContext.BaseDirectory, "Data", folder);
+        try
+        {
+            return Logged(action);
+        }
+        finally
+        {
+            Resources.root = old;
+        }
     }
 
     /// <summary>Runs the action in a comma-decimal culture (de-DE), then restores the current one.</summary>

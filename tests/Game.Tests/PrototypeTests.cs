@@ -1,29 +1,12 @@
 // The prototype scenes (jobs 20-26) through the host's scenes and the game's own scripts, with input
 // fed as a player would. Screen pixel = (640 + 72x, 360 + 72y) for world (x, y) (Proto.MainCamera).
-using System;
 using System.Collections;
-using System.IO;
 using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
 
 public class PrototypeTests
 {
-    /// <summary>Runs the action with Resources read from tests/Game.Tests/Data/FOLDER.</summary>
-    static string WithResources(string folder, Action action)
-    {
-        string old = Resources.root;
-        Resources.root = Path.Combine(AppContext.BaseDirectory, "Data", folder);
-        try
-        {
-            return Play.Logged(action);
-        }
-        finally
-        {
-            Resources.root = old;
-        }
-    }
-
     static string Lane(ArrayList lane)
     {
         string s = "";
@@ -46,7 +29,7 @@ public class PrototypeTests
     [Fact]
     public void RunnerRoutesEachMelodyLineToItsPressColumnsLaneAndSkipsABadOne()
     {
-        string log = WithResources("BadLane", () => Play.Script(Play.Load("runner"), "0.05 dump"));
+        string log = Play.WithResources("BadLane", () => Play.Script(Play.Load("runner"), "0.05 dump"));
 
         Assert.Equal("2-2.5 4-5", Lane(LoadMelodyNoteEvents.g_MelodyNotesLeanArray1));
         Assert.Equal("3-3.5", Lane(LoadMelodyNoteEvents.g_MelodyNotesLeanArray4));
@@ -66,12 +49,12 @@ public class PrototypeTests
         LoadMelodyNoteEvents.Load(7);
         Assert.Equal("2-2.5 6-6.25", Lane(LoadMelodyNoteEvents.g_MelodyNotesLeanArray1));
 
-        string log = WithResources("Malformed", () => LoadMelodyNoteEvents.Load(1));
+        string log = Play.WithResources("Malformed", () => LoadMelodyNoteEvents.Load(1));
         Assert.Contains("Error: GameplayController: parse fail: INCONSISTENT_NUM_ATTRIB", log);
         Assert.Empty(LoadMelodyNoteEvents.g_MelodyNotesLeanArray1);
         Assert.Empty(LoadMelodyNoteEvents.g_MelodyNotesLeanArray2);
 
-        log = WithResources("Missing", () => LoadMelodyNoteEvents.Load(1));
+        log = Play.WithResources("Missing", () => LoadMelodyNoteEvents.Load(1));
         Assert.Contains("Error: GameplayController: Resource.Load() failed", log);
         Assert.Empty(LoadMelodyNoteEvents.g_MelodyNotesLeanArray1);
     }

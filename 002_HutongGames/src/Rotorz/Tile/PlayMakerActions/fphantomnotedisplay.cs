@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 
 using HutongGames.PlayMaker;
 
@@ -35,7 +36,7 @@ namespace Rotorz.Tile.PlayMakerActions
 		public FsmInt LastColumn;
 
 		// The columns this preview painted, the only ones OnExit erases.
-		private System.Collections.Generic.List<int> painted = new System.Collections.Generic.List<int>();
+		private List<int> painted = new List<int>();
 
 		public override void OnEnter()
 		{
