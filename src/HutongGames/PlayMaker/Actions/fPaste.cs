@@ -29,7 +29,7 @@ namespace HutongGames.PlayMaker.Actions
         [Tooltip("The brush; a value of `null` indicates that tile should be erased.")]
         public FsmInt Cursorcol;
 
-        private bool checkempty(int row, int col, int brushtype)
+        private bool checkoccupied(int row, int col, int brushtype)
         {
             TileSystem target = tileSystemComponent.Value as TileSystem;
             for (int count = 0; count < brushtype; count++)
@@ -103,10 +103,10 @@ namespace HutongGames.PlayMaker.Actions
                 // the notes land at 30 and 34.
                 int gridoffset = startgrid - startindex;
                 int currentgroup = fnotecontainer.CopyInfo[i].Mnoteinfo.group;
-                int statex = fnotecontainer.CopyInfo[i].Mnoteinfo.state;
+                int state = fnotecontainer.CopyInfo[i].Mnoteinfo.state;
                 int col = Cursorcol.Value;
-                bool flag = false;
-                bool flagend = false;
+                bool occupied = false;
+                bool pastend = false;
                 // Each copied group gets one new group per paste, so pasted notes join a new group
                 // and not the source group.
                 if (currentgroup != -1)
@@ -131,13 +131,13 @@ namespace HutongGames.PlayMaker.Actions
                 {
                     //1/8
                     case fnotecontainer.notetype.oneeight:
-                        flag = checkempty(rownum, col+gridoffset, 2);
-                        flagend = checkendofmap(col + gridoffset, 2);
-                        if (flag == false && flagend == false)
+                        occupied = checkoccupied(rownum, col+gridoffset, 2);
+                        pastend = checkendofmap(col + gridoffset, 2);
+                        if (occupied == false && pastend == false)
                         {
                             // State 1 eighth notes are painted wholly with the side brush and
                             // others with the main brush.
-                            if(statex == 1)
+                            if(state == 1)
                             {
                                 targetSideBrush.Paint(target, rownum, col + gridoffset, int.MinValue);
                                 target.RefreshSurroundingTiles(rownum, col + gridoffset);
@@ -151,14 +151,14 @@ namespace HutongGames.PlayMaker.Actions
                                 targetBrush.Paint(target, rownum, col + gridoffset + 1, int.MinValue);
                                 target.RefreshSurroundingTiles(rownum, col + gridoffset + 1);
                             }
-                            fnotecontainer.PushNoteToContainer(rownum, col + gridoffset, fnotecontainer.notetype.oneeight, getnewgroup, statex);
+                            fnotecontainer.PushNoteToContainer(rownum, col + gridoffset, fnotecontainer.notetype.oneeight, getnewgroup, state);
                         }
                         break;
                     //1/4
                     case fnotecontainer.notetype.onequarter:
-                        flag = checkempty(rownum, col + gridoffset, 4);
-                        flagend = checkendofmap(col + gridoffset, 4);
-                        if (flag == false && flagend == false)
+                        occupied = checkoccupied(rownum, col + gridoffset, 4);
+                        pastend = checkendofmap(col + gridoffset, 4);
+                        if (occupied == false && pastend == false)
                         {
                             // Longer notes are painted wholly with the main brush, whatever their
                             // state.
@@ -169,15 +169,15 @@ namespace HutongGames.PlayMaker.Actions
                             }
                             targetBrush.Paint(target, rownum, col + gridoffset + 3, int.MinValue);
                             target.RefreshSurroundingTiles(rownum, col + gridoffset + 3);
-                            fnotecontainer.PushNoteToContainer(rownum, col + gridoffset, fnotecontainer.notetype.onequarter, getnewgroup,statex);
+                            fnotecontainer.PushNoteToContainer(rownum, col + gridoffset, fnotecontainer.notetype.onequarter, getnewgroup,state);
                         }
                         break;
                     //1/2
                     case fnotecontainer.notetype.onehalf:
-                        flag = checkempty(rownum, col + gridoffset, 8);
-                        flagend = checkendofmap(col + gridoffset, 8);
+                        occupied = checkoccupied(rownum, col + gridoffset, 8);
+                        pastend = checkendofmap(col + gridoffset, 8);
                         int count2;
-                        if (flag == false && flagend == false)
+                        if (occupied == false && pastend == false)
                         {
                             for (count2 = 0; count2 < 7; count2++)
                             {
@@ -186,14 +186,14 @@ namespace HutongGames.PlayMaker.Actions
                             }
                             targetBrush.Paint(target, rownum, col + gridoffset + 7, int.MinValue);
                             target.RefreshSurroundingTiles(rownum, col + gridoffset + 7);
-                            fnotecontainer.PushNoteToContainer(rownum, col + gridoffset, fnotecontainer.notetype.onehalf, getnewgroup,statex);
+                            fnotecontainer.PushNoteToContainer(rownum, col + gridoffset, fnotecontainer.notetype.onehalf, getnewgroup,state);
                         }
                         break;
                     //1
                     case fnotecontainer.notetype.one:
-                        flag = checkempty(rownum, col + gridoffset, 16);
-                        flagend = checkendofmap(col + gridoffset, 16);
-                        if (flag == false && flagend == false)
+                        occupied = checkoccupied(rownum, col + gridoffset, 16);
+                        pastend = checkendofmap(col + gridoffset, 16);
+                        if (occupied == false && pastend == false)
                         {
                             for (int count3 = 0; count3 < 15; count3++)
                             {
@@ -202,13 +202,13 @@ namespace HutongGames.PlayMaker.Actions
                             }
                             targetBrush.Paint(target, rownum, col + gridoffset + 15, int.MinValue);
                             target.RefreshSurroundingTiles(rownum, col + gridoffset + 15);
-                            fnotecontainer.PushNoteToContainer(rownum, col + gridoffset, fnotecontainer.notetype.one, getnewgroup,statex);
+                            fnotecontainer.PushNoteToContainer(rownum, col + gridoffset, fnotecontainer.notetype.one, getnewgroup,state);
                         }
                         break;
                 }
                 // Only a note actually pasted is listed in its group; one skipped as occupied or past
                 // the end is not.
-                if(getnewgroup != -1 && flag == false && flagend == false)
+                if(getnewgroup != -1 && occupied == false && pastend == false)
                 {
                     TileIndex inrowcol = new TileIndex();
                     inrowcol.row = rownum;
