@@ -63,9 +63,7 @@ public class bNoteHandler : MonoBehaviour
                 if (GlobalData.g_melodyNotes[i][j].swipeID != -1)
                 {
                     LineRenderer lineRenderer = GlobalData.g_melodyNotes[i][j].gameObj.GetComponent<LineRenderer>();
-                    bool prevEnableState = GlobalData.g_melodyNotes[i][j].swipeObj == null ? false : true;
-
-                    lineRenderer.enabled = prevEnableState;
+                    lineRenderer.enabled = GlobalData.g_melodyNotes[i][j].swipeObj == null ? false : true;
 
                     if (lineRenderer.enabled)
                     {

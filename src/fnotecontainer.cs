@@ -208,8 +208,7 @@ public static class fnotecontainer  {
 		Debug.Log("onebartiming " + normalisedtimingperbar);
 		double onegridduration = normalisedtimingperbar/16.0;
 		Debug.Log("onegridduration " + onegridduration);
-		double timing = (onegridduration *col);
-		return timing;
+		return onegridduration * col;
 	}
 	/// <summary>
 	/// Cells a note covers, at 16 per whole note: eighth 2, quarter 4, half 8, whole 16. Any other
@@ -245,13 +244,13 @@ public static class fnotecontainer  {
 		mnoteinfo.group = group;
 		mnoteinfo.state = state;
 
-		int nogrides = numberofgrid(mnotetype);
+		int gridcount = numberofgrid(mnotetype);
 
 		Rowninfo[rownumber-1].Add(mnoteinfo);
 
 
-		for(int i = 0 ; i <nogrides ; i++){
-			gridinfo newgridinfo = new gridinfo(true , colindex , colindex + nogrides - 1, mnoteinfo);
+		for(int i = 0 ; i <gridcount ; i++){
+			gridinfo newgridinfo = new gridinfo(true , colindex , colindex + gridcount - 1, mnoteinfo);
 			GridInfo[rownumber-1][colindex + i] = newgridinfo;
 		}
 	}

@@ -36,7 +36,7 @@ namespace HutongGames.PlayMaker.Actions
 		[RequiredFieldAttribute]
 		public Boolean wantEnable;
 
-		private int m_fingerIndex;
+		private int m_fingerId;
 		private bool flag_goingup;
 
 		private GameObject m_unityGameObj;
@@ -60,9 +60,9 @@ namespace HutongGames.PlayMaker.Actions
 			}
 			// This holds a Unity fingerId. It is matched against each touch's fingerId, not used
 			// as a position in Input.touches.
-			m_fingerIndex = Fsm.GetFsmInt ("fingerIndex").Value;
+			m_fingerId = Fsm.GetFsmInt ("fingerIndex").Value;
 
-			if (m_fingerIndex < 0) {
+			if (m_fingerId < 0) {
 				Application.Quit();
 			}
 			m_timeElapsed = 0.0f;
@@ -83,14 +83,14 @@ namespace HutongGames.PlayMaker.Actions
 				m_timeElapsed += Time.deltaTime;
 				// The wait is ETA plus 0.01 s, just past the return tween.
 				if(m_timeElapsed > ETA + 0.01f){
-					bGlobalVariables.fingerIndexTable[m_fingerIndex] =false;
+					bGlobalVariables.fingerIndexTable[m_fingerId] =false;
 					GlobalData.g_input[Fsm.GetFsmInt("currIndex").Value] = false;
 					Fsm.Event(finishedEvent);
 				}
 			}
 
 			for(int i = 0; i < Input.touchCount;++i){
-					if(Input.GetTouch(i).fingerId != m_fingerIndex){continue;}
+					if(Input.GetTouch(i).fingerId != m_fingerId){continue;}
 					if(Input.touches[i].phase == TouchPhase.Moved){
 							float rayDistance = 0.0f;
 							
@@ -104,11 +104,11 @@ namespace HutongGames.PlayMaker.Actions
 								// lowestPos stays at zero, so y is clamped between 0 and the
 								// height on entry. Emission is set only when the position reaches
 								// the floor.
-								float Cpos = Mathf.Clamp(ray.GetPoint(rayDistance).y, lowestPos.y, highestPos.y );
-								if(Cpos == lowestPos.y ){
+								float clampedY = Mathf.Clamp(ray.GetPoint(rayDistance).y, lowestPos.y, highestPos.y );
+								if(clampedY == lowestPos.y ){
 									particleSystem.enableEmission = wantEnable;
 								}
-								m_unityGameObj.transform.position = new Vector3(m_unityGameObj.transform.position.x, Cpos , m_unityGameObj.transform.position.z);
+								m_unityGameObj.transform.position = new Vector3(m_unityGameObj.transform.position.x, clampedY , m_unityGameObj.transform.position.z);
 							}
 							else{
 								Application.Quit();
