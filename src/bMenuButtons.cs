@@ -294,12 +294,12 @@ public class bMenuButtons : MonoBehaviour {
 
 	void ActivateWinLose(){
 
-		string timeTakenStr = string.Empty;
+		string winLoseStr = string.Empty;
 		if (GlobalData.g_gameWin){
 
 			// Example: 100 notes with 10 misses gives 0.9. A 6 s penalty on a 120 s clip gives
 			// 0.95. 0.9 × 0.95 = 0.855, plus a bonus of 5 gives 0.905, which is 4 stars.
-			float notesAccuracy = (float)(GlobalData.g_TotalNotes - GlobalData.g_misses)/(float)GlobalData.g_TotalNotes;
+			float notesAccuracy = (float)(GlobalData.g_TotalNotes - GlobalData.g_misses)/GlobalData.g_TotalNotes;
 			float timeTakenAccuracy = 1.0f - (GlobalData.g_penaltyTime/noteManager.mAudio.clip.length);
 
 			float totalPrecision = (notesAccuracy*timeTakenAccuracy) + GlobalData.g_bonusCounter / 100.0f;
@@ -344,19 +344,19 @@ public class bMenuButtons : MonoBehaviour {
 			switch(star)
 			{
 				case 1:
-					timeTakenStr += "Song Complete" + "\n";
+					winLoseStr += "Song Complete" + "\n";
 					break;
 				case 2:
-					timeTakenStr += "Well Done!" + "\n";
+					winLoseStr += "Well Done!" + "\n";
 					break;
 				case 3:
-					timeTakenStr += "Great Job!" + "\n";
+					winLoseStr += "Great Job!" + "\n";
 					break;
 				case 4:
-					timeTakenStr += "Excellent!" + "\n";
+					winLoseStr += "Excellent!" + "\n";
 					break;
 				case 5:
-					timeTakenStr += "Perfect!" + "\n";
+					winLoseStr += "Perfect!" + "\n";
 					break;
 			}
 			
@@ -401,11 +401,11 @@ public class bMenuButtons : MonoBehaviour {
 			HighScoreLabel.text = scoreStr;
 
 			if (GlobalData.g_currAudioTime < 0.4f)
-				timeTakenStr += "Game Over";
+				winLoseStr += "Game Over";
 			else if (GlobalData.g_currAudioTime < 0.8f)
-				timeTakenStr += "Practise Harder!";
+				winLoseStr += "Practise Harder!";
 			else
-				timeTakenStr += "So Close!";
+				winLoseStr += "So Close!";
 		}
 		
 		winLoseLabel.gameObject.SetActive(true);
@@ -415,7 +415,7 @@ public class bMenuButtons : MonoBehaviour {
 		iTween.MoveTo(HighScoreLabel.gameObject, WinLocation2.transform.position, 2.0f);
 		// The score is built before this call because the notes are cleared here.
 		GlobalData.ClearAllNotes();
-		winLoseLabel.text = timeTakenStr;
+		winLoseLabel.text = winLoseStr;
 		winLoseLabel.gradientTop = Color.white;
 		AnimateDownButtons();
 	}
@@ -812,7 +812,7 @@ public class bMenuButtons : MonoBehaviour {
 	/// <summary>
 	/// Even a 0 s wait yields, so StartGame runs on a later frame and not during the button press.
 	/// </summary>
-	IEnumerator MyCoroutine(float waitTime) {
+	IEnumerator StartGameAfterDelay(float waitTime) {
 		yield return new WaitForSeconds(waitTime);
 		noteManager.StartGame();
 	}
@@ -844,7 +844,7 @@ public class bMenuButtons : MonoBehaviour {
 			{
 				iTween.AudioTo(levelSelectionController.previews[i].gameObject, 0.0f, 1.0f, 1.0f);
 			}
-			StartCoroutine(MyCoroutine(0.0f));
+			StartCoroutine(StartGameAfterDelay(0.0f));
 		}else if (index == 4){
 			howToPlayUITexture.GetComponent<TweenAlpha>().duration =3.0f;
 			howToPlayUITexture.GetComponent<TweenAlpha>().PlayForward();
@@ -1029,7 +1029,7 @@ public class bMenuButtons : MonoBehaviour {
 	/// object are skipped.
 	/// </summary>
 	void HandleUnPauseGame(){
-		for(int i = 0; i < 7; i++)
+		for(int i = 0; i < GlobalData.LaneNum; i++)
 		{
 			int total = GlobalData.g_melodyNotes[i].Count;
 			for(int j = 0; j < total; j++)
