@@ -4,7 +4,7 @@ public class bMassiveFireWork : MonoBehaviour
 {
     public bool ActivateParticles;
     float time;
-    bool ap;
+    bool activated;
     public float startinterval;
     public float endinterval;
 
@@ -13,7 +13,7 @@ public class bMassiveFireWork : MonoBehaviour
     void Start()
     {
         time = Random.Range(startinterval, endinterval);
-        ap = false;
+        activated = false;
     }
 
     // Update is called once per frame
@@ -21,15 +21,15 @@ public class bMassiveFireWork : MonoBehaviour
     {
         if (ActivateParticles)
         {
-           ap = true;
+           activated = true;
         }
         else
         {
-           ap = false;
+           activated = false;
 
         }
 
-        if (ap)
+        if (activated)
         {
             if (time < 0)
             {

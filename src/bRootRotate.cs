@@ -24,10 +24,10 @@ public class bRootRotate : MonoBehaviour
 		transform.localRotation = Quaternion.identity;
 		
 		// Degrees per second, for example 2 revolutions with denom 4 gives 180.
-		float m_revolutionPerSecond = ((360.0f) * GlobalData.GetTotalRevolution())/denom;
+		float degreesPerSecond = ((360.0f) * GlobalData.GetTotalRevolution())/denom;
 		
-		float m_currRotation = GlobalData.g_currAudioTime * m_revolutionPerSecond;
+		float currRotation = GlobalData.g_currAudioTime * degreesPerSecond;
 		
-		transform.Rotate(0.0f, 0.0f, m_currRotation);
+		transform.Rotate(0.0f, 0.0f, currRotation);
 	}
 }

@@ -20,7 +20,7 @@ public class bWaveDataLineVisualizer : MonoBehaviour {
         this.m_myLineRenderer = GetComponent<LineRenderer>();
         this.m_myDirection = _waveEnd.position - _waveBegin.position;
         // One 128th of the span between the two end transforms.
-        this.m_offset = m_myDirection / 128f;
+        this.m_offset = m_myDirection / m_numSamples;
         // The normal is the direction rotated 90 degrees in the XY plane; samples are displaced
         // along it.
         this.m_lineSegmentNormal =
@@ -56,7 +56,7 @@ public class bWaveDataLineVisualizer : MonoBehaviour {
         // The inner vertices carry wave samples; the first and last are pinned to the endpoints.
         // Vertex i sits at i/128 of the way along.
         for (int i = 1; i < m_numSamples - 1; ++i) {
-            float scalar = (float)i / (float)m_numSamples;
+            float scalar = (float)i / m_numSamples;
             this.m_myTempVec = this._waveBegin.position + scalar * m_myDirection;
             this.m_myTempVec += this.m_lineSegmentNormal.normalized * this._exaggeration * GlobalData.g_waveDataSamples[i];
 

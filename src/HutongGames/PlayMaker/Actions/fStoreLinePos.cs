@@ -23,8 +23,7 @@ namespace HutongGames.PlayMaker.Actions
         {
             // Same halve-and-round-up formula as fKeyboardInsert, so both columns match; x = 3
             // gives 2.
-            int pos = (int)Mathf.Ceil(linecursor.Value.transform.localPosition.x / 2);
-            storeline.Value = pos;
+            storeline.Value = (int)Mathf.Ceil(linecursor.Value.transform.localPosition.x / 2);
         }
 
         public override void OnUpdate()

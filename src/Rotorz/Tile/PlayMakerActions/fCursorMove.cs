@@ -41,10 +41,9 @@ namespace Rotorz.Tile.PlayMakerActions
                 return;
             }
 			double bpm = fplayListContainer.playlistinfo[fplayListContainer.currentplaylistindex].bpm;
-			int temp = fplayListContainer.playlistinfo[fplayListContainer.currentplaylistindex].numofbars;
 			// The column count comes from the playlist's bar count at 16 columns per bar; the bpm
 			// and clip length are not used for it.
-			numofgrid = temp * 16;
+			numofgrid = fplayListContainer.playlistinfo[fplayListContainer.currentplaylistindex].numofbars * 16;
 
 		}
 		

@@ -42,8 +42,7 @@ namespace Rotorz.Tile.PlayMakerActions
 		{
             // The cursor's local x has two units per column, so x = 3.2 gives ceil(1.6) = 2. The
             // column at press time is kept in FirstColumn.
-            int x = (int)(Math.Ceiling(linecursor.Value.transform.localPosition.x / 2f));
-            FirstColumn.Value = x;
+            FirstColumn.Value = (int)(Math.Ceiling(linecursor.Value.transform.localPosition.x / 2f));
 
 
 		}
