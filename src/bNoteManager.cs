@@ -46,13 +46,13 @@ public class bNoteManager : MonoBehaviour
         // Init silently.
         if (masterObj.Length != 2)
             return;
-        if (endPoint.Length != 7)
+        if (endPoint.Length != GlobalData.LaneNum)
             return;
-        if (spawnPoint.Length != 7)
+        if (spawnPoint.Length != GlobalData.LaneNum)
             return;
-        if (noteColors.Length != 7)
+        if (noteColors.Length != GlobalData.LaneNum)
             return;
-        if (panel.Length != 7)
+        if (panel.Length != GlobalData.LaneNum)
             return;
 
         GlobalData.Init(ref panel, ref masterObj, ref spawnPoint, ref endPoint, ref noteColors);
