@@ -3,7 +3,7 @@ using UnityEngine;
 public class LinearMove : MonoBehaviour {			
 	public float myRotSpeed;
 	public Transform target;
-	Vector3 difference;
+	Vector3 m_velocity;
 	float timer = 0;
 	UISprite m_myUISprite;
 	public bool isAnimating = false;
@@ -18,7 +18,7 @@ public class LinearMove : MonoBehaviour {
 		timer = 0;
 		// This is a velocity covering the whole distance in eta seconds. For example, 4 units away
 		// with eta 2 gives 2 units per second.
-		difference = new Vector3((this.target.position.x - this.transform.position.x)/eta,
+		m_velocity = new Vector3((this.target.position.x - this.transform.position.x)/eta,
 		                         (this.target.position.y - this.transform.position.y)/eta,
 		                         (this.target.position.z - this.transform.position.z)/eta);
 		myRotSpeed = Random.Range(90f,270f);
@@ -42,15 +42,14 @@ public class LinearMove : MonoBehaviour {
 			
 			this.transform.Rotate(Vector3.forward * Time.deltaTime * myRotSpeed);
 			timer+=Time.deltaTime;
-			this.transform.position = this.transform.position +  difference * Time.deltaTime;				
-			float normalVal = timer / eta;
+			this.transform.position = this.transform.position +  m_velocity * Time.deltaTime;				
 			// Scale is maxScale·sin(π/2 + π/2·t/eta), shrinking from maxScale to 0 at t = eta.
 			// Halfway, 256 gives about 181.
-			float goalA = (1.5707964f / eta );
-			float goalB = ( 1.5707964f);
-			float scaling = goalA * timer + goalB;
-			float mySca = (Mathf.Sin(scaling)*maxScale);
-			this.transform.localScale = new Vector3(mySca, mySca,1);
+			float phasePerSecond = (1.5707964f / eta );
+			float startPhase = ( 1.5707964f);
+			float phase = phasePerSecond * timer + startPhase;
+			float scale = (Mathf.Sin(phase)*maxScale);
+			this.transform.localScale = new Vector3(scale, scale,1);
 		}
 	}
 }
