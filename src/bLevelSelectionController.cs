@@ -218,7 +218,7 @@ public class bLevelSelectionController : MonoBehaviour
 				   m_normalizedMouseOrCursorPos.y < selectBoxNormalizedMax.y)
 				{
 					int indexSaved = 0;
-					float myRoundedE = RoundToNearest(transform.rotation.eulerAngles.y, out indexSaved);
+					RoundToNearest(transform.rotation.eulerAngles.y, out indexSaved);
 					
 					if(indexSaved == 17)
 					{
@@ -264,9 +264,9 @@ public class bLevelSelectionController : MonoBehaviour
 		if(!m_isMouseOrTouchDown) // if mouse isn't down we want to snap it, otherwise, its free!
 		{
 			int indexSaved = 0;
-			float myRoundedE = RoundToNearest(transform.rotation.eulerAngles.y, out indexSaved);
+			float snappedAngle = RoundToNearest(transform.rotation.eulerAngles.y, out indexSaved);
 			
-			float deltaRot = myRoundedE - transform.rotation.eulerAngles.y;
+			float deltaRot = snappedAngle - transform.rotation.eulerAngles.y;
 			
 			if(Mathf.Abs(deltaRot) < 1.0f && GlobalData.g_CurrScene == Schemata.SCENE.e_LEVEL && GlobalData.g_NextScene != Schemata.SCENE.e_GAME)
 			{

@@ -50,7 +50,6 @@ namespace Rotorz.Tile.PlayMakerActions
 
             //get num of bars;
             int nofbars = (int)System.Math.Floor(currentbpm / 4 * (audioSrc.clip.length / 60f));
-            Double tmpbpm = currentbpm;
 
             // Column nofbars * 16 is one past the last used column, because columns start at zero.
             int lastcol = nofbars * 16;
