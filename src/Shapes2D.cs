@@ -65,7 +65,7 @@ public static class Shapes2D {
     {
         // Just like point vs circle except we need both radii
 
-        Vector2 toPoint = _circle1.center - _circle2.center;
-        return Vector2.Dot( toPoint, toPoint ) < ((_circle1.radius + _circle2.radius) * (_circle1.radius + _circle2.radius));
+        Vector2 centerToCenter = _circle1.center - _circle2.center;
+        return Vector2.Dot( centerToCenter, centerToCenter ) < ((_circle1.radius + _circle2.radius) * (_circle1.radius + _circle2.radius));
     }
 }

@@ -4,7 +4,7 @@ public class bBoidSetColor : MonoBehaviour
 {
     Transform[] m_myChildrenBoids = null;
     public float colorTweenScale = 1.0f;
-    Color m_tempColor1 = new Color();
+    Color m_currentColor = new Color();
     Color m_finalColor = new Color();
 
     void Start()
@@ -30,13 +30,13 @@ public class bBoidSetColor : MonoBehaviour
         {
             // Each boid eases its tint toward the input colour, closing colorTweenScale * dt of
             // the gap per frame, e.g. 1 * 0.02 = 2%.
-            m_tempColor1 = m_myChildrenBoids[i].renderer.material.GetColor("_TintColor");
-            m_finalColor = m_tempColor1;
+            m_currentColor = m_myChildrenBoids[i].renderer.material.GetColor("_TintColor");
+            m_finalColor = m_currentColor;
             // Alpha is untouched. The step overshoots the target once colorTweenScale * dt exceeds
             // 1.
-            m_finalColor.r += (GlobalData.g_colorFromInput.r - m_tempColor1.r) * colorTweenScale * Time.smoothDeltaTime;
-            m_finalColor.g += (GlobalData.g_colorFromInput.g - m_tempColor1.g) * colorTweenScale * Time.smoothDeltaTime;
-            m_finalColor.b += (GlobalData.g_colorFromInput.b - m_tempColor1.b) * colorTweenScale * Time.smoothDeltaTime;
+            m_finalColor.r += (GlobalData.g_colorFromInput.r - m_currentColor.r) * colorTweenScale * Time.smoothDeltaTime;
+            m_finalColor.g += (GlobalData.g_colorFromInput.g - m_currentColor.g) * colorTweenScale * Time.smoothDeltaTime;
+            m_finalColor.b += (GlobalData.g_colorFromInput.b - m_currentColor.b) * colorTweenScale * Time.smoothDeltaTime;
             m_myChildrenBoids[i].renderer.material.SetColor("_TintColor", m_finalColor);
         }
     }

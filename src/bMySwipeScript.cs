@@ -50,13 +50,13 @@ public class bMySwipeScript : MonoBehaviour
             {
                 case TouchPhase.Began:
                 {
-                    Ray raycast = Camera.main.ScreenPointToRay(Input.touches[i].position);
+                    Ray ray = Camera.main.ScreenPointToRay(Input.touches[i].position);
                     RaycastHit raycastHit;
                     raycastHit = new RaycastHit();
                     // When nothing is hit the ray misses, distance is 0 and planeY is just the ray
                     // origin's height.
-                    Physics.Raycast(raycast, out raycastHit, Mathf.Infinity);
-                    float planeY = raycast.GetPoint(raycastHit.distance).y;
+                    Physics.Raycast(ray, out raycastHit, Mathf.Infinity);
+                    float planeY = ray.GetPoint(raycastHit.distance).y;
                     // Touches that hit no collider are ignored.
                     if (raycastHit.collider == null)
                         break;

@@ -4,11 +4,11 @@ public class bReadVolumeFromPlayerPrefs : MonoBehaviour
 {
 	public bool playOnStart;
 	
-	public void SetVolumeDirectly(ref AudioSource _a)
+	public void SetVolumeDirectly(ref AudioSource audioSource)
 	{
 		// Both paths read "GlobalVolume" with a default of 1.0, so a fresh install plays at full
 		// volume.
-		_a.volume = PlayerPrefs.GetFloat("GlobalVolume", 1.0f);
+		audioSource.volume = PlayerPrefs.GetFloat("GlobalVolume", 1.0f);
 	}
 
 	// Use this for initialization

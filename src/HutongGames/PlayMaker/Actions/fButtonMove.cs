@@ -74,9 +74,9 @@ namespace HutongGames.PlayMaker.Actions {
 							return;
 						// Only the y of the hit point is used. x and z stay fixed, so the button
 						// travels on a vertical track.
-						float p = ray.GetPoint(hit.distance).y;
+						float hitY = ray.GetPoint(hit.distance).y;
 						
-						Vector3 tmpVector = new Vector3(m_unityGameObj.transform.position.x, p, m_unityGameObj.transform.position.z);
+						Vector3 tmpVector = new Vector3(m_unityGameObj.transform.position.x, hitY, m_unityGameObj.transform.position.z);
 						
 						m_unityGameObj.transform.position = tmpVector;
 					}
