@@ -101,8 +101,7 @@ public class bDragObject : MonoBehaviour
 			Ray _ray = m_mainCam.ScreenPointToRay(Input.mousePosition);
 			RaycastHit _hit = new RaycastHit();
 			
-			bool _isHit = Physics.Raycast(_ray, out _hit, Mathf.Infinity, _layerMask.value);
-			if(_isHit)
+			if(Physics.Raycast(_ray, out _hit, Mathf.Infinity, _layerMask.value))
 			{
 				Debug.Log("hit: " + _hit.collider.gameObject.name);
 				
@@ -502,11 +501,10 @@ public class bDragObject : MonoBehaviour
 			{
 				Vector3 _toPos = m_currTarget.position - m_movee.transform.position;
 								
-				float _currSpeed = _speed;	
 				// Speed is clamped between 0.1 plus the squared distance and _speed, so it equals
 				// _speed while the squared distance stays below about _speed; e.g. with _speed 20
 				// and distance 2, the clamp gives 20 units per second.
-				m_movee.transform.position += _toPos.normalized * Mathf.Clamp(_currSpeed, 0.1f + Vector3.Dot(_toPos, _toPos), _speed) * Time.deltaTime;
+				m_movee.transform.position += _toPos.normalized * Mathf.Clamp(_speed, 0.1f + Vector3.Dot(_toPos, _toPos), _speed) * Time.deltaTime;
 			}
 		}	
 	}
