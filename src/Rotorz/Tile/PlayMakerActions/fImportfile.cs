@@ -54,13 +54,13 @@ namespace Rotorz.Tile.PlayMakerActions
 
 
             //Need to clear Editor Container Information away so that it wont append map.
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < GlobalData.LaneNum; i++)
             {
                 // Every container is cleared before parsing so that the imported map replaces the
                 // current one instead of adding to it.
                 fnotecontainer.GridInfo[i].Clear();
             }
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < GlobalData.LaneNum; i++)
             {
                 fnotecontainer.Rowninfo[i].Clear();
             }
@@ -109,20 +109,18 @@ namespace Rotorz.Tile.PlayMakerActions
             // Note lines start at line 6, after the five header lines and the row-count line.
             for (int i = 6; i < lines.Length; i++)
             {
-                string a = lines[i];
-
-                string[] delimited = a.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                string[] delimited = lines[i].Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
 
                 if (delimited.Length == 0)
                     continue;
 
-                // The columns are read as row, type, columnnum, state and col. The start and end
+                // The columns are read as row, type, notegroup, state and col. The start and end
                 // times in columns 0 and 1 are not read.
-                int row = (int)Convert.ToInt32(delimited[2]);  //row
-                int type = (int)Convert.ToInt32(delimited[3]);
-                int columnnum = (int)Convert.ToInt32(delimited[4]);
-                int state = (int)Convert.ToInt32(delimited[5]);
-                int col = (int)Convert.ToInt32(delimited[6]); //col
+                int row = Convert.ToInt32(delimited[2]);  //row
+                int type = Convert.ToInt32(delimited[3]);
+                int notegroup = Convert.ToInt32(delimited[4]);
+                int state = Convert.ToInt32(delimited[5]);
+                int col = Convert.ToInt32(delimited[6]); //col
 
                 if (tileBrush != null && tileBeatBrush != null)
                 {
@@ -148,7 +146,7 @@ namespace Rotorz.Tile.PlayMakerActions
                             }
 
                             fnotecontainer.PushNoteToContainer(row, col, fnotecontainer.notetype.oneeight,
-                                                                columnnum,state);
+                                                                notegroup,state);
                             break;
                         
                         case 1:
@@ -159,7 +157,7 @@ namespace Rotorz.Tile.PlayMakerActions
                             }
                             tileBrush.Paint(tilesystem, row, col + 3, index_tmp);
                             fnotecontainer.PushNoteToContainer(row, col, fnotecontainer.notetype.onequarter,
-                                                                columnnum, state);
+                                                                notegroup, state);
                             break;
 
                         case 2:
@@ -170,7 +168,7 @@ namespace Rotorz.Tile.PlayMakerActions
                             }
                             tileBrush.Paint(tilesystem, row, col + 7, index_tmp);
                             fnotecontainer.PushNoteToContainer(row, col, fnotecontainer.notetype.onehalf,
-                                                                columnnum, state);
+                                                                notegroup, state);
                             break;
 
                         case 3:
@@ -182,7 +180,7 @@ namespace Rotorz.Tile.PlayMakerActions
                             tileBrush.Paint(tilesystem, row, col + 15, index_tmp);
 
                             fnotecontainer.PushNoteToContainer(row, col, fnotecontainer.notetype.one,
-                                                                columnnum, state);
+                                                                notegroup, state);
                             break;
                     }
                     
@@ -210,7 +208,7 @@ namespace Rotorz.Tile.PlayMakerActions
                 }
 
 
-                // The group is read from column 4, the same column as columnnum.
+                // The group is read from column 4, the same column as notegroup.
                 int groupnum = Convert.ToInt32(delimited[4]);
 
                 //Checking Group Stuff
