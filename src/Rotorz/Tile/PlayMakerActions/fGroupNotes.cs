@@ -43,7 +43,7 @@ namespace Rotorz.Tile.PlayMakerActions
         public override void OnEnter()
         {
             TileSystem tilesystem = tileSystemComponent.Value as TileSystem;
-            TileData m_tileTmp = tilesystem.GetTile(GridRow.Value, GridColumn.Value);
+            TileData tile = tilesystem.GetTile(GridRow.Value, GridColumn.Value);
             //Bar 1 because we cant group bar 1 2 , 3 4
             if (GridRow.Value == 0)
             {
@@ -52,7 +52,7 @@ namespace Rotorz.Tile.PlayMakerActions
             }
 
             // Rejects a row or a column beyond the note grid's 7 rows and numberofcolumn columns.
-            if (GridRow.Value-1 >= 7 || GridColumn.Value >= fnotecontainer.numberofcolumn)
+            if (GridRow.Value-1 >= GlobalData.LaneNum || GridColumn.Value >= fnotecontainer.numberofcolumn)
             {
                 Debug.LogError("Row and Col is larger than allocated row and col.");
                 Finish();
@@ -68,7 +68,7 @@ namespace Rotorz.Tile.PlayMakerActions
                 mnoterowcol.row = GridRow.Value;
                 mnoterowcol.worldpos = tileworldpos.Value;
 
-                if (m_tileTmp != null && fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value].fill)
+                if (tile != null && fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value].fill)
                 {
 
                     fnotecontainer.gridinfo currgridinfo = fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value];
@@ -109,32 +109,30 @@ namespace Rotorz.Tile.PlayMakerActions
                             //Create a new groupinfo indices
                             int newgroupnoteindex = fnotecontainer.GroupInfo.Count - 1;
 
-                            fnotecontainer.noteinfo prevgroup = fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value].Mnoteinfo;
+                            fnotecontainer.noteinfo currnoteinfo = fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value].Mnoteinfo;
 
-                            fnotecontainer.gridinfo prevgridinfo = fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value];
                             // Both notes are removed from their row lists and added again after
                             // their group fields change, so Rowninfo holds the updated values.
-                            fnotecontainer.Rowninfo[GridRow.Value-1].Remove(prevgroup);
+                            fnotecontainer.Rowninfo[GridRow.Value-1].Remove(currnoteinfo);
                             
-                            fnotecontainer.noteinfo mprevgroup = fnotecontainer.GridInfo[tmprownotecol.row-1][tmprownotecol.col].Mnoteinfo;
-                            fnotecontainer.gridinfo mprevgridinfo = fnotecontainer.GridInfo[tmprownotecol.row - 1][tmprownotecol.col];
-                            fnotecontainer.Rowninfo[tmprownotecol.row-1].Remove(mprevgroup);
+                            fnotecontainer.noteinfo prevnoteinfo = fnotecontainer.GridInfo[tmprownotecol.row-1][tmprownotecol.col].Mnoteinfo;
+                            fnotecontainer.Rowninfo[tmprownotecol.row-1].Remove(prevnoteinfo);
 
                             fnotecontainer.noteinfo newnoteinfo = new fnotecontainer.noteinfo
                             {
-                                timing = prevgroup.timing,
-                                type = prevgroup.type,
-                                columnnum = prevgroup.columnnum,
+                                timing = currnoteinfo.timing,
+                                type = currnoteinfo.type,
+                                columnnum = currnoteinfo.columnnum,
                                 group = newgroupnoteindex,
-                                state = prevgroup.state
+                                state = currnoteinfo.state
                             };
                             fnotecontainer.noteinfo mnewnoteinfo = new fnotecontainer.noteinfo
                             {
-                                timing = mprevgroup.timing,
-                                type = mprevgroup.type,
-                                columnnum = mprevgroup.columnnum,
+                                timing = prevnoteinfo.timing,
+                                type = prevnoteinfo.type,
+                                columnnum = prevnoteinfo.columnnum,
                                 group = newgroupnoteindex,
-                                state = prevgroup.state
+                                state = currnoteinfo.state
                             };
 
                             //Update the grid info number
@@ -171,20 +169,19 @@ namespace Rotorz.Tile.PlayMakerActions
                             // group.
                             fnotecontainer.gridinfo mytmpgridinfo
                                 = fnotecontainer.GridInfo[tmprownotecol.row - 1][tmprownotecol.col];
-                            fnotecontainer.noteinfo previnfo = fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value].Mnoteinfo;
-                            fnotecontainer.gridinfo prevgridinfo = fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value];
+                            fnotecontainer.noteinfo currnoteinfo = fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value].Mnoteinfo;
                             fnotecontainer.Rowninfo[GridRow.Value-1].Remove(fnotecontainer.GridInfo[GridRow.Value - 1][GridColumn.Value].Mnoteinfo);
 
                             fnotecontainer.noteinfo newnoteinfo = new fnotecontainer.noteinfo
                             {
-                                timing = previnfo.timing,
-                                type = previnfo.type,
-                                columnnum = previnfo.columnnum,
+                                timing = currnoteinfo.timing,
+                                type = currnoteinfo.type,
+                                columnnum = currnoteinfo.columnnum,
                                 group = mytmpgridinfo.Mnoteinfo.group,
-                                state = previnfo.state
+                                state = currnoteinfo.state
                             };
 
-                            int gridgroupsize = fnotecontainer.numberofgrid(previnfo.type);
+                            int gridgroupsize = fnotecontainer.numberofgrid(currnoteinfo.type);
                             for (int i = 0; i < gridgroupsize; i++)
                             {
                                 fnotecontainer.GridInfo[GridRow.Value - 1][mnoterowcol.col + i].Mnoteinfo.group =
