@@ -64,7 +64,7 @@ namespace Rotorz.Tile.PlayMakerActions
 		{
 			Brush brush = this.brush.Value as Brush;
 			Brush brushse = this.brushse.Value as Brush;
-			bool empty = false;
+			bool occupied = false;
 
 			
 
@@ -72,8 +72,8 @@ namespace Rotorz.Tile.PlayMakerActions
 
 			// Acts only if a tile sits at the clicked column or the one after it. The width of 2
 			// matches an eighth note.
-			empty = checkempty(rowIndex.Value , columnIndex.Value, 2);
-			if(empty == true){
+			occupied = checkempty(rowIndex.Value , columnIndex.Value, 2);
+			if(occupied == true){
 
 				// The toggle happens only on the frame the mouse button is released on a note.
 				if(Input.GetMouseButtonUp(0) && fnotecontainer.GridInfo[rowIndex.Value-1][columnIndex.Value].fill){
@@ -81,21 +81,21 @@ namespace Rotorz.Tile.PlayMakerActions
 					// Tile rows map to GridInfo rows one lower (tile row N uses GridInfo row N -
 					// 1).
 					int mystate = fnotecontainer.GridInfo[rowIndex.Value-1][columnIndex.Value].Mnoteinfo.state; //0 = inactive
-					// ostrow is the note's start column, so repainting starts at the note's first
+					// startcol is the note's start column, so repainting starts at the note's first
 					// cell, not at the clicked one.
-					int ostrow = fnotecontainer.GridInfo[rowIndex.Value-1][columnIndex.Value].Mnoteinfo.columnnum;
+					int startcol = fnotecontainer.GridInfo[rowIndex.Value-1][columnIndex.Value].Mnoteinfo.columnnum;
 					//when user click and the tile is currently inactive...
 					if(mystate == 0)
 					{ 
 						//it will make whole note selected.
-						brushse.Paint(tileSystem, rowIndex.Value , ostrow , 0);
-						brushse.Paint(tileSystem, rowIndex.Value , ostrow + 1, 0);
+						brushse.Paint(tileSystem, rowIndex.Value , startcol , 0);
+						brushse.Paint(tileSystem, rowIndex.Value , startcol + 1, 0);
 						//this part remove the iteminitalised then ensure all of them are at the same place.
 						fnotecontainer.Rowninfo[rowIndex.Value-1].Remove(fnotecontainer.GridInfo[rowIndex.Value-1][columnIndex.Value].Mnoteinfo);
 						for(int i = 0 ;i < 2 ; i ++){
 							// Cells filled by PushNoteToContainer share one noteinfo, so both
 							// writes reach the same object.
-							fnotecontainer.GridInfo[rowIndex.Value - 1][ostrow + i].Mnoteinfo.state = 1;
+							fnotecontainer.GridInfo[rowIndex.Value - 1][startcol + i].Mnoteinfo.state = 1;
 						}
 						fnotecontainer.Rowninfo[rowIndex.Value-1].Add(fnotecontainer.GridInfo[rowIndex.Value-1][columnIndex.Value].Mnoteinfo);
 
@@ -104,16 +104,16 @@ namespace Rotorz.Tile.PlayMakerActions
 					else if(mystate == 1){ 
 						//it will make whole note unselected.
 						if(brush != null){
-							brush.Paint(tileSystem, rowIndex.Value , ostrow , 0);
-							brush.Paint(tileSystem, rowIndex.Value , ostrow + 1, 0);
+							brush.Paint(tileSystem, rowIndex.Value , startcol , 0);
+							brush.Paint(tileSystem, rowIndex.Value , startcol + 1, 0);
 						}
 						else{
-							tileSystem.EraseTile(rowIndex.Value , ostrow);
-							tileSystem.EraseTile(rowIndex.Value , ostrow + 1);
+							tileSystem.EraseTile(rowIndex.Value , startcol);
+							tileSystem.EraseTile(rowIndex.Value , startcol + 1);
 						}
 						fnotecontainer.Rowninfo[rowIndex.Value-1].Remove(fnotecontainer.GridInfo[rowIndex.Value-1][columnIndex.Value].Mnoteinfo);
 						for(int i = 0 ;i < 2 ; i ++){
-							fnotecontainer.GridInfo[rowIndex.Value - 1][ostrow + i].Mnoteinfo.state = 0;
+							fnotecontainer.GridInfo[rowIndex.Value - 1][startcol + i].Mnoteinfo.state = 0;
 						}
 						fnotecontainer.Rowninfo[rowIndex.Value-1].Add(fnotecontainer.GridInfo[rowIndex.Value-1][columnIndex.Value].Mnoteinfo);
 					}

@@ -122,8 +122,8 @@ namespace Rotorz.Tile.PlayMakerActions
             TileSystem target = tileSystemComponent.Value as TileSystem;
             Brush targetBrush = brush.Value as Brush;
             Brush targetBrushse= brushse.Value as Brush;
-            bool flag = false;
-            bool flagend = false;
+            bool occupied = false;
+            bool pastend = false;
             // Cursor x is halved and rounded up to get a column, the same formula fStoreLinePos
             // uses, so both values are on one scale; x = 7 gives column 4.
             int NowLinePos = (int)Mathf.Ceil(linecursor.Value.transform.localPosition.x / 2);
@@ -141,9 +141,9 @@ namespace Rotorz.Tile.PlayMakerActions
                     int variation = variationIndex.Value == -1 ? int.MinValue : variationIndex.Value;
                     // The check and the paint use CurLine+i, so each note is tested at its own
                     // place and skipped there if occupied or past the end.
-                    flag = checkempty(rowIndex, CurLine+i, 2);
-                    flagend = checkendofmap(CurLine+i, 2);
-                    if (flag == false && flagend == false)
+                    occupied = checkempty(rowIndex, CurLine+i, 2);
+                    pastend = checkendofmap(CurLine+i, 2);
+                    if (occupied == false && pastend == false)
                     {
                         targetBrush.Paint(target, rowIndex, CurLine+i, variation);
                         // The second column gets the se brush, marking the end of the note.
@@ -159,7 +159,7 @@ namespace Rotorz.Tile.PlayMakerActions
                 }
                 // Refresh runs only for a note actually painted, so neighbours of a skipped note
                 // stay as they were.
-                if (flag == false && flagend == false)
+                if (occupied == false && pastend == false)
                 {
                     for (int k = 0; k < 2; k++)
                     {
