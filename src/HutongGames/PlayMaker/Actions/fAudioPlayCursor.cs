@@ -34,10 +34,10 @@ namespace HutongGames.PlayMaker.Actions
 			double bpm =fplayListContainer.playlistinfo[fplayListContainer.currentplaylistindex].bpm;
             // Bars = floor(bpm × minutes / 4), counting four beats per bar. For example, 120 bpm
             // for 90 seconds gives 45 bars.
-            int numofbeat = (int)Math.Floor(bpm * (musictime / 60.0f) / 4);
+            int numofbars = (int)Math.Floor(bpm * (musictime / 60.0f) / 4);
 
 			// Sixteen grid columns per bar.
-			numofgrid = numofbeat * 16;
+			numofgrid = numofbars * 16;
 
             if (!Camera.main) {
                 Finish();

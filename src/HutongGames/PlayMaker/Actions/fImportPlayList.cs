@@ -19,9 +19,9 @@ namespace HutongGames.PlayMaker.Actions
         public override void OnEnter()
         {
             string path = @"SongInfo";
-            string line = Resources.Load(path).ToString();
+            string text = Resources.Load(path).ToString();
 
-            if (line.Length == 0)
+            if (text.Length == 0)
             {
                 Finish();
                 return;
@@ -29,9 +29,9 @@ namespace HutongGames.PlayMaker.Actions
 
             // Blank lines are dropped by the split, so blank lines between song blocks are
             // ignored.
-            string[] temptex = line.Split(new string[] { "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = text.Split(new string[] { "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
 
-            int nooflines = temptex.Length;
+            int nooflines = lines.Length;
 
             //can't find file in level folder
             if (nooflines == 0)
@@ -40,20 +40,20 @@ namespace HutongGames.PlayMaker.Actions
             }
           
 
-            int index = (int)0;
+            int index = 0;
             // A final block with fewer than 8 lines runs past the end of the array.
             while (index < nooflines)
             {
                 fplayListContainer.playlist singleplaylist = new fplayListContainer.playlist();
-                singleplaylist.titlename = Convert.ToString(temptex[index++]);
-                singleplaylist.songduration = Convert.ToDouble(temptex[index++], CultureInfo.InvariantCulture);
-                singleplaylist.numofbars = Convert.ToInt32(temptex[index++]);
+                singleplaylist.titlename = Convert.ToString(lines[index++]);
+                singleplaylist.songduration = Convert.ToDouble(lines[index++], CultureInfo.InvariantCulture);
+                singleplaylist.numofbars = Convert.ToInt32(lines[index++]);
                 // The bpm is parsed as an integer, so a decimal bpm fails to convert.
-                singleplaylist.bpm = Convert.ToInt32(temptex[index++]);
-                singleplaylist.realtimeperbar = Convert.ToDouble(temptex[index++], CultureInfo.InvariantCulture);
-                singleplaylist.normtimeperbar = Convert.ToDouble(temptex[index++], CultureInfo.InvariantCulture);
-                singleplaylist.realtimeperbeat = Convert.ToDouble(temptex[index++], CultureInfo.InvariantCulture);
-                singleplaylist.normtimeperbeat = Convert.ToDouble(temptex[index++], CultureInfo.InvariantCulture);
+                singleplaylist.bpm = Convert.ToInt32(lines[index++]);
+                singleplaylist.realtimeperbar = Convert.ToDouble(lines[index++], CultureInfo.InvariantCulture);
+                singleplaylist.normtimeperbar = Convert.ToDouble(lines[index++], CultureInfo.InvariantCulture);
+                singleplaylist.realtimeperbeat = Convert.ToDouble(lines[index++], CultureInfo.InvariantCulture);
+                singleplaylist.normtimeperbeat = Convert.ToDouble(lines[index++], CultureInfo.InvariantCulture);
                 fplayListContainer.playlistinfo.Add(singleplaylist);
             }
             Finish();
