@@ -177,21 +177,21 @@ public static class GlobalData
         
         // Splitting on both \n and \r with RemoveEmptyEntries turns a CRLF ending into a single
         // break, so blank lines never take a slot in the header order.
-        String[] strSeparator = input.Split(mNewLine, System.StringSplitOptions.RemoveEmptyEntries);
+        String[] lines = input.Split(mNewLine, System.StringSplitOptions.RemoveEmptyEntries);
          
-        UInt32 numLines = (UInt32)strSeparator.Length; 
+        UInt32 numLines = (UInt32)lines.Length; 
         if (numLines == 0) 
             return;
 
         int formatIndex = 0;
-        mSongTitle = strSeparator[formatIndex++];
-        mAudioDuration = (float)Convert.ToSingle (strSeparator[formatIndex++], CultureInfo.InvariantCulture);
-        mTotalRev = (float)Convert.ToSingle (strSeparator[formatIndex++], CultureInfo.InvariantCulture);
-        mBarDuration = (float)Convert.ToSingle (strSeparator[formatIndex++], CultureInfo.InvariantCulture);
-        mBarDurationNorm = (float)Convert.ToSingle (strSeparator[formatIndex++], CultureInfo.InvariantCulture);
+        mSongTitle = lines[formatIndex++];
+        mAudioDuration = Convert.ToSingle (lines[formatIndex++], CultureInfo.InvariantCulture);
+        mTotalRev = Convert.ToSingle (lines[formatIndex++], CultureInfo.InvariantCulture);
+        mBarDuration = Convert.ToSingle (lines[formatIndex++], CultureInfo.InvariantCulture);
+        mBarDurationNorm = Convert.ToSingle (lines[formatIndex++], CultureInfo.InvariantCulture);
         mBarsPerRev = 1;
 
-        string[] totalPerLane =  strSeparator[formatIndex++].Split (new char[] {','});
+        string[] totalPerLane =  lines[formatIndex++].Split (new char[] {','});
         // If the count line does not hold exactly LaneNum entries, parsing stops and mList is left
         // with no lane lists.
         if (totalPerLane.Length != LaneNum) 
@@ -212,22 +212,22 @@ public static class GlobalData
 
         for (; formatIndex < numLines; formatIndex++) 
         {
-            if (strSeparator[formatIndex].Length > 0) 
+            if (lines[formatIndex].Length > 0) 
             {
-                string[] scratchBoard = strSeparator[formatIndex].Split (new char[] {','});
+                string[] fields = lines[formatIndex].Split (new char[] {','});
                 // The chart stores lanes from 1 to 7, and subtracting 1 gives the 0-based list
                 // index. A lane outside that range makes the indexing throw.
-                int whichList = Convert.ToInt32 (scratchBoard [2])-1;
+                int whichList = Convert.ToInt32 (fields [2])-1;
                 Note note = new Note ();
-                note.mStartTime = Convert.ToSingle (scratchBoard [0], CultureInfo.InvariantCulture);
-                note.mEndTime = Convert.ToSingle (scratchBoard [1], CultureInfo.InvariantCulture);
+                note.mStartTime = Convert.ToSingle (fields [0], CultureInfo.InvariantCulture);
+                note.mEndTime = Convert.ToSingle (fields [1], CultureInfo.InvariantCulture);
                 note.mAT = (AUDIO_TRACK)whichList;
-                note.mBrushType = (BRUSH)Convert.ToUInt16 (scratchBoard [3]);
+                note.mBrushType = (BRUSH)Convert.ToUInt16 (fields [3]);
                 // A note spawns one normalized bar ahead of its hit time; for example start 5.0
                 // with a bar norm of 0.5 spawns at 4.5.
                 note.mSpawnTime = (note.mStartTime - mVisualDistNormTime);
-                note.mSwipeID = Convert.ToInt32 (scratchBoard [4]);
-                note.isBitNote = Convert.ToInt16 (scratchBoard[5])!= 0 ? true:false;
+                note.mSwipeID = Convert.ToInt32 (fields [4]);
+                note.isBitNote = Convert.ToInt16 (fields[5])!= 0;
                 max_swipe = Mathf.Max (max_swipe, note.mSwipeID);
                 mList[whichList].Add (note);
             }
@@ -274,17 +274,15 @@ public static class GlobalData
 
     public static float GetRevolutionDuration () 
     {
-        return mBarDuration * (float)mBarsPerRev;
+        return mBarDuration * mBarsPerRev;
     }
 
     public static float GetRevolutionNormDuration () 
     {
         // Gives one revolution as a fraction of the whole song; for example 1 bar per revolution
         // with 16 revolutions gives 1/16 = 0.0625.
-        float rev = 
-            GetRevolutionDuration () 
+        return GetRevolutionDuration () 
             / (mTotalRev * mBarDuration);
-        return rev;
     }
     /*************************
     end - getter method
@@ -491,7 +489,6 @@ public static class GlobalData
     {
         //search from getObjectIter to the back
         int iter = ((getObjectIter + 1) == POOLSIZE) ? 0 : getObjectIter + 1;
-        int stop;
         // The slot at getObjectIter itself is never tested, so at most POOLSIZE-1 slots are
         // examined per call.
         while (iter != getObjectIter)
@@ -513,8 +510,7 @@ public static class GlobalData
             } else 
             {
                 iter++;
-                stop = (iter == POOLSIZE) ? 0 : iter;
-                iter = stop;
+                iter = (iter == POOLSIZE) ? 0 : iter;
             }
         }
         index = 0;
