@@ -47,7 +47,7 @@ public class bSequence : MonoBehaviour
 			return;
 		
 		// At most one note per lane spawns per frame, and only the front of each list is read.
-		for(int i = 0; i < 7; ++i)
+		for(int i = 0; i < GlobalData.LaneNum; ++i)
 		{
 			if(mList[i].Count > 0)
 			{
@@ -132,10 +132,10 @@ public class bSequence : MonoBehaviour
 					
 					//for z-diff
 					spawnedObj.prevData = null;
-					spawnedObj.prevLane = -1;
+					spawnedObj.prevLane = GlobalData.NON_SWIPE;
 					
 					// Minus one means the note is not part of a swipe.
-					if(spawnedObj.swipeID != -1)
+					if(spawnedObj.swipeID != GlobalData.NON_SWIPE)
 					{
 						int sID = spawnedObj.swipeID;
 
@@ -205,7 +205,7 @@ public class bSequence : MonoBehaviour
 											prevs.endColor = GlobalData.GetColor(prevl);
 											
 											prevObj[sID].mObj.prevData = null;
-											prevObj[sID].mObj.prevLane = -1;
+											prevObj[sID].mObj.prevLane = GlobalData.NON_SWIPE;
 											
 											prevObj[sID].mObj = spawnedObj;
 											prevObj[sID].mLane = i;
@@ -222,7 +222,7 @@ public class bSequence : MonoBehaviour
 											spawnedObj.diffNormTime = prevs.startTime;
 											
 											prevObj[sID].mObj.prevData = null;
-											prevObj[sID].mObj.prevLane = -1;											
+											prevObj[sID].mObj.prevLane = GlobalData.NON_SWIPE;											
 											
 											prevObj[sID].mObj = spawnedObj;
 											prevObj[sID].mLane = i;
