@@ -37,8 +37,8 @@ namespace Rotorz.Tile.PlayMakerActions {
 			// Copies the cell's fields before the reset loop below clears them.
 			fnotecontainer.gridinfo originalgridinfo = new fnotecontainer.gridinfo()
 			{fill = tempgridinfo.fill, startgrid = tempgridinfo.startgrid, endgrid = tempgridinfo.endgrid, Mnoteinfo = tempgridinfo.Mnoteinfo};
-			int gridstartgird = originalgridinfo.startgrid;
-			int gridendgrid = originalgridinfo.endgrid;
+			int startgrid = originalgridinfo.startgrid;
+			int endgrid = originalgridinfo.endgrid;
                 //IS THIS CELL ALREADY FILLED
 			if(originalgridinfo.fill) //Yes
 			{   //REMOVE AND SEPARATE
@@ -54,13 +54,13 @@ namespace Rotorz.Tile.PlayMakerActions {
 						// Group members are keyed by the note's start column, not the clicked
 						// column.
 						fnotecontainer.noterowcol removedItem = fnotecontainer.GroupInfo[tempgroup].Find
-								(item => item.col == gridstartgird && item.row == rowIndex.Value);
+								(item => item.col == startgrid && item.row == rowIndex.Value);
 						fnotecontainer.GroupInfo[tempgroup].Remove(removedItem);
 						afterremove = fnotecontainer.GroupInfo[tempgroup].Count;
 					}
 
                 //THIS NOTE AND INFLUENCED
-				for(int i = gridstartgird ; i <= gridendgrid ; i++)
+				for(int i = startgrid ; i <= endgrid ; i++)
 				{
 					ts.EraseTile(rowIndex.Value, i);
 					
@@ -72,34 +72,34 @@ namespace Rotorz.Tile.PlayMakerActions {
                 {   //SEPARATE GROUP
 					// The remaining members are split into those before and those after the
 					// deleted note.
-					List<fnotecontainer.noterowcol> lastItem = 
-						fnotecontainer.GroupInfo[tempgroup].FindAll(item => item.col > gridstartgird);
+					List<fnotecontainer.noterowcol> membersAfter = 
+						fnotecontainer.GroupInfo[tempgroup].FindAll(item => item.col > startgrid);
 
-					List<fnotecontainer.noterowcol> firstItem = 
-						fnotecontainer.GroupInfo[tempgroup].FindAll(item => item.col < gridstartgird);
+					List<fnotecontainer.noterowcol> membersBefore = 
+						fnotecontainer.GroupInfo[tempgroup].FindAll(item => item.col < startgrid);
 					
 					// A lone survivor on the left is ungrouped and removed from the old group. Its
 					// row entry is re-added, so the list holds the updated record.
-					if(firstItem.Count == 1)
+					if(membersBefore.Count == 1)
 					{
-						var temp = fnotecontainer.GridInfo[firstItem[0].row-1][firstItem[0].col].Mnoteinfo;
-						fnotecontainer.Rowninfo[firstItem[0].row-1].Remove(temp);
-						fnotecontainer.GridInfo[firstItem[0].row-1][firstItem[0].col].Mnoteinfo.group = -1;
-						fnotecontainer.Rowninfo[firstItem[0].row-1].Add(fnotecontainer.GridInfo[firstItem[0].row-1][firstItem[0].col].Mnoteinfo);
-						int gridrow = firstItem[0].row;
-						int gridcol = firstItem[0].col;
+						var temp = fnotecontainer.GridInfo[membersBefore[0].row-1][membersBefore[0].col].Mnoteinfo;
+						fnotecontainer.Rowninfo[membersBefore[0].row-1].Remove(temp);
+						fnotecontainer.GridInfo[membersBefore[0].row-1][membersBefore[0].col].Mnoteinfo.group = -1;
+						fnotecontainer.Rowninfo[membersBefore[0].row-1].Add(fnotecontainer.GridInfo[membersBefore[0].row-1][membersBefore[0].col].Mnoteinfo);
+						int gridrow = membersBefore[0].row;
+						int gridcol = membersBefore[0].col;
 						fnotecontainer.noterowcol tempitem = fnotecontainer.GroupInfo[tempgroup].Find
 								(item => item.col == gridcol && item.row == gridrow);
 						fnotecontainer.GroupInfo[tempgroup].Remove(tempitem);
 					}
                     //GREATER THAN ME
-					if(lastItem.Count == 1)
+					if(membersAfter.Count == 1)
 					{
-						var temp = fnotecontainer.GridInfo[lastItem[0].row-1][lastItem[0].col].Mnoteinfo;
-						fnotecontainer.Rowninfo[lastItem[0].row-1].Remove(temp);
-						fnotecontainer.GridInfo[lastItem[0].row-1][lastItem[0].col].Mnoteinfo.group = -1;
-						fnotecontainer.Rowninfo[lastItem[0].row-1].Add(fnotecontainer.GridInfo[lastItem[0].row-1][lastItem[0].col].Mnoteinfo);
-						fnotecontainer.GroupInfo[tempgroup].Remove(lastItem[0]);
+						var temp = fnotecontainer.GridInfo[membersAfter[0].row-1][membersAfter[0].col].Mnoteinfo;
+						fnotecontainer.Rowninfo[membersAfter[0].row-1].Remove(temp);
+						fnotecontainer.GridInfo[membersAfter[0].row-1][membersAfter[0].col].Mnoteinfo.group = -1;
+						fnotecontainer.Rowninfo[membersAfter[0].row-1].Add(fnotecontainer.GridInfo[membersAfter[0].row-1][membersAfter[0].col].Mnoteinfo);
+						fnotecontainer.GroupInfo[tempgroup].Remove(membersAfter[0]);
 					}
 					else
 					{
@@ -107,7 +107,7 @@ namespace Rotorz.Tile.PlayMakerActions {
 						fnotecontainer.GroupInfo.Add(new List<fnotecontainer.noterowcol>());
 						
 						int newgroup = fnotecontainer.GroupInfo.Count - 1;
-						foreach (fnotecontainer.noterowcol i in lastItem)
+						foreach (fnotecontainer.noterowcol i in membersAfter)
 						{
 							fnotecontainer.Rowninfo[i.row-1].Remove(fnotecontainer.GridInfo[i.row-1][i.col].Mnoteinfo);
 							fnotecontainer.GridInfo[i.row-1][i.col].Mnoteinfo.group = newgroup;
@@ -119,16 +119,16 @@ namespace Rotorz.Tile.PlayMakerActions {
 					}
 				}
                 //ANY LINE REFERENCES THE OLD CELL?
-				var templinerowcol = new fnotecontainer.rowcol(){row = rowIndex.Value,col = gridstartgird};
-                List<fnotecontainer.groupline> MyItems1 = fnotecontainer.grouplinesinfo.FindAll(item => (
+				var templinerowcol = new fnotecontainer.rowcol(){row = rowIndex.Value,col = startgrid};
+                List<fnotecontainer.groupline> linesEndingHere = fnotecontainer.grouplinesinfo.FindAll(item => (
                     item.lineendrowcol == templinerowcol));
-                foreach (fnotecontainer.groupline Mitem in MyItems1)
+                foreach (fnotecontainer.groupline Mitem in linesEndingHere)
                 {
                     fnotecontainer.grouplinesinfo.Remove(Mitem);
                 }
-                List<fnotecontainer.groupline> MyItems2 = fnotecontainer.grouplinesinfo.FindAll(item => (
+                List<fnotecontainer.groupline> linesStartingHere = fnotecontainer.grouplinesinfo.FindAll(item => (
                     item.linestartrowcol == templinerowcol));
-                foreach (fnotecontainer.groupline Mitem in MyItems2)
+                foreach (fnotecontainer.groupline Mitem in linesStartingHere)
                 {
                     fnotecontainer.grouplinesinfo.Remove(Mitem);
                 }
