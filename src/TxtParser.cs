@@ -12,10 +12,10 @@ public class TxtParser
 	public TxtParser (){}
 	public void Save(string _directory, string _fileName, string _attribSeparator)
 	{}
-	public void WriteToFile(string director,string filename,string data)
+	public void WriteToFile(string directory,string filename,string data)
 	{}
-	public void CreateFile(string director,string filename)
-	{Directory.CreateDirectory(director); writer = new StreamWriter(director + filename);}
+	public void CreateFile(string directory,string filename)
+	{Directory.CreateDirectory(directory); writer = new StreamWriter(directory + filename);}
 	public void write(string data)
 	{writer.Write(data);}
 	public void closefile()

@@ -34,7 +34,7 @@ public class fakelightScript : MonoBehaviour {
             ArrayOfFakeLights = new GameObject[resolution];
             // The step angle is the span divided by the count. With 0 to 360 and 64 lights, that
             // is 5.625 degrees, so the last light sits one step short of 360.
-            m_deltaAngle = (endingAngle - startingAngle) / (float)resolution;
+            m_deltaAngle = (endingAngle - startingAngle) / resolution;
             float curangle = startingAngle;
             for (int i = 0; i < resolution; i++) {
                 

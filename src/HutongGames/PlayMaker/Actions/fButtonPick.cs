@@ -37,7 +37,7 @@ namespace HutongGames.PlayMaker.Actions {
 		
 		public override	void OnUpdate()
 		{
-			for(int i = Input.touchCount, j = 0; j < i; ++j)
+			for(int count = Input.touchCount, j = 0; j < count; ++j)
 			{
 			
 				Ray ray = Camera.main.ScreenPointToRay(Input.touches[j].position); 

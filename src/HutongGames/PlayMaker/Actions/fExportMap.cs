@@ -59,7 +59,7 @@ namespace HutongGames.PlayMaker.Actions
             int playlistindex = fplayListContainer.currentplaylistindex;
             Double trackbpm = fplayListContainer.playlistinfo[playlistindex].bpm;
             AudioSource audiosrc = Music.GetComponent<AudioSource>();
-            double songtime = (double)audiosrc.clip.length;
+            double songtime = audiosrc.clip.length;
             Debug.Log(songtime);
 
             double timeperbar = fplayListContainer.playlistinfo[playlistindex].normtimeperbar;
