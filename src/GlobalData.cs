@@ -227,7 +227,7 @@ public static class GlobalData
                 // with a bar norm of 0.5 spawns at 4.5.
                 note.mSpawnTime = (note.mStartTime - mVisualDistNormTime);
                 note.mSwipeID = Convert.ToInt32 (fields [4]);
-                note.isBitNote = Convert.ToInt16 (fields[5])!= 0;
+                note.isBeatNote = Convert.ToInt16 (fields[5])!= 0;
                 max_swipe = Mathf.Max (max_swipe, note.mSwipeID);
                 mList[whichList].Add (note);
             }

@@ -67,7 +67,7 @@ public class bSequence : MonoBehaviour
 					}
 					
 					UISprite prefabObj = null;
-					GlobalData.GetSpawnObj(((mList[i][0].isBitNote) ? 1 : 0), ref prefabObj);
+					GlobalData.GetSpawnObj(((mList[i][0].isBeatNote) ? 1 : 0), ref prefabObj);
 					
 					//-----------tween alpha stuff----------
 					TweenColor tween_temp = sprite_temp.gameObject.GetComponent<TweenColor>();
@@ -120,7 +120,7 @@ public class bSequence : MonoBehaviour
 					spawnedObj.startTime = mList[i][0].mStartTime;
 					spawnedObj.spawnTime = mList[i][0].mSpawnTime;
 					spawnedObj.poolIndex = returnIndex;
-					spawnedObj.isBeatNote = mList[i][0].isBitNote;
+					spawnedObj.isBeatNote = mList[i][0].isBeatNote;
 					
 					// for swiping
 					spawnedObj.swipeID = mList[i][0].mSwipeID;

@@ -261,7 +261,7 @@ public static class fnotecontainer  {
 	/// to -1.
 	/// </summary>
 	public static void InitGridInfo(){
-		for(int i = 0 ; i< 7; i ++){
+		for(int i = 0 ; i< GlobalData.LaneNum; i ++){
 			GridInfo.Add(new System.Collections.Generic.List<gridinfo>());
 			for(int j = 0 ;j < numberofcolumn; j++){
 				GridInfo[i].Add(new gridinfo());
@@ -270,7 +270,7 @@ public static class fnotecontainer  {
 	}
 
 	public static void InitRowInfo(){
-		for(int i = 0; i < 7 ; i ++){
+		for(int i = 0; i < GlobalData.LaneNum ; i ++){
 			Rowninfo.Add(new System.Collections.Generic.List<noteinfo>());
 		}
 	}

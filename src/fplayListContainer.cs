@@ -20,7 +20,7 @@ using UnityEngine;
         public double realtimeperbeat;
         public double normtimeperbeat;
     }
-    public static string cuurentfilename;
+    public static string currentfilename;
     public static List<playlist> playlistinfo = new List<playlist>();
     public static int currentplaylistindex=-1;
     }

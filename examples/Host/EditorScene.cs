@@ -232,7 +232,7 @@ public class EditorScene : Scene
         int current = fplayListContainer.currentplaylistindex;
         w.WriteLine("state " + Fsm.Fsm.ActiveStateName + "; songs " + songs.Count + "; current "
             + (current < 0 ? "none" : current + " " + songs[current].titlename + " (" + songs[current].bpm + " bpm, "
-                + songs[current].numofbars + " bars)") + "; file " + (fplayListContainer.cuurentfilename ?? "none"));
+                + songs[current].numofbars + " bars)") + "; file " + (fplayListContainer.currentfilename ?? "none"));
         w.WriteLine(string.Format(Inv, "music {0} time {1:F2}/{2:F2} playing {3} volume {4:F2}; cursor x {5:F2}; "
             + "camera x {6:F2} size {7:F0}; timeline x {8:F1}; pause {9}",
             Music.clip == null ? "none" : Music.clip.name, Music.time, Music.clip == null ? 0f : Music.clip.length, Music.isPlaying,
@@ -280,8 +280,8 @@ public class EditorScene : Scene
         foreach (fnotecontainer.copyinfo c in fnotecontainer.CopyInfo)
             w.WriteLine("copy row " + c.rownum + " " + c.startgrid + "-" + c.endgrid + " " + c.Mnoteinfo.type + " state " + c.Mnoteinfo.state);
 
-        string export = "Level_1/" + fplayListContainer.cuurentfilename;
-        if (fplayListContainer.cuurentfilename != null && File.Exists(export))
+        string export = "Level_1/" + fplayListContainer.currentfilename;
+        if (fplayListContainer.currentfilename != null && File.Exists(export))
         {
             string[] lines = File.ReadAllLines(export);
             w.WriteLine("file " + export + ": " + lines.Length + " lines, counts " + (lines.Length > 5 ? lines[5] : "?"));

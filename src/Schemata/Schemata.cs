@@ -62,7 +62,7 @@ namespace Schemata
         public AUDIO_TRACK mAT;
         public BRUSH mBrushType;
         public int mSwipeID;
-        public bool isBitNote;
+        public bool isBeatNote;
     }
 }
 

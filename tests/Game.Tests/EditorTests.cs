@@ -119,7 +119,7 @@ public class EditorTests : IDisposable
     {
         EditorScene s = Open();
         Assert.Equal(Path.Combine(dir, "Demo.txt"), HutongGames.PlayMaker.Actions.fOpenFile.m_textPath);
-        Assert.Equal("Demo.txt", fplayListContainer.cuurentfilename);
+        Assert.Equal("Demo.txt", fplayListContainer.currentfilename);
         Assert.Equal(8, fplayListContainer.currentplaylistindex);
         Assert.Equal("Silence", s.Music.clip.name);
         Assert.Equal("32:1:-1:0 80:2:-1:0", Notes(1));
@@ -414,7 +414,7 @@ public class EditorTests : IDisposable
                 Assert.Equal(read.mStartTime - 0.1f, read.mSpawnTime);
                 Assert.Equal((int)n.type, (int)read.mBrushType);
                 Assert.Equal(n.group, read.mSwipeID);
-                Assert.Equal(n.state == 1, read.isBitNote);
+                Assert.Equal(n.state == 1, read.isBeatNote);
             }
         }
         Assert.Equal(fnotecontainer.GroupInfo.Count, GlobalData.max_swipe);

@@ -71,7 +71,7 @@ namespace HutongGames.PlayMaker.Actions
 
             //for the folder structure = i.e Category/Filename.txt try break the category
             string folder = @"Level_1/";
-            string filename = fplayListContainer.cuurentfilename;
+            string filename = fplayListContainer.currentfilename;
 
             // The header is title, song length, bar count, real time per bar and 1/bars, one per
             // line.
@@ -111,7 +111,7 @@ namespace HutongGames.PlayMaker.Actions
 
             // Each row is sorted in place before writing, which changes the order of the shared
             // Rowninfo lists.
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < GlobalData.LaneNum; i++)
             {
 
                 fnotecontainer.Rowninfo[i].Sort(myinvnoteinfoclass);

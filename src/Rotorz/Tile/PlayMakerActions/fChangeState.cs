@@ -35,7 +35,7 @@ namespace Rotorz.Tile.PlayMakerActions
 		/// <summary>
 		/// Returns true when at least one of the brushtype cells from col onward holds a tile.
 		/// </summary>
-		bool checkempty(int row , int col, int brushtype){
+		bool checkoccupied(int row , int col, int brushtype){
 
 			TileSystem tileSystem = tileSystemComponent.Value as TileSystem;
 			for(int i = 0 ; i < brushtype ; i ++){
@@ -72,7 +72,7 @@ namespace Rotorz.Tile.PlayMakerActions
 
 			// Acts only if a tile sits at the clicked column or the one after it. The width of 2
 			// matches an eighth note.
-			occupied = checkempty(rowIndex.Value , columnIndex.Value, 2);
+			occupied = checkoccupied(rowIndex.Value , columnIndex.Value, 2);
 			if(occupied == true){
 
 				// The toggle happens only on the frame the mouse button is released on a note.

@@ -90,7 +90,7 @@ namespace Rotorz.Tile.PlayMakerActions
 
             // The file name is the last part of the path, split on either separator, and the
             // export writes back to this name.
-            fplayListContainer.cuurentfilename = seperatetxtfilename[seperatetxtfilename.Length-1];
+            fplayListContainer.currentfilename = seperatetxtfilename[seperatetxtfilename.Length-1];
 
             lines = System.IO.File.ReadAllLines(HutongGames.PlayMaker.Actions.fOpenFile.m_textPath);
             

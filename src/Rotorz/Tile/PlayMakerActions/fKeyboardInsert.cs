@@ -51,7 +51,7 @@ namespace Rotorz.Tile.PlayMakerActions
         /// Returns true if any of the brushtype columns from col on in this row already holds a
         /// tile, so a note never overlaps another.
         /// </summary>
-        private bool checkempty(int row, int col, int brushtype)
+        private bool checkoccupied(int row, int col, int brushtype)
         {
             TileSystem target = tileSystemComponent.Value as TileSystem;
             
@@ -141,7 +141,7 @@ namespace Rotorz.Tile.PlayMakerActions
                     int variation = variationIndex.Value == -1 ? int.MinValue : variationIndex.Value;
                     // The check and the paint use CurLine+i, so each note is tested at its own
                     // place and skipped there if occupied or past the end.
-                    occupied = checkempty(rowIndex, CurLine+i, 2);
+                    occupied = checkoccupied(rowIndex, CurLine+i, 2);
                     pastend = checkendofmap(CurLine+i, 2);
                     if (occupied == false && pastend == false)
                     {

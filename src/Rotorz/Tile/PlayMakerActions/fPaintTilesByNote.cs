@@ -42,7 +42,7 @@ namespace Rotorz.Tile.PlayMakerActions
         public FsmInt variationIndex;
 
         List<int> Maptile = new List<int>();
-        private bool checkempty(int row, int col, int brushtype)
+        private bool checkoccupied(int row, int col, int brushtype)
         {
             TileSystem target = tileSystemComponent.Value as TileSystem;
 
@@ -89,7 +89,7 @@ namespace Rotorz.Tile.PlayMakerActions
             Brush targetBrush = brush.Value as Brush;
             Brush targetBrushse = brushse.Value as Brush;
             bool occupied = false;
-            bool pastEnd = false;
+            bool pastend = false;
             if (targetBrush != null && targetBrushse != null)
             {
                 int variation = variationIndex.Value == -1 ? int.MinValue : variationIndex.Value;
@@ -102,7 +102,7 @@ namespace Rotorz.Tile.PlayMakerActions
                     case 0:
                         // For an eighth, an occupied spot with the left button just released on a
                         // note toggles that note instead of painting.
-                        occupied = checkempty(rowIndex.Value, columnIndex.Value, 2);
+                        occupied = checkoccupied(rowIndex.Value, columnIndex.Value, 2);
                         if (occupied && Input.GetMouseButtonUp(0) && fnotecontainer.GridInfo[rowIndex.Value - 1][columnIndex.Value].fill)
                         {
                             // GridInfo and Rowninfo are indexed row - 1, so tile rows start at 1
@@ -137,10 +137,10 @@ namespace Rotorz.Tile.PlayMakerActions
                                 fnotecontainer.Rowninfo[rowIndex.Value - 1].Add(fnotecontainer.GridInfo[rowIndex.Value - 1][columnIndex.Value].Mnoteinfo);
                             }
                         }
-                        pastEnd = checkendofmap(columnIndex.Value, 2);
+                        pastend = checkendofmap(columnIndex.Value, 2);
                         // Paints only when the spot is free; the toggle above leaves occupied true, so
                         // it is not repainted here.
-                        if (occupied == false && pastEnd == false)
+                        if (occupied == false && pastend == false)
                         {
                             targetBrush.Paint(target, rowIndex.Value, columnIndex.Value, variation);
                             targetBrush.Paint(target, rowIndex.Value, columnIndex.Value + 1, variation);
@@ -149,9 +149,9 @@ namespace Rotorz.Tile.PlayMakerActions
                         break;
                     //1/4
                     case 1:
-                        occupied = checkempty(rowIndex.Value, columnIndex.Value, 4);
-                        pastEnd = checkendofmap(columnIndex.Value, 4);
-                        if (occupied == false && pastEnd == false)
+                        occupied = checkoccupied(rowIndex.Value, columnIndex.Value, 4);
+                        pastend = checkendofmap(columnIndex.Value, 4);
+                        if (occupied == false && pastend == false)
                         {
                             // A quarter note paints three body tiles plus one end tile, four in
                             // all.
@@ -165,9 +165,9 @@ namespace Rotorz.Tile.PlayMakerActions
                         break;
                     //1/2
                     case 2:
-                        occupied = checkempty(rowIndex.Value, columnIndex.Value, 8);
-                        pastEnd = checkendofmap(columnIndex.Value, 8);
-                        if (occupied == false && pastEnd == false)
+                        occupied = checkoccupied(rowIndex.Value, columnIndex.Value, 8);
+                        pastend = checkendofmap(columnIndex.Value, 8);
+                        if (occupied == false && pastend == false)
                         {
                             // A half note paints seven body tiles plus one end tile, eight in all.
                             for (int count = 0; count < 7; count++)
@@ -180,9 +180,9 @@ namespace Rotorz.Tile.PlayMakerActions
                         break;
                     //1 
                     case 3:
-                        occupied = checkempty(rowIndex.Value, columnIndex.Value, 16);
-                        pastEnd = checkendofmap(columnIndex.Value, 16);
-                        if (occupied == false && pastEnd == false)
+                        occupied = checkoccupied(rowIndex.Value, columnIndex.Value, 16);
+                        pastend = checkendofmap(columnIndex.Value, 16);
+                        if (occupied == false && pastend == false)
                         {
                             // A whole note paints fifteen body tiles plus one end tile, sixteen in
                             // all.
@@ -204,7 +204,7 @@ namespace Rotorz.Tile.PlayMakerActions
                 target.EraseTile(rowIndex.Value, columnIndex.Value);
             }
             // Refreshes the same span that was painted, so tile edges join up.
-            if (occupied == false && pastEnd == false)
+            if (occupied == false && pastend == false)
             {
                 switch(NoteBrushIndex.Value)
                 {
