@@ -138,8 +138,8 @@ namespace Rotorz.Tile.PlayMakerActions
                             }
                         }
                         pastend = checkendofmap(columnIndex.Value, 2);
-                        // Paints only when the spot is free; the toggle above leaves occupied true, so
-                        // it is not repainted here.
+                        // Paints only when the spot is free; the toggle above leaves occupied true,
+                        // so it is not repainted here.
                         if (occupied == false && pastend == false)
                         {
                             targetBrush.Paint(target, rowIndex.Value, columnIndex.Value, variation);
